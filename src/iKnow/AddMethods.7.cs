@@ -1,0 +1,1190 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.IO;
+using System.Windows.Forms;
+using System.Management;
+using System.Resources;
+using System.Drawing;
+using System.Drawing.Imaging;
+using Newtonsoft.Json;
+
+using System.Data.SQLite;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+
+
+namespace iKnow
+{
+    public partial class AddMethods
+    {
+        /// <summary>
+        /// Saves one record from the recognition JSON. The face image path is kept only if the
+        /// _PHOTO file exists. Returns 1 when a row is attempted and -1 when the images are deleted
+        /// after a failure. The processing panel is always cleared before returning.
+        /// </summary>
+        public int AddData_DEDL(object filename, object jsonstr, object nul, object photopath, FormMain form)
+        {
+            setCurrentUICulture();
+            string szRecognitionResult = jsonstr.ToString();  //辨識結果(JSON字串)
+            string szSavefileName = filename.ToString();
+            string szFaceFile = szSavefileName + "_PHOTO";
+
+            //拍照路徑
+            string szImagePath1_save = form.m_szSavePath + "\\" + szSavefileName + ".jpg";
+            //臉部照片路徑
+            string szImagePath2_save = form.m_szSavePath + "\\" + szFaceFile + ".jpg";
+            // Blanking the path makes every later File.Exists on it false, so a missing face image
+            // adds no column and deletes nothing.
+            if (!File.Exists(szImagePath2_save))
+                szImagePath2_save = "";
+
+            try
+            {
+                //jsonstr轉換成JSONOBJ
+                JSONOBJ_SMARTZONE obj_smartzone = null;
+                JSONOBJ_DEDL obj_dedl = null;
+                try 
+                {
+                    // Any parse error is folded into the null result below, so malformed JSON
+                    // takes the same path as an empty result.
+                    obj_smartzone = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(szRecognitionResult); 
+                    if (obj_smartzone!=null && !string.IsNullOrEmpty(obj_smartzone.Data.ToString()))
+                        obj_dedl = JsonConvert.DeserializeObject<JSONOBJ_DEDL>(obj_smartzone.Data.ToString());
+                }
+                catch (Exception e1) { obj_smartzone = null; }
+
+                //辨識結果為Null
+                if (obj_smartzone == null || string.IsNullOrEmpty(szRecognitionResult))
+                {
+                    // With the setting on, a failed recognition still stores a row holding only
+                    // the image paths and check-in time, and the images are kept. With it off,
+                    // both images are deleted.
+                    if (form.m_FormSetting.m_bSaveRecgFail)
+                    {
+                        ArrayList fields = new ArrayList();
+                        ArrayList values = new ArrayList();
+                        ArrayList flag = new ArrayList();
+
+                        fields.Add("ImagePath");
+                        values.Add(szImagePath1_save);
+                        flag.Add(0);
+
+                        if (File.Exists(szImagePath2_save))
+                        {
+                            fields.Add("FaceImage");
+                            values.Add(szImagePath2_save);
+                            flag.Add(0);
+                        }
+                        fields.Add("ChkinDate");
+                        values.Add(DateTime.Now);
+                        flag.Add(2);
+
+                        // fields, values and flag are parallel lists, so each Add must be made to
+                        // all three at the same index.
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, fields, values, flag);
+                        form.myUI(false, form.PANEL_PROCESSING);
+                        if (!form.m_bReadImg)
+                            form.timer.Dispose();
+                        return 1;
+                    }
+                    else
+                    {
+                        form.myUI(false, form.PANEL_PROCESSING);
+                        if (!form.m_bReadImg)
+                            form.timer.Dispose();
+                        MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
+                        if (szImagePath1_save != null)
+                        {
+                            File.Delete(szImagePath1_save);
+                        }
+
+                        if (File.Exists(szImagePath2_save))
+                        {
+                            File.Delete(szImagePath2_save);
+                        }
+                        return -1;
+                    }
+                }
+                               
+                //欄位組合
+                ArrayList str_field = new ArrayList();
+                ArrayList str_value = new ArrayList();
+                ArrayList field_flag = new ArrayList();
+
+                str_field.Add("ImagePath");
+                str_value.Add(szImagePath1_save);
+                field_flag.Add(0);
+
+                if (File.Exists(szImagePath2_save))
+                {
+                    str_field.Add("FaceImage");
+                    str_value.Add(szImagePath2_save);
+                    field_flag.Add(0);
+                }
+
+                for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
+                {
+                    // The value is looked up by the JSON name of each right-panel item, and the
+                    // column written is that item's DBName. Items with no JSON name or no value
+                    // add nothing.
+                    object objValue = obj_dedl[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
+                    int nFlag = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
+                    string fieldName = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+
+                    if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName) && objValue != null)
+                    {
+                        //姓(Surname)，多個部分以空白串接
+                        if (fieldName == "Surname")
+                        {
+                            string strSurname = "";
+                            // Surname parts are joined with single spaces, and the trailing space
+                            // is trimmed off.
+                            foreach (string surname in obj_dedl.Surname)
+                            {
+                                strSurname += surname + " ";
+                            }
+
+                            strSurname = strSurname.TrimEnd(' ');
+                            str_field.Add(fieldName);
+                            str_value.Add(strSurname);
+                            field_flag.Add(0);
+                        }
+                        else
+                        {
+                            //日期格式轉換
+                            if (nFlag > 0)
+                            {
+                                if (fieldName == "BOD")
+                                {
+                                    // obj 0 selects the birth-date century rule, and obj 1 below
+                                    // selects the expiry rule.
+                                    objValue = DateTimeConverter((string)objValue, "dd.MM.YY",0);
+                                }
+
+                                if (fieldName == "DateIssue" || fieldName == "DateExpiry")
+                                {
+                                    objValue = DateTimeConverter((string)objValue, "dd.MM.YY",1);
+                                }
+                                if (objValue.ToString().Contains("1912")) { continue; }
+                            }
+
+                            str_field.Add(fieldName);
+                            str_value.Add(objValue);
+                            field_flag.Add(nFlag);
+                        }
+                    }
+                }
+
+                //發證機關,共用同一個欄位
+                if (!string.IsNullOrEmpty(obj_dedl.IssueAuth1) || !string.IsNullOrEmpty(obj_dedl.IssueAuth2))
+                {
+                    str_field.Add("IssueAuth");
+                    str_value.Add(obj_dedl.IssueAuth1 + " " + obj_dedl.IssueAuth2);
+                    field_flag.Add(0);
+                }
+
+
+                // ChkinDate is always the last column and records the save time, not any date from
+                // the document.
+                str_field.Add("ChkinDate");
+                str_value.Add(DateTime.Now);
+                field_flag.Add(2);
+
+                //寫入SQLite
+                if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, str_field, str_value, field_flag) > 0)
+                {
+                    // Only a successful insert records the scene image path in m_szCombineData.
+                    form.m_szCombineData = szImagePath1_save;
+                }
+
+                form.myUI(false, form.PANEL_PROCESSING);
+                if (!form.m_bReadImg)
+                    form.timer.Dispose();
+            }
+            catch (Exception ex)
+            {
+                // Any unexpected error removes both images and clears the first picture box, so no
+                // image file is left without a row.
+                FormMain.WriteErrorLog(ex.ToString());
+                form.myUI(false, form.PANEL_PROCESSING);
+                if (!form.m_bReadImg)
+                    form.timer.Dispose();
+
+                form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
+                MessageBoxEx.Show("Exception!", "iKnow", 2000);
+                if (szImagePath1_save != null)
+                {
+                    File.Delete(szImagePath1_save);
+                }
+
+                if (File.Exists(szImagePath2_save))
+                {
+                    File.Delete(szImagePath2_save);
+                }
+                return -1;
+            }
+
+            return 1;
+        }
+
+        /// <summary>
+        /// Same flow as AddData_DEDL, except the fields come from the MRZ part and the address
+        /// comes from the Data part of the result.
+        /// </summary>
+        public int AddData_DEID(object filename, object jsonstr, object nul, object photopath, FormMain form)
+        {
+            setCurrentUICulture();
+            string szRecognitionResult = jsonstr.ToString();  //辨識結果(JSON字串)
+            string szSavefileName = filename.ToString();
+            string szFaceFile = szSavefileName + "_PHOTO";
+
+            //拍照路徑
+            string szImagePath1_save = form.m_szSavePath + "\\" + szSavefileName + ".jpg";
+            //臉部照片路徑
+            string szImagePath2_save = form.m_szSavePath + "\\" + szFaceFile + ".jpg";
+            if (!File.Exists(szImagePath2_save))
+                szImagePath2_save = "";
+
+            try
+            {
+                //jsonstr轉換成JSONOBJ
+                JSONOBJ_SMARTZONE obj_smartzone = null;
+                JSONOBJ_DEID obj_deid = null;
+                JSONOBJ_DEID_ADDR obj_deid_addr = null;
+
+                try 
+                {
+                    obj_smartzone = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(szRecognitionResult); 
+                    if (obj_smartzone != null && !string.IsNullOrEmpty(obj_smartzone.MRZ.ToString()))
+                        obj_deid = JsonConvert.DeserializeObject<JSONOBJ_DEID>(obj_smartzone.MRZ.ToString());
+                    if (obj_smartzone != null && !string.IsNullOrEmpty(obj_smartzone.Data.ToString()))
+                    {
+                        obj_deid_addr = JsonConvert.DeserializeObject<JSONOBJ_DEID_ADDR>(obj_smartzone.Data.ToString());
+
+                        // Missing address lines become empty strings so the join below never
+                        // concatenates nulls.
+                        if (obj_deid_addr.Addr[0] == null)
+                            obj_deid_addr.Addr[0] = "";
+                        if (obj_deid_addr.Addr[1] == null)
+                            obj_deid_addr.Addr[1] = "";
+                    }
+                }
+                catch (Exception e1) { obj_smartzone = null; }
+
+                //辨識結果為Null
+                if (obj_smartzone == null || string.IsNullOrEmpty(szRecognitionResult))
+                {
+                    if (form.m_FormSetting.m_bSaveRecgFail)
+                    {
+                        ArrayList fields = new ArrayList();
+                        ArrayList values = new ArrayList();
+                        ArrayList flag = new ArrayList();
+
+                        fields.Add("ImagePath");
+                        values.Add(szImagePath1_save);
+                        flag.Add(0);
+
+                        if (File.Exists(szImagePath2_save))
+                        {
+                            fields.Add("FaceImage");
+                            values.Add(szImagePath2_save);
+                            flag.Add(0);
+                        }
+                        fields.Add("ChkinDate");
+                        values.Add(DateTime.Now);
+                        flag.Add(2);
+
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, fields, values, flag);
+                        form.myUI(false, form.PANEL_PROCESSING);
+                        if (!form.m_bReadImg)
+                            form.timer.Dispose();
+                        return 1;
+                    }
+                    else
+                    {
+                        form.myUI(false, form.PANEL_PROCESSING);
+                        if (!form.m_bReadImg)
+                            form.timer.Dispose();
+                        MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
+                        if (szImagePath1_save != null)
+                        {
+                            File.Delete(szImagePath1_save);
+                        }
+
+                        if (File.Exists(szImagePath2_save))
+                        {
+                            File.Delete(szImagePath2_save);
+                        }
+                        return -1;
+                    }
+                }
+
+                //欄位組合
+                ArrayList str_field = new ArrayList();
+                ArrayList str_value = new ArrayList();
+                ArrayList field_flag = new ArrayList();
+
+                str_field.Add("ImagePath");
+                str_value.Add(szImagePath1_save);
+                field_flag.Add(0);
+
+                if (File.Exists(szImagePath2_save))
+                {
+                    str_field.Add("FaceImage");
+                    str_value.Add(szImagePath2_save);
+                    field_flag.Add(0);
+                }
+
+                for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
+                {
+                    object objValue = obj_deid[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
+                    int nFlag = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
+                    string fieldName = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+
+                    if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName) && objValue != null)
+                    {
+                        //日期格式轉換
+                        if (nFlag > 0)
+                        {
+                            if (fieldName == "Birthday")
+                            {
+                                // MRZ dates are six digits, yyMMdd. Birthday uses the birth-date
+                                // rule (0) and expiry uses the expiry rule (1).
+                                objValue = DateTimeConverter((string)objValue, "yyMMdd",0);
+                            }
+
+                            if (fieldName == "Dateofexpiry")
+                            {
+                                objValue = DateTimeConverter((string)objValue, "yyMMdd",1);
+                            }
+                            if (objValue.ToString().Contains("1912")) { continue; }
+                        }
+
+                        str_field.Add(fieldName);
+                        str_value.Add(objValue);
+                        field_flag.Add(nFlag);
+                    }
+                }
+
+                // The address is written only when there are at least two lines and one of them is
+                // non-empty. The two lines are joined with a space.
+                if (obj_deid_addr != null && obj_deid_addr.Addr.Count()>1)
+                {
+                    if (!string.IsNullOrEmpty(obj_deid_addr.Addr[0]) || !string.IsNullOrEmpty(obj_deid_addr.Addr[1]))
+                    {
+                        str_field.Add("Address");
+                        str_value.Add(obj_deid_addr.Addr[0] + " " + obj_deid_addr.Addr[1]);
+                        field_flag.Add(0);
+                    }
+                }
+
+                str_field.Add("ChkinDate");
+                str_value.Add(DateTime.Now);
+                field_flag.Add(2);
+
+                //寫入SQLite
+                if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, str_field, str_value, field_flag) > 0)
+                {
+                    form.m_szCombineData = szImagePath1_save;
+                }
+
+                form.myUI(false, form.PANEL_PROCESSING);
+                if (!form.m_bReadImg)
+                    form.timer.Dispose();
+            }
+            catch (Exception ex)
+            {
+                FormMain.WriteErrorLog(ex.ToString());
+                form.myUI(false, form.PANEL_PROCESSING);
+                if (!form.m_bReadImg)
+                    form.timer.Dispose();
+
+                form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
+                MessageBoxEx.Show("Exception!", "iKnow", 2000);
+                if (szImagePath1_save != null)
+                {
+                    File.Delete(szImagePath1_save);
+                }
+
+                if (File.Exists(szImagePath2_save))
+                {
+                    File.Delete(szImagePath2_save);
+                }
+                return -1;
+            }
+
+            return 1;
+        }
+
+        /// <summary>
+        /// Same flow as AddData_DEDL, with the Address lines joined and the date layout chosen by
+        /// the card type.
+        /// </summary>
+        public int AddData_AUID(object filename, object jsonstr, object nul, object photopath, FormMain form)
+        {
+            setCurrentUICulture();
+            string szRecognitionResult = jsonstr.ToString();  //辨識結果(JSON字串)
+            string szSavefileName = filename.ToString();
+            string szFaceFile = szSavefileName + "_PHOTO";
+
+            //拍照路徑
+            string szImagePath1_save = form.m_szSavePath + "\\" + szSavefileName + ".jpg";
+            //臉部照片路徑
+            string szImagePath2_save = form.m_szSavePath + "\\" + szFaceFile + ".jpg";
+            if (!File.Exists(szImagePath2_save))
+                szImagePath2_save = "";
+
+            try
+            {
+                //jsonstr轉換成JSONOBJ
+                JSONOBJ_SMARTZONE obj_smartzone = null;
+                JSONOBJ_AUID obj_auid = null;
+                try 
+                {
+                    obj_smartzone = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(szRecognitionResult); 
+                    if (obj_smartzone!=null && !string.IsNullOrEmpty(obj_smartzone.Data.ToString()))
+                        obj_auid = JsonConvert.DeserializeObject<JSONOBJ_AUID>(obj_smartzone.Data.ToString());
+                }
+                catch (Exception e1) { obj_smartzone = null; }
+
+                //辨識結果為Null
+                if (obj_smartzone == null || string.IsNullOrEmpty(szRecognitionResult))
+                {
+                    if (form.m_FormSetting.m_bSaveRecgFail)
+                    {
+                        ArrayList fields = new ArrayList();
+                        ArrayList values = new ArrayList();
+                        ArrayList flag = new ArrayList();
+
+                        fields.Add("ImagePath");
+                        values.Add(szImagePath1_save);
+                        flag.Add(0);
+
+                        if (File.Exists(szImagePath2_save))
+                        {
+                            fields.Add("FaceImage");
+                            values.Add(szImagePath2_save);
+                            flag.Add(0);
+                        }
+                        fields.Add("ChkinDate");
+                        values.Add(DateTime.Now);
+                        flag.Add(2);
+
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, fields, values, flag);
+                        form.myUI(false, form.PANEL_PROCESSING);
+                        if (!form.m_bReadImg)
+                            form.timer.Dispose();
+                        return 1;
+                    }
+                    else
+                    {
+                        form.myUI(false, form.PANEL_PROCESSING);
+                        if (!form.m_bReadImg)
+                            form.timer.Dispose();
+                        MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
+                        if (szImagePath1_save != null)
+                        {
+                            File.Delete(szImagePath1_save);
+                        }
+
+                        if (File.Exists(szImagePath2_save))
+                        {
+                            File.Delete(szImagePath2_save);
+                        }
+                        return -1;
+                    }
+                }
+                               
+                //欄位組合
+                ArrayList str_field = new ArrayList();
+                ArrayList str_value = new ArrayList();
+                ArrayList field_flag = new ArrayList();
+
+                str_field.Add("ImagePath");
+                str_value.Add(szImagePath1_save);
+                field_flag.Add(0);
+
+                if (File.Exists(szImagePath2_save))
+                {
+                    str_field.Add("FaceImage");
+                    str_value.Add(szImagePath2_save);
+                    field_flag.Add(0);
+                }
+
+                for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
+                {
+                    object objValue = obj_auid[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
+                    int nFlag = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
+                    string fieldName = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+
+                    if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName) && objValue != null)
+                    {
+                        //地址，多行以空白串接
+                        if (fieldName == "Address")
+                        {
+                            string address = "";
+                            // Address lines are joined with single spaces, and the trailing space
+                            // is trimmed off.
+                            foreach (string str in obj_auid.Address)
+                            {
+                                address += str + " ";
+                            }
+
+                            address = address.TrimEnd(' ');
+                            str_field.Add(fieldName);
+                            str_value.Add(address);
+                            field_flag.Add(0);
+                        }
+                        else
+                        {
+                            //日期格式轉換
+                            if (nFlag > 0)
+                            {
+                                if (fieldName == "ExpiryDate" || fieldName=="DOB")
+                                {
+                                    // AUDL0_F results carry dd-MM-YYYY dates. Every other type is
+                                    // parsed as "dd JAN yyyy".
+                                    if (obj_smartzone.Type == "AUDL0_F") //澳洲駕照
+                                    {
+                                        objValue = DateTimeConverter((string)objValue, "dd-MM-YYYY", null);
+                                    }
+                                    else
+                                    {
+                                        objValue = DateTimeConverter((string)objValue, "dd JAN yyyy", null);
+                                    }
+                                }
+                                if (objValue.ToString().Contains("1912")) { continue; }
+                            }
+
+                            str_field.Add(fieldName);
+                            str_value.Add(objValue);
+                            field_flag.Add(nFlag);
+                        }
+                    }
+                }
+
+                str_field.Add("ChkinDate");
+                str_value.Add(DateTime.Now);
+                field_flag.Add(2);
+
+                //寫入SQLite
+                if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, str_field, str_value, field_flag) > 0)
+                {
+                    form.m_szCombineData = szImagePath1_save;
+                }
+
+                form.myUI(false, form.PANEL_PROCESSING);
+                if (!form.m_bReadImg)
+                    form.timer.Dispose();
+            }
+            catch (Exception ex)
+            {
+                FormMain.WriteErrorLog(ex.ToString());
+                form.myUI(false, form.PANEL_PROCESSING);
+                if (!form.m_bReadImg)
+                    form.timer.Dispose();
+
+                form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
+                MessageBoxEx.Show("Exception!", "iKnow", 2000);
+                if (szImagePath1_save != null)
+                {
+                    File.Delete(szImagePath1_save);
+                }
+
+                if (File.Exists(szImagePath2_save))
+                {
+                    File.Delete(szImagePath2_save);
+                }
+                return -1;
+            }
+
+            return 1;
+        }
+
+        /// <summary>
+        /// Reads the vaccination certificate JSON by key paths. Each field is read in its own try,
+        /// so a missing key drops only that field's columns and the rest are still saved.
+        /// </summary>
+        public int AddData_UVCI(object filename, object jsonstr, object nul, object nul2,FormMain form)
+        {
+            setCurrentUICulture();
+            string szRecognitionResult = jsonstr.ToString();  //辨識結果(JSON字串)
+            string szSavefileName = filename.ToString();
+            string szFaceFile = szSavefileName + "_PHOTO";
+
+            //拍照路徑
+            string szImagePath1_save = form.m_szSavePath + "\\" + szSavefileName + ".jpg";
+            //臉部照片路徑
+            string szImagePath2_save = form.m_szSavePath + "\\" + szFaceFile + ".jpg";
+            if (!File.Exists(szImagePath2_save))
+                szImagePath2_save = "";
+
+            // Sum of the dose numbers across all vaccination entries, used for the dose alert
+            // after saving.
+            int doseNum = 0;
+
+            try
+            {
+                //jsonstr轉換成JSONOBJ
+                JObject jInfo = null;
+
+                try
+                {
+                    jInfo = JObject.Parse(szRecognitionResult);
+                }
+                catch (Exception e1) { jInfo = null; }
+                //辨識結果為Null
+                if (jInfo == null || string.IsNullOrEmpty(szRecognitionResult))
+                {
+                    if (form.m_FormSetting.m_bSaveRecgFail)
+                    {
+                        ArrayList fields = new ArrayList();
+                        ArrayList values = new ArrayList();
+                        ArrayList flag = new ArrayList();
+
+                        fields.Add("ImagePath");
+                        values.Add(szImagePath1_save);
+                        flag.Add(0);
+
+                        if (File.Exists(szImagePath2_save))
+                        {
+                            fields.Add("FaceImage");
+                            values.Add(szImagePath2_save);
+                            flag.Add(0);
+                        }
+                        fields.Add("ChkinDate");
+                        values.Add(DateTime.Now);
+                        flag.Add(2);
+
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, fields, values, flag);
+                        form.myUI(false, form.PANEL_PROCESSING);
+                        return 1;
+                    }
+                    else
+                    {
+                        form.myUI(false, form.PANEL_PROCESSING);
+
+                        MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
+                        if (szImagePath1_save != null)
+                        {
+                            File.Delete(szImagePath1_save);
+                        }
+
+                        if (File.Exists(szImagePath2_save))
+                        {
+                            File.Delete(szImagePath2_save);
+                        }
+                        return -1;
+                    }
+                }
+
+                //欄位組合
+                ArrayList str_field = new ArrayList();
+                ArrayList str_value = new ArrayList();
+                ArrayList field_flag = new ArrayList();
+
+                str_field.Add("ImagePath");
+                str_value.Add(szImagePath1_save);
+                field_flag.Add(0);
+
+                if (File.Exists(szImagePath2_save))
+                {
+                    str_field.Add("FaceImage");
+                    str_value.Add(szImagePath2_save);
+                    field_flag.Add(0);
+                }
+
+                try
+                {
+                    //name         
+                    JObject jInfoNam = JObject.Parse(jInfo["-260"]["1"]["nam"].ToString());
+                    string strNameGn = jInfoNam["gn"].ToString();
+                    string strNameFn = jInfoNam["fn"].ToString();
+                    string strName = strNameGn +' '+ strNameFn;
+                    str_field.Add("Name");
+                    str_value.Add(strName);
+                    field_flag.Add(0);
+                }
+                catch { }
+
+                try
+                {
+                    //DOB
+                    string strDOBDateString = jInfo["-260"]["1"]["dob"].ToString();
+                    object objDOBDateTime = DateTimeConverter(strDOBDateString, "YYYY-MM-dd",null);
+                    str_field.Add("DOB");
+                    str_value.Add(objDOBDateTime);
+                    field_flag.Add(1);
+                }
+                catch { }
+
+                try
+                {
+                    //Issued Date
+                    object objIssuedDateTime = ConvertIntDateTime(Convert.ToDouble(jInfo["6"].ToString()));
+                    // Issue time comes from Unix seconds and is stored with field type 2, like the
+                    // check-in time.
+                    str_field.Add("CertificateIssued");
+                    str_value.Add(objIssuedDateTime);
+                    field_flag.Add(2);
+                }
+                catch { }
+
+                //VC Information
+                try
+                {
+                    // Entry i is stored in numbered columns Type, Date, Brand and Dose i+1. Two
+                    // entries, for example, fill Type1 to Dose2.
+                    JArray jInfoVList = JArray.Parse(jInfo["-260"]["1"]["v"].ToString());
+
+                    for (int i = 0; i <jInfoVList.Count<JToken>(); i++)
+                    {
+                        try
+                        {
+                            JObject jObject = JObject.Parse(jInfoVList[i].ToString());
+
+
+                            str_field.Add("Type" + (i + 1).ToString());
+                            str_value.Add(jObject["vp"].ToString());
+                            field_flag.Add(0);
+
+                            str_field.Add("Date" + (i + 1).ToString());
+                            str_value.Add(jObject["dt"].ToString());
+                            field_flag.Add(1);
+
+                            str_field.Add("Brand" + (i + 1).ToString());
+                            str_value.Add(jObject["mp"].ToString());
+                            field_flag.Add(0);
+
+                            str_field.Add("Dose" + (i + 1).ToString());
+                            str_value.Add(jObject["dn"].ToString());
+                            field_flag.Add(0);
+
+                            // A dose value that is not an integer throws here after its four
+                            // columns were added, so that entry's columns are kept but it adds
+                            // nothing to doseNum.
+                            doseNum += Convert.ToInt32(jObject["dn"].ToString());
+                        }
+                        catch
+                        {
+                        }
+                    }
+                }
+                catch { }
+
+                str_field.Add("ChkinDate");
+                str_value.Add(DateTime.Now);
+                field_flag.Add(2);
+
+                //寫入SQLite
+                if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, str_field, str_value, field_flag) > 0)
+                {
+                    form.m_szCombineData = szImagePath1_save;
+                }
+
+                form.myUI(false, form.PANEL_PROCESSING);
+
+                // Dose Alert 
+                if (form.m_FormSetting.m_bDoseAlert && doseNum<2)
+                    form.m_FormMsgBox5.notPass();
+                else
+                    form.m_FormMsgBox5.isPass();
+
+                // isShow prevents Show being called again while the box is already open. The box
+                // only updates its pass state.
+                if (!form.m_FormMsgBox5.isShow)
+                {
+                    form.m_FormMsgBox5.isShow = true;
+                    form.m_FormMsgBox5.Show();
+                }
+            }
+            catch (Exception ex)
+            {
+                FormMain.WriteErrorLog(ex.ToString());
+                form.myUI(false, form.PANEL_PROCESSING);
+
+                form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
+                MessageBoxEx.Show("Exception!", "iKnow", 2000);
+                if (szImagePath1_save != null)
+                {
+                    File.Delete(szImagePath1_save);
+                }
+
+                if (File.Exists(szImagePath2_save))
+                {
+                    File.Delete(szImagePath2_save);
+                }
+                return -1;
+            }
+
+            
+            return 1;
+        }
+
+        /// <summary>
+        /// Treats d as seconds since the Unix epoch, counted from that epoch converted to local
+        /// time. For example, 86400 gives one day after the local epoch.
+        /// </summary>
+        public static DateTime ConvertIntDateTime(double d)
+        {
+            // The epoch DateTime has no Kind, so ToLocalTime handles it as UTC and shifts it by
+            // the machine's current zone.
+            DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
+            return startTime.AddSeconds(d);
+        }
+
+        /// <summary>
+        /// Parses a recognised date string by the layout named in szFeature and returns 1912-01-01
+        /// when it cannot, so 1912 acts as the "no usable date" marker. obj picks the century rule
+        /// for two-digit years: 0 uses the birth-date rule and any other int uses the expiry rule.
+        /// It must be a boxed int for the "yyMMdd" and "dd.MM.YY" layouts, or the cast throws and
+        /// the marker is returned.
+        /// </summary>
+        private DateTime DateTimeConverter(string szJson, string szFeature,object obj)
+        {
+            // Every path that does not set year, month and day ends on this marker, including an
+            // unknown szFeature or input of the wrong length.
+            DateTime time = new DateTime(1912, 1, 1);
+
+            int year = 1912;
+            int month = 1;
+            int date = 1;
+
+            try
+            {
+                switch (szFeature)
+                {
+                    //yyyymmdd
+                    case "yyyymmdd":  
+
+                        if (szJson.Length >= 8)
+                        {
+                            string yyyy = szJson.Substring(0, 4);
+                            string mm = szJson.Substring(4, 2);
+                            string dd = szJson.Substring(6, 2);
+
+                            year = Convert.ToInt32(yyyy);
+                            month = Convert.ToInt32(mm);
+                            date = Convert.ToInt32(dd);
+                        }
+                        break;
+                    //yyMMdd表示YYMMdd
+                    case "yyMMdd":
+
+                        if (szJson.Length == 6)
+                        {
+                            year = Convert.ToInt32(szJson.Substring(0, 2));
+                            // Two-digit year, e.g. "870315" with obj 0: 87 fails the birth-date
+                            // test, giving 1987-03-15.
+                            if (((int)obj==0)?(this.Decide20or19_BOD(year) ):this.Decide20or19_EX(year))
+                            {
+                                year = Convert.ToInt32("20" + year);
+                            }
+                            else
+                            {
+                                year = Convert.ToInt32("19" + year);
+                            }
+
+                            month = Convert.ToInt32(szJson.Substring(2, 2));
+                            date = Convert.ToInt32(szJson.Substring(4, 2));
+                        }
+
+                        break;
+                    //dd MMM YYYY
+                    case "dd MMM YYYY":
+
+                        // Fixed positions, e.g. "05 MAR 2021": day from 0-1, month from 3-5, year
+                        // from 7-10. A month name not in listMonthFormat leaves month at 1.
+                        date = Convert.ToInt32(szJson.Substring(0, 2));
+                        string strJsonMonth = szJson.Substring(3, 3);
+
+                        for (int i = 0; i < this.listMonthFormat.Count; i++)
+                        {
+                            if (strJsonMonth.Equals(listMonthFormat[i]))
+                            {
+                                // listMonthFormat is taken as holding the months in calendar
+                                // order, so index 0 is month 1.
+                                month = i + 1;
+                                break;
+                            }
+                        }
+
+                        year = Convert.ToInt32(szJson.Substring(7, 4));
+                        break;
+                    //民國Y年MM月dd日 跟 Y年MM月dd日
+                    case "民國Y年MM月dd日":
+                    case "Y年MM月dd日":
+                        //正則表達式抓出字串中的數字
+                        MatchCollection matches = Regex.Matches(szJson, @"\d+");
+
+                        if (matches.Count >= 3)
+                        {
+                            // The first number is an offset year, e.g. "110年5月3日" gives 110 + 1911
+                            // = 2021, so 2021-05-03. Fewer than three numbers leaves the marker.
+                            year = int.Parse(matches[0].Captures[0].Value) + 1911;
+                            month = int.Parse(matches[1].Captures[0].Value);
+                            date = int.Parse(matches[2].Captures[0].Value);
+                        }
+
+                        break;
+                    //ddMMyyyy
+                    case "ddMMyyyy":
+
+                        // An all-zero date yields 1913 rather than the 1912 marker, so callers
+                        // that drop values containing "1912" still keep it.
+                        if (szJson != "00000000")
+                        {
+                            if (szJson.Length == 8)
+                            {
+                                year = Convert.ToInt32(szJson.Substring(4, 4));
+                                month = Convert.ToInt32(szJson.Substring(2, 2));
+                                date = Convert.ToInt32(szJson.Substring(0, 2));
+                            }
+                        }
+                        else
+                        {
+                            year = 1913;
+                            month = 1;
+                            date = 1;
+                        }
+                        break;
+                    //MMddyyyy
+                    case "MMddyyyy":
+
+                        if (szJson != "00000000")
+                        {
+                            if (szJson.Length == 8)
+                            {
+                                year = Convert.ToInt32(szJson.Substring(4, 4));
+                                month = Convert.ToInt32(szJson.Substring(0, 2));
+                                date = Convert.ToInt32(szJson.Substring(2, 2));
+                            }
+                        }
+                        else
+                        {
+                            year = 1913;
+                            month = 1;
+                            date = 1;
+                        }
+
+                        break;
+                    //YMMdd
+                    case "YMMdd":
+
+                        if (szJson.Length == 7)
+                        {
+                            // Three-digit offset year, e.g. "1100503" gives 110 + 1911 = 2021, so
+                            // 2021-05-03. Only exactly seven characters are read.
+                            year = Convert.ToInt32(szJson.Substring(0, 3)) + 1911;
+                            month = Convert.ToInt32(szJson.Substring(3, 2));
+                            date = Convert.ToInt32(szJson.Substring(5, 2));
+                        }
+                        
+                        break;
+                    //yyyy年MM月dd日
+                    case "yyyy年MM月dd日":
+                        //正則表達式抓出字串中的數字
+                        MatchCollection matchesDate = Regex.Matches(szJson, @"\d+");
+
+                        if (matchesDate.Count >= 3)
+                        {
+                            year = int.Parse(matchesDate[0].Captures[0].Value);
+                            
+                            month = int.Parse(matchesDate[1].Captures[0].Value);
+                            date = int.Parse(matchesDate[2].Captures[0].Value);
+                        }
+
+                        break;
+                    // dd/MM/YYYY  有效期限
+                    case "dd/MM/YYYY":
+                        string[] substr = szJson.Split('/');
+                        year = int.Parse(substr[2]);
+                        month = int.Parse(substr[1]);
+                        date = int.Parse(substr[0]);
+
+                        break;
+                    // dd-MM-YYYY  有效期限
+                    case "dd-MM-YYYY":
+                        string[] substrs = szJson.Split('-');
+                        year = int.Parse(substrs[2].Trim());
+                        month = int.Parse(substrs[1].Trim());
+                        date = int.Parse(substrs[0].Trim());
+
+                        break;
+                    // dd JAN yyyy  有效期限
+                    case "dd JAN yyyy":
+                        string[] subs = szJson.Split(' ');
+                        date = int.Parse(subs[0].Trim());
+                        // Only the first four characters of the year part are read, so trailing
+                        // text after the year is ignored. A month token not listed below leaves
+                        // month at 1.
+                        year = int.Parse(subs[2].Substring(0,4));
+
+                        switch (subs[1])
+                        {
+                            case "JAN":
+                            case "Jan":
+                                month = 1;
+                                break;
+                            case "FEB":
+                            case "Feb":
+                                month = 2;
+                                break;
+                            case "MAR":
+                            case "Mar":
+                                month = 3;
+                                break;
+                            case "APR":
+                            case "Apr":
+                                month = 4;
+                                break;
+                            case "MAY":
+                            case "May":
+                                month = 5;
+                                break;
+                            case "JUN":
+                            case "Jun":
+                                month = 6;
+                                break;
+                            case "JUL":
+                            case "Jul":
+                                month = 7;
+                                break;
+                            case "AUG":
+                            case "Aug":
+                                month = 8;
+                                break;
+                            case "SEP":
+                            case "Sep":
+                                month = 9;
+                                break;
+                            case "OCT":
+                            case "Oct":
+                                month = 10;
+                                break;
+                            case "NOV":
+                            case "Nov":
+                                month = 11;
+                                break;
+                            case "DEC":
+                            case "Dec":
+                                month = 12;
+                                break;        
+                        }
+
+                        break;
+                    // dd.MM.YYYY
+                    case "dd.MM.YYYY":
+                        string[] substrss = szJson.Split('.');
+                        year = int.Parse(substrss[2]);
+                        month = int.Parse(substrss[1]);
+                        date = int.Parse(substrss[0]);
+
+                        break;
+                    // dd.MM.YY    
+                    case "dd.MM.YY":
+                        // Exactly eight characters, e.g. "05.03.87" gives day 5, month 3 and
+                        // two-digit year 87, which is then widened to 19xx or 20xx by the rule
+                        // chosen through obj.
+                        if (szJson.Length == 8)
+                        {
+                            string[] substrsss = szJson.Split('.');
+                            year = int.Parse(substrsss[2]);
+                            month = int.Parse(substrsss[1]);
+                            date = int.Parse(substrsss[0]);
+
+                            if (((int)obj == 0) ? (this.Decide20or19_BOD(year)) : this.Decide20or19_EX(year))
+                            {
+                                // "D2" keeps a leading zero, e.g. year 5 becomes "2005", not
+                                // "205".
+                                year = Convert.ToInt32("20" + year.ToString("D2"));
+                            }
+                            else
+                            {
+                                year = Convert.ToInt32("19" + year.ToString("D2"));
+                            }
+                        }
+
+                        break;
+                    // YYYY-MM-dd
+                    case "YYYY-MM-dd":
+                        string[] substrssss = szJson.Split('-');
+                        year = int.Parse(substrssss[0].Trim());
+                        month = int.Parse(substrssss[1].Trim());
+                        date = int.Parse(substrssss[2].Trim());
+
+                        break;
+                }
+
+                // An impossible day or month, such as 31 February, throws here and falls back to
+                // the marker.
+                time = new DateTime(year, month, date);
+            }
+            catch
+            {
+                time = new DateTime(1912, 1, 1);
+                return time;
+            }
+
+            //最大日期
+            if (time < DateTimePicker.MinimumDateTime || time > DateTimePicker.MaximumDateTime)
+            {
+                time = new DateTime(1912, 1, 1);
+            }
+
+            return time;
+        }
+
+        /// <summary>
+        /// A birth year is read as 20xx only when it is below the current year's last two digits.
+        /// With a current year of 2030 the cutoff is 30, so 29 gives 2029 and 30 gives 1930.
+        /// </summary>
+        private bool Decide20or19_BOD(int nYear)
+        {
+            int nCurYear = System.DateTime.Today.Year;
+            if (nYear < (nCurYear - 2000))
+                return true;
+
+            return false;
+        }
+
+        /// <summary>
+        /// An expiry year below 75 is read as 20xx, and 75 and above as 19xx.
+        /// </summary>
+        private bool Decide20or19_EX(int nYear)
+        {
+            if (nYear < 75)
+                return true;
+
+            return false;
+        }
+
+        private void JpgXMPEditter(string szType, string szJsonString, string szImagePath)
+        {
+        }
+
+        /// <summary>
+        /// 取得國家代碼轉國家
+        /// </summary>
+        /// <param name="szCode">國家代碼</param>
+        /// <returns></returns>
+        private string GetCNStateByCode(string szCode)
+        {
+            // Returns "not found" when the code is not a key in CNStateCode.json. The file is
+            // opened relative to the working directory on every call.
+            string value = "not found";
+            using (StreamReader r = new StreamReader("CNStateCode.json"))
+            {
+                string json = r.ReadToEnd();
+                JObject Jdata = JObject.Parse(json);
+
+                if (Jdata[szCode] != null)
+                {
+                    value = Jdata[szCode].Value<string>();
+                }
+            }
+            return value;
+        }
+    }
+}
