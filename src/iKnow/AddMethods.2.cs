@@ -8,10 +8,6 @@ using System.IO.Ports;
 using System.Linq;
 using System.Windows.Forms;
 
-using communication;
-using _1res;
-using _3component;
-using CoreSystem.Recognizer;
 using Newtonsoft.Json;
 using sdk_app;
 

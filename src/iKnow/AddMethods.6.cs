@@ -1,5 +1,4 @@
 using ProgressControls;
-using DBConnection;
 using System;
 using System.Collections;
 using System.Windows.Forms;
@@ -9,7 +8,6 @@ using System.IO;
 using Newtonsoft.Json;
 using System.Drawing.Imaging;
 using Newtonsoft.Json.Linq;
-using AForge.Imaging.Filters;
 using NPOI.HSSF.Util;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.Format;

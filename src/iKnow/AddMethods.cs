@@ -579,7 +579,7 @@ namespace iKnow
                 Bitmap imgPhotoA = new Bitmap(Imgpath);
                 Bitmap imgPhotoB = new Bitmap(ImgpathBK);
                 Bitmap imgPhotoC = null;
-                IL_MergeImage(imgPhotoA, imgPhotoB, 0, ref imgPhotoC);   //合併正反面，IL_MergeImage(圖1, 圖2, 合併模式, 輸出圖)
+                FormMain.IL_MergeImage(imgPhotoA, imgPhotoB, 0, ref imgPhotoC);   //合併正反面，IL_MergeImage(圖1, 圖2, 合併模式, 輸出圖)
                 imgPhotoC.Save(form.m_szSavePath + "\\" + FileName + "0.jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
                 // The sources are disposed before deletion, because a Bitmap keeps its file locked
                 // while open.

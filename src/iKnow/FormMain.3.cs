@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Setting;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
@@ -8,11 +7,9 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Text;
-using Ini;
 using System.Runtime.InteropServices;
 using System.Security.Principal;
 using Microsoft.Win32;
-using AForge.Imaging;
 using System.Resources;
 using iKnow.Properties;
 

@@ -8,7 +8,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.Linq;
-using AForge.Imaging;
 using Ionic.Zip;
 using System.Data;
 using Microsoft.Win32;

@@ -109,7 +109,7 @@ namespace iKnow
         /// 1000x600 front and a 1200x650 rear give 1200x1250, with 200 black pixels ending each
         /// front row. Returns -1 without touching TarImage on a bad size, and 0 on success.
         /// </summary>
-        private static int IL_MergeImage(Bitmap ImageFront, Bitmap ImageRear, int MergeType, ref Bitmap TarImage)
+        internal static int IL_MergeImage(Bitmap ImageFront, Bitmap ImageRear, int MergeType, ref Bitmap TarImage)
         {
             byte[] frontBuffer = null;
             int frontStride = FormMain.IL_GetBuffer(ImageFront, ref frontBuffer);

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using AForge.Imaging;
-using AForge.Imaging.Filters;
 using ProgressControls;
 using System.Threading;
 using System.Security.Principal;

@@ -1,4 +1,3 @@
-using AForge.Imaging.Filters;
 using Ionic.Zip;
 using Newtonsoft.Json.Linq;
 using ProgressControls;
@@ -18,7 +17,6 @@ using System.Windows.Forms;
 
 using System.Text;
 using System.Data.SQLite;
-using iKnowDevice;
 
 namespace iKnow
 {
@@ -741,7 +739,7 @@ namespace iKnow
                             }
                             else
                             {
-                                frmTest.thrAddData = new ThreadAddData(frmTest, frmTest.stImageAttr1, pImageDefParam1Out);
+                                frmTest.thrAddData = new ThreadAddData(frmTest, frmTest.stImageAttr1, pImageDefParam1Out, null, null);
                             }
                             frmTest.thrAddMethod = new Thread(new ThreadStart(frmTest.thrAddData.ThreadAdd));
                             frmTest.thrAddMethod.Start();

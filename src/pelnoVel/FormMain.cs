@@ -18,17 +18,14 @@ using NPOI.HSSF.Util;
 using NPOI.XSSF.Model;
 using System.Drawing.Imaging;
 
-using AForge.Imaging;
-using AForge.Imaging.Filters;
 
-using pelnoVel.Setting;
 using Ionic.Zlib;
 using ProgressControls;
 
 using BorderStyle = NPOI.SS.UserModel.BorderStyle;
 using HorizontalAlignment = NPOI.SS.UserModel.HorizontalAlignment;
 
-namespace pelnoVel
+namespace iKnow
 {
     public partial class FormMain : Form
     {

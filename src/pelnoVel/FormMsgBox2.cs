@@ -1,4 +1,4 @@
-namespace pelnoVel
+namespace iKnow
 {
     using System;
     using System.ComponentModel;
@@ -72,7 +72,7 @@ namespace pelnoVel
 
         private void BTN_TITLEBAR_CLOSE_MouseLeave(object sender, EventArgs e)
         {
-            BTN_TITLEBAR_CLOSE.BackgroundImage = global::pelnoVel.Properties.Resources.ic_close_48x48_normal;
+            BTN_TITLEBAR_CLOSE.BackgroundImage = global::iKnow.Properties.Resources.ic_close_48x48_normal;
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace pelnoVel
         /// </summary>
         private void BTN_TITLEBAR_CLOSE_MouseMove(object sender, MouseEventArgs e)
         {
-            BTN_TITLEBAR_CLOSE.BackgroundImage = global::pelnoVel.Properties.Resources.ic_close_48x48_pressed;
+            BTN_TITLEBAR_CLOSE.BackgroundImage = global::iKnow.Properties.Resources.ic_close_48x48_pressed;
         }
 
         protected override void Dispose(bool disposing)
@@ -111,7 +111,7 @@ namespace pelnoVel
             panel1.SuspendLayout();
             base.SuspendLayout();
             PANEL_TitleBar.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            PANEL_TitleBar.BackgroundImage = global::pelnoVel.Properties.Resources.main_title_bar_4096x112;
+            PANEL_TitleBar.BackgroundImage = global::iKnow.Properties.Resources.main_title_bar_4096x112;
             PANEL_TitleBar.BackgroundImageLayout = ImageLayout.Stretch;
             PANEL_TitleBar.Controls.Add(pictureBox2);
             PANEL_TitleBar.Controls.Add(pictureBox1);
@@ -121,7 +121,7 @@ namespace pelnoVel
             PANEL_TitleBar.Size = new Size(0x216, 0x2e);
             PANEL_TitleBar.TabIndex = 0x2a;
             pictureBox2.BackColor = Color.Transparent;
-            pictureBox2.BackgroundImage = global::pelnoVel.Properties.Resources.pelnovel_140x96;
+            pictureBox2.BackgroundImage = global::iKnow.Properties.Resources.pelnovel_140x96;
             pictureBox2.BackgroundImageLayout = ImageLayout.Zoom;
             pictureBox2.Location = new Point(50, 1);
             pictureBox2.Name = "pictureBox2";
@@ -129,7 +129,7 @@ namespace pelnoVel
             pictureBox2.TabIndex = 6;
             pictureBox2.TabStop = false;
             pictureBox1.BackColor = Color.Transparent;
-            pictureBox1.BackgroundImage = global::pelnoVel.Properties.Resources.pelnoVelAppIcon_512x512;
+            pictureBox1.BackgroundImage = global::iKnow.Properties.Resources.pelnoVelAppIcon_512x512;
             pictureBox1.BackgroundImageLayout = ImageLayout.Zoom;
             pictureBox1.Location = new Point(12, 5);
             pictureBox1.Name = "pictureBox1";
@@ -137,7 +137,7 @@ namespace pelnoVel
             pictureBox1.TabIndex = 5;
             pictureBox1.TabStop = false;
             BTN_TITLEBAR_CLOSE.Anchor = AnchorStyles.Right;
-            BTN_TITLEBAR_CLOSE.BackgroundImage = global::pelnoVel.Properties.Resources.ic_close_48x48_normal;
+            BTN_TITLEBAR_CLOSE.BackgroundImage = global::iKnow.Properties.Resources.ic_close_48x48_normal;
             BTN_TITLEBAR_CLOSE.BackgroundImageLayout = ImageLayout.Zoom;
             BTN_TITLEBAR_CLOSE.FlatStyle = FlatStyle.Flat;
             BTN_TITLEBAR_CLOSE.ForeColor = SystemColors.Window;
@@ -150,7 +150,7 @@ namespace pelnoVel
             BTN_TITLEBAR_CLOSE.Click += new EventHandler(BTN_TITLEBAR_CLOSE_Click);
             BTN_TITLEBAR_CLOSE.MouseLeave += new EventHandler(BTN_TITLEBAR_CLOSE_MouseLeave);
             BTN_TITLEBAR_CLOSE.MouseMove += new MouseEventHandler(BTN_TITLEBAR_CLOSE_MouseMove);
-            BTN_OK.BackgroundImage = global::pelnoVel.Properties.Resources.btn_1_384x96_normal;
+            BTN_OK.BackgroundImage = global::iKnow.Properties.Resources.btn_1_384x96_normal;
             BTN_OK.BackgroundImageLayout = ImageLayout.Zoom;
             BTN_OK.FlatStyle = FlatStyle.Flat;
             BTN_OK.Font = new Font("Microsoft JhengHei", 12f);
@@ -179,7 +179,7 @@ namespace pelnoVel
             textBox1.TabIndex = 0x2d;
             textBox1.KeyDown += new KeyEventHandler(textBox1_KeyDown);
             textBox1.MouseDown += new MouseEventHandler(textBox1_MouseDown);
-            BTN_Cancel.BackgroundImage = global::pelnoVel.Properties.Resources.btn_1_384x96_normal;
+            BTN_Cancel.BackgroundImage = global::iKnow.Properties.Resources.btn_1_384x96_normal;
             BTN_Cancel.BackgroundImageLayout = ImageLayout.Zoom;
             BTN_Cancel.FlatStyle = FlatStyle.Flat;
             BTN_Cancel.Font = new Font("Microsoft JhengHei", 12f);

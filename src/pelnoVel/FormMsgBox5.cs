@@ -1,4 +1,4 @@
-namespace pelnoVel
+namespace iKnow
 {
     using System;
     using System.ComponentModel;
@@ -88,7 +88,7 @@ namespace pelnoVel
             panel1.Size = new Size(666, 219);
             panel1.TabIndex = 48;
             BTN_TITLEBAR_CLOSE.Anchor = AnchorStyles.Right;
-            BTN_TITLEBAR_CLOSE.BackgroundImage = global::pelnoVel.Properties.Resources.ic_close_48x48_normal;
+            BTN_TITLEBAR_CLOSE.BackgroundImage = global::iKnow.Properties.Resources.ic_close_48x48_normal;
             BTN_TITLEBAR_CLOSE.BackgroundImageLayout = ImageLayout.Zoom;
             BTN_TITLEBAR_CLOSE.FlatStyle = FlatStyle.Flat;
             BTN_TITLEBAR_CLOSE.ForeColor = SystemColors.Window;

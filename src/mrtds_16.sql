@@ -1,0 +1,12 @@
+-- Empty main database: one table per document type (columns = its DBNames in UIandDevice_16.json),
+-- and the bank lookup table read by DBConnecter.GetBankAndBranchName.
+-- DATE / DATETIME columns make System.Data.SQLite hand back DateTime values.
+CREATE TABLE PASSPORT (ImagePath TEXT, FaceImage TEXT, DocumentNo TEXT, FamilyName TEXT, GivenName TEXT, FullName TEXT, FamilyNameNative TEXT, GivenNameNative TEXT, Nationality TEXT, Birthday DATE, Sex TEXT, IssuingCountry TEXT, IssueDate DATE, ExpiryDate DATE, ChkinDate DATETIME);
+CREATE TABLE TWNHID (ImagePath TEXT, FaceImage TEXT, ID TEXT, Name TEXT, Birthday DATE, CardNo TEXT, ChkinDate DATETIME);
+CREATE TABLE IDID (ImagePath TEXT, FaceImage TEXT, NIK TEXT, Name TEXT, BirthPlace TEXT, Birthday DATE, Gender TEXT, Address TEXT, ExpiryDate DATE, ChkinDate DATETIME);
+CREATE TABLE KWID (ImagePath TEXT, ID TEXT, Name TEXT, ChkinDate DATETIME);
+CREATE TABLE CNIDF (ImagePath TEXT, Authority TEXT, IssueDate DATE, ExpireDate DATE, ChkinDate DATETIME);
+CREATE TABLE CNID (ImagePath TEXT, FaceImage TEXT, Name TEXT, Sex TEXT, Nation TEXT, Birthday DATE, Address TEXT, ID TEXT, ChkinDate DATETIME);
+CREATE TABLE CHK (ImagePath TEXT, Number TEXT, Transit TEXT, BankName TEXT, BranchName TEXT, TWNCHName TEXT, Account TEXT, Amount TEXT, OriginalCurrency TEXT, DueDate DATE, NoteData TEXT, ChkinDate DATETIME);
+CREATE TABLE RECEIPT (ImagePath TEXT, No TEXT, IssueDate DATE, TaxExcluded TEXT, TaxIncluded TEXT, ChkinDate DATETIME);
+CREATE TABLE Bank (BankCode TEXT, BranchCode TEXT, BankName TEXT, BranchName TEXT);
