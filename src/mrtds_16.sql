@@ -10,3 +10,10 @@ CREATE TABLE CNID (ImagePath TEXT, FaceImage TEXT, Name TEXT, Sex TEXT, Nation T
 CREATE TABLE CHK (ImagePath TEXT, Number TEXT, Transit TEXT, BankName TEXT, BranchName TEXT, TWNCHName TEXT, Account TEXT, Amount TEXT, OriginalCurrency TEXT, DueDate DATE, NoteData TEXT, ChkinDate DATETIME);
 CREATE TABLE RECEIPT (ImagePath TEXT, No TEXT, IssueDate DATE, TaxExcluded TEXT, TaxIncluded TEXT, ChkinDate DATETIME);
 CREATE TABLE Bank (BankCode TEXT, BranchCode TEXT, BankName TEXT, BranchName TEXT);
+-- A cheque's bank and branch names are looked up from its transit number (digits 3-5 the bank, 6-9 the branch).
+CREATE TRIGGER CHK_BankName AFTER INSERT ON CHK WHEN length(NEW.Transit) = 9
+BEGIN
+    UPDATE CHK SET BankName = (SELECT BankName FROM Bank WHERE BankCode = substr(NEW.Transit, 3, 3) LIMIT 1),
+        BranchName = (SELECT BranchName FROM Bank WHERE BankCode = substr(NEW.Transit, 3, 3) AND BranchCode = substr(NEW.Transit, 6, 4) LIMIT 1)
+    WHERE rowid = NEW.rowid;
+END;

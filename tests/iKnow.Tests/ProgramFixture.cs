@@ -1,4 +1,7 @@
 using System;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -78,6 +81,77 @@ namespace iKnow.Tests
         public T Ui<T>(Func<T> func)
         {
             return (T)Form.Invoke(func);
+        }
+
+        /// <summary>
+        /// Puts a sheet into the virtual scanner: its image(s), made here, and the recognition
+        /// texts given (null leaves a text out). The sheet is moved in whole, as the scanner wants.
+        /// </summary>
+        public void PutSheet(string frontMrz, string frontViz, string backMrz = null, string backViz = null, bool back = false, bool photo = false)
+        {
+            string name = Guid.NewGuid().ToString("N");
+            string stage = Path.Combine(Path.GetTempPath(), "iknow-stage-" + name);
+            Directory.CreateDirectory(stage);
+            SaveImage(Path.Combine(stage, "front.jpg"), Color.LightBlue, 600, 380);
+            if (back || backMrz != null || backViz != null)
+                SaveImage(Path.Combine(stage, "back.jpg"), Color.LightGreen, 600, 380);
+            if (photo)
+                SaveImage(Path.Combine(stage, "front.photo.jpg"), Color.Pink, 120, 160);
+            string[] texts = { frontMrz, frontViz, backMrz, backViz };
+            string[] files = { "front.mrz", "front.viz", "back.mrz", "back.viz" };
+            for (int i = 0; i < texts.Length; i++)
+            {
+                if (texts[i] != null)
+                    File.WriteAllText(Path.Combine(stage, files[i]), texts[i]);
+            }
+            Directory.Move(stage, Path.Combine(ScannerDir, name));
+        }
+
+        public static void SaveImage(string path, Color color, int width, int height)
+        {
+            using (Bitmap image = new Bitmap(width, height))
+            {
+                using (Graphics g = Graphics.FromImage(image))
+                    g.Clear(color);
+                image.Save(path, ImageFormat.Jpeg);
+            }
+        }
+
+        /// <summary>Shows the tab of a document type, as a click on it would.</summary>
+        public void SelectType(string type)
+        {
+            int index = Form.m_ListID.FindIndex(id => id.szType == type);
+            Ui(() => Form.TAB_CTRL.SelectedIndex = index);
+        }
+
+        public int RowCount(string type)
+        {
+            return Form.m_DBConnecter.GetDataNum(type);
+        }
+
+        /// <summary>
+        /// Puts a sheet in, waits until the type's table has one row more and the program has shown
+        /// it, and returns that last row as the grid holds it.
+        /// </summary>
+        public DataRow Scan(string type, Action putSheet)
+        {
+            int before = RowCount(type);
+            putSheet();
+            WaitFor(() => RowCount(type) > before ? "" : null);
+            return WaitFor(() => Ui(() =>
+            {
+                var id = Form.m_ListID[Form.m_nType];
+                var row = id.UIControl.panelLeft.DataGV.CurrentRow;
+                if (id.szType != type || row == null || row.Index != id.UIControl.panelLeft.DataGV.Rows.Count - 1 || Form.PANEL_PROCESSING.Visible)
+                    return null;
+                return ((DataRowView)row.DataBoundItem).Row;
+            }));
+        }
+
+        /// <summary>The text the right-hand panel shows for a field of the current type.</summary>
+        public string FieldText(string dbName)
+        {
+            return Ui(() => Form.m_ListID[Form.m_nType].UIControl.panelRight.listItemCtrl.Find(c => c.DBName == dbName).Textbox.Text);
         }
 
         /// <summary>A private field or control of the main window.</summary>
