@@ -576,11 +576,13 @@ namespace iKnow
             if (!string.IsNullOrEmpty(FileNameBK))  //若有背面
             {
                 String ImgpathBK = form.m_szSavePath + "\\" + FileNameBK + ".jpg";
-                Bitmap imgPhotoA = new Bitmap(Imgpath);
-                Bitmap imgPhotoB = new Bitmap(ImgpathBK);
+                // GDI+ opens files by their native path, so the paths' backslashes are turned into
+                // slashes for it; elsewhere the runtime maps them.
+                Bitmap imgPhotoA = new Bitmap(Imgpath.Replace('\\', '/'));
+                Bitmap imgPhotoB = new Bitmap(ImgpathBK.Replace('\\', '/'));
                 Bitmap imgPhotoC = null;
                 FormMain.IL_MergeImage(imgPhotoA, imgPhotoB, 0, ref imgPhotoC);   //合併正反面，IL_MergeImage(圖1, 圖2, 合併模式, 輸出圖)
-                imgPhotoC.Save(form.m_szSavePath + "\\" + FileName + "0.jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+                imgPhotoC.Save((form.m_szSavePath + "\\" + FileName + "0.jpg").Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
                 // The sources are disposed before deletion, because a Bitmap keeps its file locked
                 // while open.
                 imgPhotoA.Dispose();

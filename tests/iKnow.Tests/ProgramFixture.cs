@@ -115,6 +115,12 @@ namespace iKnow.Tests
                     g.Clear(color);
                 image.Save(path, ImageFormat.Jpeg);
             }
+            // A scanner's JPEG carries its resolution; Mono writes none, so the JFIF header gets 300 dpi.
+            byte[] jpeg = File.ReadAllBytes(path);
+            jpeg[13] = 1;
+            jpeg[14] = jpeg[16] = 1;
+            jpeg[15] = jpeg[17] = 44;
+            File.WriteAllBytes(path, jpeg);
         }
 
         /// <summary>Shows the tab of a document type, as a click on it would.</summary>
