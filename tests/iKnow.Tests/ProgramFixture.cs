@@ -173,6 +173,20 @@ namespace iKnow.Tests
             Ui(() => method.Invoke(Form, new object[] { null, EventArgs.Empty }));
         }
 
+        /// <summary>Starts a handler that opens a modal dialog, without waiting for it.</summary>
+        public void ClickAsync(string handler)
+        {
+            MethodInfo method = typeof(FormMain).GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            Form.BeginInvoke(new Action(() => method.Invoke(Form, new object[] { null, EventArgs.Empty })));
+        }
+
+        /// <summary>Types on the keyboard into whatever window has the focus (xdotool), e.g. "type x" or "key Return".</summary>
+        public static void Keyboard(string xdotoolArguments)
+        {
+            Thread.Sleep(1500);
+            System.Diagnostics.Process.Start("xdotool", xdotoolArguments).WaitForExit();
+        }
+
         /// <summary>Waits for an open window other than the main one whose text contains text, and returns it.</summary>
         public Form WaitForDialog(Func<Form, bool> match, int timeoutMs = 30000)
         {

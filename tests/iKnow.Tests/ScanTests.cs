@@ -154,5 +154,27 @@ namespace iKnow.Tests
                 p.Form.m_FormSetting.m_bSaveRecgFail = false;
             }
         }
+
+        [Fact]
+        public void InsertPictureReadsAChosenImageThroughTheScanner()
+        {
+            p.SelectType("TWNHID");
+            string dir = Path.Combine(Path.GetTempPath(), "iknow-insert");
+            Directory.CreateDirectory(dir);
+            string image = Path.Combine(dir, "card.jpg");
+            ProgramFixture.SaveImage(image, Color.Wheat, 500, 320);
+            File.WriteAllText(Path.Combine(dir, "card.viz"), "{\"Type\":\"TWHID\",\"ID\":\"B222333444\",\"Name\":\"LIN\"}");
+
+            DataRow row = p.Scan("TWNHID", () =>
+            {
+                p.ClickAsync("BTN_INSERTPICTURE_Click");
+                ProgramFixture.Keyboard("type --delay 20 " + image);
+                ProgramFixture.Keyboard("key Return");
+                ProgramFixture.Keyboard("key Return");
+            });
+
+            Assert.Equal("B222333444", row["ID"]);
+            Assert.True(File.Exists(row["ImagePath"].ToString()));
+        }
     }
 }
