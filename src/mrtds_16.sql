@@ -2,7 +2,7 @@
 -- and the bank lookup table read by DBConnecter.GetBankAndBranchName.
 -- DATE / DATETIME columns make System.Data.SQLite hand back DateTime values.
 CREATE TABLE PASSPORT (ImagePath TEXT, FaceImage TEXT, DocumentNo TEXT, FamilyName TEXT, GivenName TEXT, FullName TEXT, FamilyNameNative TEXT, GivenNameNative TEXT, Nationality TEXT, Birthday DATE, Sex TEXT, IssuingCountry TEXT, IssueDate DATE, ExpiryDate DATE, ChkinDate DATETIME);
-CREATE TABLE TWNHID (ImagePath TEXT, FaceImage TEXT, ID TEXT, Name TEXT, Birthday DATE, CardNo TEXT, ChkinDate DATETIME);
+CREATE TABLE TWNHID (ImagePath TEXT, FaceImage TEXT, ID TEXT, Name TEXT, Birthday DATE, CardNo TEXT, ToBorrow TEXT, ToReturn TEXT, RegisteredStaff TEXT, ChkinDate DATETIME);
 CREATE TABLE IDID (ImagePath TEXT, FaceImage TEXT, NIK TEXT, Name TEXT, BirthPlace TEXT, Birthday DATE, Gender TEXT, Address TEXT, ExpiryDate DATE, ChkinDate DATETIME);
 CREATE TABLE KWID (ImagePath TEXT, ID TEXT, Name TEXT, ChkinDate DATETIME);
 CREATE TABLE CNIDF (ImagePath TEXT, Authority TEXT, IssueDate DATE, ExpireDate DATE, ChkinDate DATETIME);

@@ -43,10 +43,19 @@ namespace System.Management
             List<ManagementObject> found = new List<ManagementObject>();
             foreach (Process process in Process.GetProcesses())
             {
+                string processName;
+                try
+                {
+                    processName = process.ProcessName;
+                }
+                catch (InvalidOperationException)
+                {
+                    continue;   // it ended while the list was read
+                }
                 foreach (string name in names)
                 {
-                    if (string.Equals(process.ProcessName, name, StringComparison.OrdinalIgnoreCase)
-                        || string.Equals(process.ProcessName + ".exe", name, StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(processName, name, StringComparison.OrdinalIgnoreCase)
+                        || string.Equals(processName + ".exe", name, StringComparison.OrdinalIgnoreCase))
                     {
                         found.Add(new ManagementObject(name));
                         break;

@@ -415,10 +415,11 @@ namespace iKnow
         }
         private void RemoveClickEvent(Button b)
         {
-            // Reads the base Control's private static "EventClick" key by reflection, because
-            // Button offers no public way to list or clear its Click handlers. If that private
-            // field were absent, GetField would return null and GetValue would throw.
-            Object _EventClick = typeof(Control).GetField("EventClick", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(b);
+            // Reads the base Control's private static Click key by reflection, because Button
+            // offers no public way to list or clear its Click handlers. The key is "EventClick" on
+            // .NET Framework and "ClickEvent" on Mono.
+            Object _EventClick = (typeof(Control).GetField("EventClick", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                ?? typeof(Control).GetField("ClickEvent", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)).GetValue(b);
             EventHandlerList events = (EventHandlerList)b.GetType().GetProperty("Events", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(b, null);
             // Removes whatever delegate is stored under the Click key, so every handler attached
             // to the button is cleared at once. Without this, each layout pass would add one more

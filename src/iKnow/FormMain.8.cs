@@ -67,7 +67,7 @@ namespace iKnow
             m_FormFilterCheck = new FormFilterCheck(this);
             m_FormFilterReceipt = new FormFilterReceipt(this);
             m_FormFullScreen = new FormFullScreen();
-            m_FormCustom = new FormCustom();
+            m_FormCustom = new FormCustom(this);
             m_FormHistory = new FormHistory();
             m_FormMsgBox = new FormMsgBox(this);
             m_FormMsgBox2 = new FormMsgBox2(this);
@@ -288,12 +288,23 @@ namespace iKnow
             m_FormSetting.ShowDialog();
         }
 
+        /// <summary>
+        /// Property management; afterwards the borrow and return drop-downs are filled again.
+        /// </summary>
         private void BTN_CUSTOM_Click(object sender, EventArgs e)
         {
+            m_szFormCustom = "Assets";
+            m_szDBColumnName = "AssetsNo";
+            m_FormCustom.ShowDialog();
+            UpdateTXT_BOXES();
         }
 
         private void BTN_STAFF_Click(object sender, EventArgs e)
         {
+            m_szFormCustom = "Staff";
+            m_szDBColumnName = "ID";
+            m_FormCustom.ShowDialog();
+            UpdateTXT_BOXES();
         }
 
         private void BTN_BANKLIST_Click(object sender, EventArgs e)
@@ -439,7 +450,7 @@ namespace iKnow
                 if (m_ListID.Count == 0)
                     return;
                 DataGridView dgv = m_ListID[m_nType].UIControl.panelLeft.DataGV;
-                int nRow = (dgv.CurrentRow == null ? 0 : dgv.CurrentRow.Index);
+                int nRow = (dgv.SelectedRows.Count > 0 ? dgv.SelectedRows[0].Index : (dgv.CurrentRow == null ? 0 : dgv.CurrentRow.Index));
                 UpdatePictureBox(nRow);
                 UpdateTextBox(nRow);
             }
