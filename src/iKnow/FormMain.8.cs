@@ -58,6 +58,15 @@ namespace iKnow
             DeleteFilesWorker.DoWork += DeleteFilesWorker_DoWork;
             DeleteFilesWorker.ProgressChanged += DeleteFilesWorker_ProgressChanged;
             DeleteFilesWorker.RunWorkerCompleted += DeleteFilesWorker_RunWorkerCompleted;
+
+            ExportBackgroundWorker.DoWork += ExportBackgroundWorker_DoWork;
+            ExportBackgroundWorker.RunWorkerCompleted += ExportBackgroundWorker_RunWorkerCompleted;
+            ImportBackgroundWorker.DoWork += ImportBackgroundWorker_DoWork;
+            ImportBackgroundWorker.RunWorkerCompleted += ImportBackgroundWorker_RunWorkerCompleted;
+            ExportBankListBackgroundWorker.DoWork += ExportBankListBackgroundWorker_DoWork;
+            ExportBankListBackgroundWorker.RunWorkerCompleted += ExportFileWorker_RunWorkerCompleted;
+            ExportTWNIDPICBackgroundWorker.DoWork += ExportTWNIDPICBackgroundWorker_DoWork;
+            ExportTWNIDPICBackgroundWorker.RunWorkerCompleted += ExportFileWorker_RunWorkerCompleted;
         }
 
         private void FormMain_Load(object sender, EventArgs e)
@@ -293,14 +302,6 @@ namespace iKnow
         }
 
         private void BTN_STAFF_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void BTN_BANKLIST_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void BTN_TWNIDIMGEXPORT_Click(object sender, EventArgs e)
         {
         }
 
