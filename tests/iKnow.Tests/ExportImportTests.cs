@@ -1,0 +1,259 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
+using Xunit;
+
+namespace iKnow.Tests
+{
+    [Collection("program")]
+    public class ExportImportTests
+    {
+        private const string PassportMrz = "{\"Type\":\"P\",\"FamilyName\":\"ERIKSSON\",\"GivenName\":\"ANNA\",\"DocumentNo\":\"L898902C3\",\"Nationality\":\"UTO\",\"Birthday\":\"740812\",\"Sex\":\"F\",\"ExpiryDate\":\"340415\",\"IssuingCountry\":\"UTO\"}";
+        private const string ChequeMrz = "{\"Type\":\"Ck\",\"Number\":\"0012345\",\"Transit\":\"AB1234567\",\"Account\":\"1234567890\",\"Amount\":\"1250\",\"MICR\":\"x\",\"NoteData\":\"n\"}";
+
+        private readonly ProgramFixture p;
+        private readonly string dir;
+
+        public ExportImportTests(ProgramFixture fixture)
+        {
+            p = fixture;
+            dir = Path.Combine(Path.GetTempPath(), "iknow-export-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+        }
+
+        private DataRow ScanPassport()
+        {
+            p.SelectType("PASSPORT");
+            return p.Scan("PASSPORT", () => p.PutSheet(PassportMrz, null));
+        }
+
+        /// <summary>
+        /// Clicks a button whose handler opens a modal window, without waiting for it; the result
+        /// is signalled when the handler has returned.
+        /// </summary>
+        private IAsyncResult ClickAsync(string handler)
+        {
+            MethodInfo method = typeof(FormMain).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+            return p.Form.BeginInvoke(new MethodInvoker(() => method.Invoke(p.Form, new object[] { null, EventArgs.Empty })));
+        }
+
+        /// <summary>Types a full path into the open file dialog and presses its Open/Save button.</summary>
+        private void ChooseFile(string path)
+        {
+            Form dlg = p.WaitForDialog(f => f.AcceptButton != null && f.Controls.OfType<ComboBox>().Any(c => c.DropDownStyle == ComboBoxStyle.DropDown));
+            p.Ui(() =>
+            {
+                dlg.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                ((Button)dlg.AcceptButton).PerformClick();
+            });
+        }
+
+        /// <summary>
+        /// Picks a folder in the open folder dialog and presses OK (the dialog's tree reaches only
+        /// folders under its root, so the pick is set on the dialog, as a click in the tree does).
+        /// </summary>
+        private void ChooseFolder(string path)
+        {
+            Form dlg = p.WaitForDialog(f => f.Controls.OfType<TreeView>().Any());
+            p.Ui(() =>
+            {
+                TreeView tree = dlg.Controls.OfType<TreeView>().First();
+                FolderBrowserDialog owner = (FolderBrowserDialog)tree.GetType().GetField("parentDialog", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tree);
+                owner.SelectedPath = path;
+                ((Button)dlg.AcceptButton).PerformClick();
+            });
+        }
+
+        private void WaitIdle(string worker)
+        {
+            BackgroundWorker w = p.Field<BackgroundWorker>(worker);
+            ProgramFixture.WaitFor(() => p.Ui(() => w.IsBusy ? null : ""));
+        }
+
+        private static ISheet ReadSheet(string file)
+        {
+            using (FileStream stream = File.OpenRead(file))
+                return new XSSFWorkbook(stream).GetSheetAt(0);
+        }
+
+        [Fact]
+        public void ExportUnderTheLocalPathIsReadBackByImport()
+        {
+            DataRow row = ScanPassport();
+            string image = row["ImagePath"].ToString();
+            Setting.IDControl id = p.Form.m_ListID.Find(t => t.szType == "PASSPORT");
+            id.arrLocalPath = dir;
+            try
+            {
+                p.Click("BTN_EXPORT_Click");
+                WaitIdle("ExportBackgroundWorker");
+            }
+            finally
+            {
+                id.arrLocalPath = "";
+            }
+            string csv = Path.Combine(dir, "PASSPORT.csv");
+            string[] lines = File.ReadAllLines(csv);
+            Assert.Equal("PASSPORT_ImagePath", lines[0].Split('\t')[0]);
+            Assert.True(File.Exists(Path.Combine(dir, "Images-PASSPORT", Path.GetFileName(image))));
+
+            // The scanned record goes; the import brings it back with its image, and leaves out
+            // every other row as a conflict, since their images are still in the save folder.
+            int before = p.RowCount("PASSPORT");
+            p.Form.m_DBConnecter.DeleteDBData("PASSPORT", new ArrayList { image }, "ImagePath");
+            File.Delete(image);
+            IAsyncResult click = ClickAsync("BTN_IMPORT_Click");
+            ChooseFile(csv);
+            click.AsyncWaitHandle.WaitOne();
+            WaitIdle("ImportBackgroundWorker");
+
+            Assert.Equal(before, p.RowCount("PASSPORT"));
+            Assert.Equal(1, p.Form.nImportNum);
+            Assert.Equal(lines.Count(l => l != "") - 2, p.Form.IndexConflict.Length);
+            Assert.True(File.Exists(image));
+            DataRow last = p.Form.m_DBConnecter.DBDataAll("PASSPORT").Rows.Cast<DataRow>().Last();
+            Assert.Equal(image, last["ImagePath"].ToString());
+            Assert.Equal("L898902C3", last["DocumentNo"].ToString());
+            Assert.Equal(new DateTime(1974, 8, 12), (DateTime)last["Birthday"]);
+            Assert.Equal("L898902C3", p.FieldText("DocumentNo"));
+        }
+
+        [Fact]
+        public void XlsxExportHoldsTheCheckedColumnsOfEveryRecord()
+        {
+            DataRow row = ScanPassport();
+            Setting.IDControl id = p.Form.m_ListID.Find(t => t.szType == "PASSPORT");
+            int sex = Array.IndexOf(id.arrOrder, "Sex");
+            id.arrCheck[sex] = false;
+            string[] expected = id.arrOrder.Where((c, i) => id.arrCheck[i]).ToArray();
+            string xlsx = Path.Combine(dir, "passports.xlsx");
+            try
+            {
+                ClickAsync("BTN_EXPORT_Click");
+                ChooseFile(xlsx);
+                ProgramFixture.WaitFor(() => File.Exists(xlsx) ? "" : null);
+                WaitIdle("ExportBackgroundWorker");
+            }
+            finally
+            {
+                id.arrCheck[sex] = true;
+            }
+
+            ISheet sheet = ReadSheet(xlsx);
+            Assert.Equal("PASSPORT", sheet.SheetName);
+            string[] header = sheet.GetRow(0).Cells.Select(c => c.StringCellValue).ToArray();
+            Assert.Equal(expected, header);
+            Assert.Equal(p.RowCount("PASSPORT"), sheet.LastRowNum);
+            IRow last = sheet.GetRow(sheet.LastRowNum);
+            Assert.Equal("ERIKSSON", last.GetCell(Array.IndexOf(header, "FamilyName")).StringCellValue);
+            Assert.True(File.Exists(Path.Combine(dir, "Images-passports", Path.GetFileName(row["ImagePath"].ToString()))));
+        }
+
+        [Fact]
+        public void CollectionListWritesTheChequesToTheBankSheet()
+        {
+            p.SelectType("CHK");
+            p.Scan("CHK", () => p.PutSheet(ChequeMrz, null));
+            string xlsx = Path.Combine(dir, "collection.xlsx");
+            IAsyncResult click = ClickAsync("BTN_BANKLIST_Click");
+            ChooseFile(xlsx);
+            click.AsyncWaitHandle.WaitOne();
+            WaitIdle("ExportBankListBackgroundWorker");
+
+            ISheet sheet = ReadSheet(xlsx);
+            int cheques = p.RowCount("CHK");
+            Assert.Equal("Bank", sheet.SheetName);
+            Assert.StartsWith("託收日期：" + (DateTime.Now.Year - 1911) + "年", sheet.GetRow(0).GetCell(0).StringCellValue);
+            IRow last = sheet.GetRow(5 + cheques);
+            Assert.Equal(cheques.ToString(), last.GetCell(0).StringCellValue);
+            Assert.Equal("0012345", last.GetCell(1).StringCellValue);
+            Assert.Equal("1234567890", last.GetCell(2).StringCellValue);
+            Assert.Equal((DateTime.Now.Year - 1911).ToString(), last.GetCell(4).StringCellValue);
+            Assert.Equal("1250", last.GetCell(7).StringCellValue);
+            Assert.Equal("n", last.GetCell(8).StringCellValue);
+            Assert.Equal("合計", sheet.GetRow(6 + cheques).GetCell(0).StringCellValue);
+        }
+
+        [Fact]
+        public void MergedPictureStacksTheFrontAboveTheBack()
+        {
+            // No shown type keeps front and back in one record here, so such a record is put into
+            // the passport table, and the button's handler is called on the passport tab.
+            // The paths are written as the scans write them.
+            string name = "merge-" + Guid.NewGuid().ToString("N");
+            string front = p.Form.m_szSavePath + "\\" + name + ".jpg";
+            string back = p.Form.m_szSavePath + "\\" + name + "-back.jpg";
+            ProgramFixture.SaveImage(Path.Combine(ProgramFixture.SaveDir, name + ".jpg"), Color.LightBlue, 600, 380);
+            ProgramFixture.SaveImage(Path.Combine(ProgramFixture.SaveDir, name + "-back.jpg"), Color.LightGreen, 600, 400);
+            p.Form.m_DBConnecter.AddDBData("PASSPORT", new ArrayList { "ImagePath", "DocumentNo" }, new ArrayList { front + ";" + back, "M1" }, new ArrayList { 0, 0 });
+            p.SelectType("PASSPORT");
+
+            IAsyncResult click = ClickAsync("BTN_TWNIDIMGEXPORT_Click");
+            ChooseFolder(dir);
+            click.AsyncWaitHandle.WaitOne();
+            WaitIdle("ExportTWNIDPICBackgroundWorker");
+
+            string merged = Path.Combine(dir, name + ".jpg");
+            using (Bitmap image = new Bitmap(merged))
+            {
+                Assert.Equal(new Size(600, 780), image.Size);
+                Assert.True(image.GetPixel(300, 100).B > image.GetPixel(300, 600).B);
+            }
+            Assert.Single(Directory.GetFiles(dir));
+        }
+
+        [Fact]
+        public void LocalColumnNamesAreReadBackAndAFileOfAnotherTypeIsRefused()
+        {
+            DataRow row = ScanPassport();
+            string image = row["ImagePath"].ToString();
+            Setting.IDControl passport = p.Form.m_ListID.Find(t => t.szType == "PASSPORT");
+            passport.arrLocalPath = dir;
+            p.Form.m_FormSetting.m_bLocalColumnName = true;
+            try
+            {
+                p.Click("BTN_EXPORT_Click");
+                WaitIdle("ExportBackgroundWorker");
+            }
+            finally
+            {
+                passport.arrLocalPath = "";
+                p.Form.m_FormSetting.m_bLocalColumnName = false;
+            }
+            string csv = Path.Combine(dir, "PASSPORT.csv");
+            string[] names = passport.arrOrder.Where((c, i) => passport.arrCheck[i])
+                .Select(c => passport.UIControl.panelRight.listItemCtrl.Find(item => item.DBName == c).Name).ToArray();
+            Assert.Equal(names, File.ReadAllLines(csv)[0].Split('\t'));
+
+            // Field names are read back as well as database names.
+            p.Form.m_DBConnecter.DeleteDBData("PASSPORT", new ArrayList { image }, "ImagePath");
+            File.Delete(image);
+            IAsyncResult click = ClickAsync("BTN_IMPORT_Click");
+            ChooseFile(csv);
+            click.AsyncWaitHandle.WaitOne();
+            WaitIdle("ImportBackgroundWorker");
+            Assert.Equal(1, p.Form.nImportNum);
+            Assert.True(File.Exists(image));
+
+            // The passport file does not fit the cheque tab: nothing is added.
+            p.SelectType("CHK");
+            int cheques = p.RowCount("CHK");
+            ClickAsync("BTN_IMPORT_Click");
+            ChooseFile(csv);
+            Form box = p.WaitForDialog(f => f.Text == "iKnow");
+            string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+            p.Ui(() => box.Close());
+            Assert.Equal(FormMain.m_ResLang.GetString("MSG_ER_FILE_FORMAT"), text);
+            WaitIdle("ImportBackgroundWorker");
+            Assert.Equal(cheques, p.RowCount("CHK"));
+        }
+    }
+}
