@@ -149,9 +149,7 @@ namespace iKnow
             }
             Bitmap bitmap = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             Rectangle rect = new Rectangle(0, 0, width, height);
-            // Mono reads a JPEG that names no density as 0 dpi, which SetResolution refuses.
-            if (ImageFront.HorizontalResolution > 0 && ImageFront.VerticalResolution > 0)
-                bitmap.SetResolution(ImageFront.HorizontalResolution, ImageFront.VerticalResolution);
+            bitmap.SetResolution(ImageFront.HorizontalResolution, ImageFront.VerticalResolution);
             System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             int mergedSize = Math.Abs(bitmapData.Stride) * bitmap.Height;
             byte[] mergedBuffer = new byte[mergedSize];

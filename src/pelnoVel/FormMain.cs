@@ -547,16 +547,16 @@ namespace iKnow
                         {
                             Savname = Path.GetFileNameWithoutExtension(strImgs[0]) + Path.GetExtension(strImgs[0]);
 
-                            // GDI+ takes the paths as they are; under Mono a backslash is no
-                            // separator there, so the paths are made full ones of this system.
-                            Bitmap FImg = new Bitmap(Path.GetFullPath(strImgs[0]));
-                            Bitmap BImg = new Bitmap(Path.GetFullPath(strImgs[1]));
+                            // GDI+ opens files by their native path, so the paths' backslashes
+                            // are turned into slashes for it; elsewhere the runtime maps them.
+                            Bitmap FImg = new Bitmap(strImgs[0].Replace('\\', '/'));
+                            Bitmap BImg = new Bitmap(strImgs[1].Replace('\\', '/'));
                             Bitmap ResultImg = null;
                             // Mode 0 is passed to IL_MergeImage, which is expected to fill
                             // ResultImg. If it leaves the value null, Save throws. ResultImg is
                             // never disposed here.
                             IL_MergeImage(FImg, BImg, 0, ref ResultImg);
-                            ResultImg.Save(Path.GetFullPath(LocalPath + "\\" + Savname), ImageFormat.Jpeg);
+                            ResultImg.Save((LocalPath + "\\" + Savname).Replace('\\', '/'), ImageFormat.Jpeg);
                             FImg.Dispose();
                             BImg.Dispose();
                         }
