@@ -285,7 +285,9 @@ namespace iKnow
 
         private void BTN_SETTING_Click(object sender, EventArgs e)
         {
-            m_FormSetting.ShowDialog();
+            // OK may have changed the current type's field order and checks.
+            if (m_FormSetting.ShowDialog() == DialogResult.OK)
+                UpdateTXT_BOXES();
         }
 
         private void BTN_CUSTOM_Click(object sender, EventArgs e)
