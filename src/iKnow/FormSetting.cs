@@ -175,7 +175,7 @@ namespace iKnow
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             VisibleChanged += FormSetting_VisibleChanged;
         }
 
@@ -222,6 +222,12 @@ namespace iKnow
         {
             if (!Visible)
                 return;
+
+            // Mono keeps the page shown last visible when the tab was changed while the dialog was
+            // hidden (the upload button does so); selecting the tab again shows only its page.
+            int nTab = TAB_SETTING.SelectedIndex;
+            TAB_SETTING.SelectedIndex = (nTab + 1) % TAB_SETTING.TabCount;
+            TAB_SETTING.SelectedIndex = nTab;
 
             CB_SAVE_RECG_FAIL.Checked = m_bSaveRecgFail;
             NUD_YEAR_UNDER.Value = m_nYearUnderAlert;
