@@ -115,7 +115,7 @@ namespace iKnow
             TAB_SETTING.SelectedIndexChanged += TAB_SETTING_SelectedIndexChanged;
 
             CB_SAVE_RECG_FAIL = AddCheckBox(TABP_GENERAL, "SETTING_CB_SAVE_RECG_FAIL", 15);
-            Label lbYear = AddLabel(TABP_GENERAL, "SETTING_LB_YEAR_UNDER", 50);
+            AddLabel(TABP_GENERAL, "SETTING_LB_YEAR_UNDER", 50);
             NUD_YEAR_UNDER = new NumericUpDown();
             NUD_YEAR_UNDER.Maximum = 150;
             NUD_YEAR_UNDER.SetBounds(300, 47, 70, 24);
