@@ -25,7 +25,7 @@ namespace iKnow.Tests
         /// <summary>Opens the management dialog from its toolbar button and adds one entry through it.</summary>
         private void AddThroughDialog(string handler, string number, string name)
         {
-            p.ClickAsync(handler);
+            IAsyncResult click = p.ClickAsync(handler);
             Form dialog = p.WaitForDialog(f => f is FormCustom);
             p.Ui(() =>
             {
@@ -34,7 +34,7 @@ namespace iKnow.Tests
                 ((Button)typeof(FormCustom).GetField("BTN_ADD", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
                 dialog.Close();
             });
-            ProgramFixture.WaitFor(() => p.Ui(() => dialog.Visible) ? null : "");
+            click.AsyncWaitHandle.WaitOne();
         }
 
         private static void Set(Form dialog, string textBox, string text)

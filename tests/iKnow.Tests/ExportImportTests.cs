@@ -35,16 +35,6 @@ namespace iKnow.Tests
             return p.Scan("PASSPORT", () => p.PutSheet(PassportMrz, null));
         }
 
-        /// <summary>
-        /// Clicks a button whose handler opens a modal window, without waiting for it; the result
-        /// is signalled when the handler has returned.
-        /// </summary>
-        private IAsyncResult ClickAsync(string handler)
-        {
-            MethodInfo method = typeof(FormMain).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
-            return p.Form.BeginInvoke(new MethodInvoker(() => method.Invoke(p.Form, new object[] { null, EventArgs.Empty })));
-        }
-
         /// <summary>Types a full path into the open file dialog and presses its Open/Save button.</summary>
         private void ChooseFile(string path)
         {
@@ -110,7 +100,7 @@ namespace iKnow.Tests
             int before = p.RowCount("PASSPORT");
             p.Form.m_DBConnecter.DeleteDBData("PASSPORT", new ArrayList { image }, "ImagePath");
             File.Delete(image);
-            IAsyncResult click = ClickAsync("BTN_IMPORT_Click");
+            IAsyncResult click = p.ClickAsync("BTN_IMPORT_Click");
             ChooseFile(csv);
             click.AsyncWaitHandle.WaitOne();
             WaitIdle("ImportBackgroundWorker");
@@ -137,7 +127,7 @@ namespace iKnow.Tests
             string xlsx = Path.Combine(dir, "passports.xlsx");
             try
             {
-                ClickAsync("BTN_EXPORT_Click");
+                p.ClickAsync("BTN_EXPORT_Click");
                 ChooseFile(xlsx);
                 ProgramFixture.WaitFor(() => File.Exists(xlsx) ? "" : null);
                 WaitIdle("ExportBackgroundWorker");
@@ -163,7 +153,7 @@ namespace iKnow.Tests
             p.SelectType("CHK");
             p.Scan("CHK", () => p.PutSheet(ChequeMrz, null));
             string xlsx = Path.Combine(dir, "collection.xlsx");
-            IAsyncResult click = ClickAsync("BTN_BANKLIST_Click");
+            IAsyncResult click = p.ClickAsync("BTN_BANKLIST_Click");
             ChooseFile(xlsx);
             click.AsyncWaitHandle.WaitOne();
             WaitIdle("ExportBankListBackgroundWorker");
@@ -196,7 +186,7 @@ namespace iKnow.Tests
             p.Form.m_DBConnecter.AddDBData("PASSPORT", new ArrayList { "ImagePath", "DocumentNo" }, new ArrayList { front + ";" + back, "M1" }, new ArrayList { 0, 0 });
             p.SelectType("PASSPORT");
 
-            IAsyncResult click = ClickAsync("BTN_TWNIDIMGEXPORT_Click");
+            IAsyncResult click = p.ClickAsync("BTN_TWNIDIMGEXPORT_Click");
             ChooseFolder(dir);
             click.AsyncWaitHandle.WaitOne();
             WaitIdle("ExportTWNIDPICBackgroundWorker");
@@ -236,7 +226,7 @@ namespace iKnow.Tests
             // Field names are read back as well as database names.
             p.Form.m_DBConnecter.DeleteDBData("PASSPORT", new ArrayList { image }, "ImagePath");
             File.Delete(image);
-            IAsyncResult click = ClickAsync("BTN_IMPORT_Click");
+            IAsyncResult click = p.ClickAsync("BTN_IMPORT_Click");
             ChooseFile(csv);
             click.AsyncWaitHandle.WaitOne();
             WaitIdle("ImportBackgroundWorker");
@@ -246,7 +236,7 @@ namespace iKnow.Tests
             // The passport file does not fit the cheque tab: nothing is added.
             p.SelectType("CHK");
             int cheques = p.RowCount("CHK");
-            ClickAsync("BTN_IMPORT_Click");
+            p.ClickAsync("BTN_IMPORT_Click");
             ChooseFile(csv);
             Form box = p.WaitForDialog(f => f.Text == "iKnow");
             string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);

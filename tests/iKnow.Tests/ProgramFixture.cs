@@ -173,11 +173,14 @@ namespace iKnow.Tests
             Ui(() => method.Invoke(Form, new object[] { null, EventArgs.Empty }));
         }
 
-        /// <summary>Starts a handler that opens a modal dialog, without waiting for it.</summary>
-        public void ClickAsync(string handler)
+        /// <summary>
+        /// Starts a handler that opens a modal dialog, without waiting for it; the result is
+        /// signalled when the handler has returned.
+        /// </summary>
+        public IAsyncResult ClickAsync(string handler)
         {
             MethodInfo method = typeof(FormMain).GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            Form.BeginInvoke(new Action(() => method.Invoke(Form, new object[] { null, EventArgs.Empty })));
+            return Form.BeginInvoke(new MethodInvoker(() => method.Invoke(Form, new object[] { null, EventArgs.Empty })));
         }
 
         /// <summary>Types on the keyboard into whatever window has the focus (xdotool), e.g. "type x" or "key Return".</summary>
