@@ -17,3 +17,12 @@ BEGIN
         BranchName = (SELECT BranchName FROM Bank WHERE BankCode = substr(NEW.Transit, 3, 3) AND BranchCode = substr(NEW.Transit, 6, 4) LIMIT 1)
     WHERE rowid = NEW.rowid;
 END;
+CREATE TABLE CN_VAT_INVOICE (ImagePath TEXT, No TEXT, Code TEXT, IssueDate DATE, Amount TEXT, Tax TEXT, ChkinDate DATETIME);
+CREATE TABLE US_NY_DL (ImagePath TEXT, Raw TEXT, IDNumber TEXT, FamilyName TEXT, FirstName TEXT, MiddleNames TEXT, DateOfBirth DATE, IssueDate DATE, ExpirationDate DATE, Sex TEXT, EyeColor TEXT, HairColor TEXT, Height TEXT, AddressStreet1 TEXT, AddressCity TEXT, AddressJurisdictionCode TEXT, AddressPostalCode TEXT, DocumentDiscriminator TEXT, ChkinDate DATETIME);
+CREATE TABLE VNID (ImagePath TEXT, ID TEXT, Name TEXT, Birthday DATE, Sex TEXT, Nationality TEXT, Address TEXT, ExpiredDate DATE, ChkinDate DATETIME);
+CREATE TABLE CN_INSURE (ImagePath TEXT, FaceImage TEXT, Name TEXT, ID TEXT, BOD DATE, CardNo TEXT, ChkinDate DATETIME);
+CREATE TABLE COID (ImagePath TEXT, FaceImage TEXT, NUIP TEXT, Surname TEXT, Name TEXT, DOB TEXT, PlaceOfBirth TEXT, Sex TEXT, Height TEXT, ChkinDate DATETIME);
+CREATE TABLE PEID (ImagePath TEXT, FaceImage TEXT, DNI TEXT, Surname TEXT, Name TEXT, Address TEXT, ChkinDate DATETIME);
+CREATE TABLE JP_DL (ImagePath TEXT, FaceImage TEXT, Name TEXT, Birthday TEXT, Address TEXT, LicenseNo TEXT, ExpiryDate TEXT, ChkinDate DATETIME);
+CREATE TABLE HKID (ImagePath TEXT, Name TEXT, ChineseName TEXT, HKID TEXT, BirthDate DATE, Sex TEXT, ChkinDate DATETIME);
+CREATE TABLE UNID (ImagePath TEXT, Type TEXT, JSON TEXT, DocumentNo TEXT, UNID TEXT, Name TEXT, ExpiryDate DATE, ChkinDate DATETIME, Date DATE, Time DATETIME);

@@ -566,7 +566,7 @@ namespace iKnow
                         {
                             if (nColumn == "Birthday" || nColumn == "ExpiredDate")
                             {
-                                data_info = DateTimeConverter((string)data_info, "dd/MM/yyyy", null);
+                                data_info = DateTimeConverter((string)data_info, "dd/MM/YYYY", null);
                             }
                             if (data_info.ToString().Contains("1912"))
                                 continue;

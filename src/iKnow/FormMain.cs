@@ -488,9 +488,6 @@ namespace iKnow
                     else if (m_ListID[m_nType].szType == "PEID")
                     {
                         isTwoSide = true;
-                        // This call always runs, and one of the two calls below runs as well, so a
-                        // PEID scan reaches fnAddMethod twice. nRet keeps only the second result.
-                        nRet = m_ListID[m_nType].fnAddMethod(fileName1 + "," + fileName2, szVIZ1, szVIZ2, szPhotoPath, this);
                         // "PEID_0" in the first text or "PEID_1" in the second keeps the scan
                         // order. Otherwise the file names and the texts are swapped together, so
                         // each name stays paired with its own text.
