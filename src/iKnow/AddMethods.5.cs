@@ -533,14 +533,16 @@ namespace iKnow
                         string img0 = Path.GetDirectoryName(bfil) + "\\" + Path.GetFileNameWithoutExtension(bfil) + "0" +
                                 Path.GetExtension(bfil);
 
-                        Bitmap src = new Bitmap(bfil);
-                        Bitmap src1 = new Bitmap(img1);
+                        // GDI+ takes a path as it is; under Mono a backslash is no separator there, so
+                        // the paths are made full ones of this system.
+                        Bitmap src = new Bitmap(Path.GetFullPath(bfil));
+                        Bitmap src1 = new Bitmap(Path.GetFullPath(img1));
                         Bitmap result = null;
 
                         IL.IL_MergeImage(src, src1, ref result, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
 
                         // result 저장
-                        result.Save(img0, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        result.Save(Path.GetFullPath(img0), System.Drawing.Imaging.ImageFormat.Jpeg);
                         // Cleared before the update so a later failure does not keep this front
                         // pending.
                         form.m_szCombineData = "";
@@ -679,14 +681,16 @@ namespace iKnow
                     string img0 = Path.GetDirectoryName(bfil) + "\\" + Path.GetFileNameWithoutExtension(bfil) + "0" +
                             Path.GetExtension(bfil);
 
-                    Bitmap src = new Bitmap(bfil);
-                    Bitmap src1 = new Bitmap(img1);
+                    // GDI+ takes a path as it is; under Mono a backslash is no separator there, so
+                    // the paths are made full ones of this system.
+                    Bitmap src = new Bitmap(Path.GetFullPath(bfil));
+                    Bitmap src1 = new Bitmap(Path.GetFullPath(img1));
                     Bitmap result = null;
 
                     IL.IL_MergeImage(src, src1, ref result, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
 
                     // result 저장
-                    result.Save(img0, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    result.Save(Path.GetFullPath(img0), System.Drawing.Imaging.ImageFormat.Jpeg);
                     // Cleared before the database update so that a failure further on does not
                     // leave a stale front waiting to be joined to the next scan.
                     form.m_szCombineData = "";

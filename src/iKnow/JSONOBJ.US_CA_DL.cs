@@ -1,17 +1,21 @@
+using Newtonsoft.Json;
+
 namespace iKnow
 {
     /// <summary>
     /// The back of a US driving licence. A licence without a back has no PDF417 member, which then
-    /// stays "" so the callers' empty-text test skips it.
+    /// stays "" so the callers' empty-text test skips it; a member that is there replaces the "".
     /// </summary>
     public class JSONOBJ_US_CA_DL_B : JSONOBJ
     {
         public string Type;
+        [JsonProperty(ObjectCreationHandling = ObjectCreationHandling.Replace)]
         public object PDF417 = "";
     }
 
     public class JSONOBJ_US_CA_DL_B_PDF417 : JSONOBJ
     {
+        [JsonProperty(ObjectCreationHandling = ObjectCreationHandling.Replace)]
         public object Data = "";
         public string Raw;
     }
