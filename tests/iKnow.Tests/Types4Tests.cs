@@ -191,5 +191,28 @@ namespace iKnow.Tests
                 p.Form.m_szCombineData = "";
             }
         }
+
+        [Fact]
+        public void UnIdUnderApmsJoinsAnUnreadBackWithoutANumber()
+        {
+            string solution = Setting.m_szSolution;
+            try
+            {
+                Setting.m_szSolution = "APMS";
+                DataRow front = ScanFront("UNID", "{\"Type\":\"UNID0_F\",\"Data\":{\"Name\":\"JANE ROE\"}}");
+                string frontPath = (string)front["ImagePath"];
+
+                p.PutSheet(null, null);
+                ProgramFixture.WaitFor(() => p.Form.m_DBConnecter.DBDataLastOne("UNID", "ImagePath").StartsWith(frontPath + ",") ? "" : null);
+
+                Assert.Equal("", p.Form.m_DBConnecter.DBDataLastOne("UNID", "DocumentNo"));
+                Assert.Equal("", p.Form.m_szCombineData);
+            }
+            finally
+            {
+                Setting.m_szSolution = solution;
+                p.Form.m_szCombineData = "";
+            }
+        }
     }
 }
