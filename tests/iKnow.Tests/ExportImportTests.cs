@@ -38,7 +38,7 @@ namespace iKnow.Tests
         /// <summary>Types a full path into the open file dialog and presses its Open/Save button.</summary>
         private void ChooseFile(string path)
         {
-            Form dlg = p.WaitForDialog(f => f.AcceptButton != null && f.Controls.OfType<ComboBox>().Any(c => c.DropDownStyle == ComboBoxStyle.DropDown));
+            Form dlg = p.WaitForDialog(f => f.GetType().Name == "DialogForm" && f.AcceptButton != null && f.Controls.OfType<ComboBox>().Any(c => c.DropDownStyle == ComboBoxStyle.DropDown));
             p.Ui(() =>
             {
                 dlg.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;

@@ -155,14 +155,34 @@ namespace iKnow.Tests
             Assert.Equal("", p.Form.m_szCombineData);
         }
 
+        /// <summary>
+        /// Runs a test as the program runs with "Solution": "APMS" in SettingConfig.json, whose
+        /// scans are exported to the type's local path.
+        /// </summary>
+        private void UnderApms(Action test)
+        {
+            string solution = Setting.m_szSolution;
+            Setting.IDControl unid = p.Form.m_ListID.Find(t => t.szType == "UNID");
+            try
+            {
+                Setting.m_szSolution = "APMS";
+                unid.arrLocalPath = Path.GetTempPath();
+                test();
+            }
+            finally
+            {
+                ProgramFixture.WaitFor(() => p.Form.ExportBackgroundWorker.IsBusy ? null : "");
+                Setting.m_szSolution = solution;
+                unid.arrLocalPath = "";
+                p.Form.m_szCombineData = "";
+            }
+        }
+
         [Fact]
         public void UnIdUnderApmsJoinsTheBackToTheFrontRow()
         {
-            string solution = Setting.m_szSolution;
-            try
+            UnderApms(() =>
             {
-                // As the program runs with "Solution": "APMS" in SettingConfig.json.
-                Setting.m_szSolution = "APMS";
                 DataRow front = ScanFront("UNID", "{\"Type\":\"UNID0_F\",\"Data\":{\"Name\":\"JANE DOE\"}}");
                 int rows = p.RowCount("UNID");
                 string frontPath = (string)front["ImagePath"];
@@ -184,21 +204,14 @@ namespace iKnow.Tests
                     Assert.Equal(1200, image.Width);
                     Assert.Equal(380, image.Height);
                 }
-            }
-            finally
-            {
-                Setting.m_szSolution = solution;
-                p.Form.m_szCombineData = "";
-            }
+            });
         }
 
         [Fact]
         public void UnIdUnderApmsJoinsAnUnreadBackWithoutANumber()
         {
-            string solution = Setting.m_szSolution;
-            try
+            UnderApms(() =>
             {
-                Setting.m_szSolution = "APMS";
                 DataRow front = ScanFront("UNID", "{\"Type\":\"UNID0_F\",\"Data\":{\"Name\":\"JANE ROE\"}}");
                 string frontPath = (string)front["ImagePath"];
 
@@ -207,12 +220,7 @@ namespace iKnow.Tests
 
                 Assert.Equal("", p.Form.m_DBConnecter.DBDataLastOne("UNID", "DocumentNo"));
                 Assert.Equal("", p.Form.m_szCombineData);
-            }
-            finally
-            {
-                Setting.m_szSolution = solution;
-                p.Form.m_szCombineData = "";
-            }
+            });
         }
     }
 }
