@@ -17,3 +17,11 @@ BEGIN
         BranchName = (SELECT BranchName FROM Bank WHERE BankCode = substr(NEW.Transit, 3, 3) AND BranchCode = substr(NEW.Transit, 6, 4) LIMIT 1)
     WHERE rowid = NEW.rowid;
 END;
+CREATE TABLE VATINVOICE (ImagePath TEXT, No TEXT, IssueDate DATE, Amount TEXT, ChkinDate DATETIME);
+CREATE TABLE TWNHID_EDU (ImagePath TEXT, FaceImage TEXT, ID TEXT, Name TEXT, Birthday DATE, ChkinDate DATETIME);
+CREATE TABLE TWNID_EDU (ImagePath TEXT, FaceImage TEXT, ID TEXT, Name TEXT, Birthday DATE, IssueDate DATE, Address TEXT, code128 TEXT, ChkinDate DATETIME);
+CREATE TABLE TWNID (ImagePath TEXT, FaceImage TEXT, ID TEXT, Name TEXT, Birthday DATE, IssueDate DATE, Address TEXT, code128 TEXT, ChkinDate DATETIME);
+CREATE TABLE MXID (ImagePath TEXT, Name TEXT, CURP TEXT, Address TEXT, OCRCardID TEXT, MUNICIPIO TEXT, ESTADO TEXT, CLAVE TEXT, EDAD TEXT, VIGENCIA_HASTA TEXT, ChkinDate DATETIME);
+CREATE TABLE GOVDOC_NY (ImagePath TEXT, PublishDate DATE, DescDate DATE, Agent TEXT, ChkinDate DATETIME);
+CREATE TABLE US_CA_DL (ImagePath TEXT, Raw TEXT, IDNumber TEXT, FamilyName TEXT, FirstName TEXT, MiddleNames TEXT, DateOfBirth DATE, IssueDate DATE, ExpirationDate DATE, Sex TEXT, EyeColor TEXT, HairColor TEXT, Height TEXT, AddressStreet1 TEXT, AddressCity TEXT, AddressJurisdictionCode TEXT, AddressPostalCode TEXT, DocumentDiscriminator TEXT, ChkinDate DATETIME);
+CREATE TABLE IN_PASS (ImagePath TEXT, FatherName TEXT, MotherName TEXT, SpouseName TEXT, Address TEXT, OldPassportNo TEXT, FileNo TEXT, ChkinDate DATETIME);

@@ -33,7 +33,7 @@ namespace iKnow
         /// It must be a boxed int for the "yyMMdd" and "dd.MM.YY" layouts, or the cast throws and
         /// the marker is returned.
         /// </summary>
-        private DateTime DateTimeConverter(string szJson, string szFeature,object obj)
+        private DateTime DateTimeConverter(string szJson, string szFeature,object obj = null)
         {
             // Every path that does not set year, month and day ends on this marker, including an
             // unknown szFeature or input of the wrong length.

@@ -68,7 +68,7 @@ namespace iKnow
             m_FormFilterReceipt = new FormFilterReceipt(this);
             m_FormFullScreen = new FormFullScreen();
             m_FormCustom = new FormCustom();
-            m_FormHistory = new FormHistory();
+            m_FormHistory = new FormHistory(this);
             m_FormMsgBox = new FormMsgBox(this);
             m_FormMsgBox2 = new FormMsgBox2(this);
             m_FormMsgBox3 = new FormMsgBox3(this, m_ResLang.GetString("MSG_DUPLEX_MERGE"), 0);
