@@ -111,8 +111,8 @@ namespace iKnow.Tests
             string id = "H" + Unique();
             string json = "{\"Type\":\"TWHID\",\"ID\":\"" + id + "\",\"Name\":\"王小明\",\"Birthday\":\"民國70年01月02日\"}";
             p.SelectType("TWNHID_EDU");
-            DataRow row = p.Scan("TWNHID_EDU", () => p.PutSheet(null, json, photo: true));
-            row = LastRow("TWNHID_EDU", r => r["ID"].ToString() == id);
+            p.Scan("TWNHID_EDU", () => p.PutSheet(null, json, photo: true));
+            DataRow row = LastRow("TWNHID_EDU", r => r["ID"].ToString() == id);
             Assert.Equal("王小明", row["Name"]);
             Assert.Equal(new DateTime(1981, 1, 2), row["Birthday"]);
             Assert.True(File.Exists(row["FaceImage"].ToString()));
@@ -147,6 +147,20 @@ namespace iKnow.Tests
             Assert.Equal(new DateTime(1981, 1, 2), row["Birthday"]);
             Assert.Equal(new DateTime(2016, 3, 4), row["IssueDate"]);
             Assert.Equal(id, row["code128"]);
+        }
+
+        [Fact]
+        public void EduTaiwanIdUnreadableBackStillJoinsItsImageToTheReadFront()
+        {
+            string id = "C" + Unique();
+            p.SelectType("TWNID_EDU");
+            int before = p.RowCount("TWNID_EDU");
+            p.Scan("TWNID_EDU", () => p.PutSheet(null, "{\"Type\":\"TWID-F\",\"ID\":\"" + id + "\",\"code128\":\"\",\"Name\":\"陳一\"}", null, "unreadable"));
+            DataRow row = LastRow("TWNID_EDU", r => r["ID"].ToString() == id && r["ImagePath"].ToString().Contains(";"));
+
+            Assert.Equal(before + 1, p.RowCount("TWNID_EDU"));
+            Assert.Equal("陳一", row["Name"]);
+            Assert.All(row["ImagePath"].ToString().Split(';'), f => Assert.True(File.Exists(f)));
         }
 
         [Fact]
