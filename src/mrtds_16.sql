@@ -26,3 +26,11 @@ CREATE TABLE PEID (ImagePath TEXT, FaceImage TEXT, DNI TEXT, Surname TEXT, Name 
 CREATE TABLE JP_DL (ImagePath TEXT, FaceImage TEXT, Name TEXT, Birthday TEXT, Address TEXT, LicenseNo TEXT, ExpiryDate TEXT, ChkinDate DATETIME);
 CREATE TABLE HKID (ImagePath TEXT, Name TEXT, ChineseName TEXT, HKID TEXT, BirthDate DATE, Sex TEXT, ChkinDate DATETIME);
 CREATE TABLE UNID (ImagePath TEXT, Type TEXT, JSON TEXT, DocumentNo TEXT, UNID TEXT, Name TEXT, ExpiryDate DATE, ChkinDate DATETIME, Date DATE, Time DATETIME);
+CREATE TABLE VATINVOICE (ImagePath TEXT, No TEXT, IssueDate DATE, Amount TEXT, ChkinDate DATETIME);
+CREATE TABLE TWNHID_EDU (ImagePath TEXT, FaceImage TEXT, ID TEXT, Name TEXT, Birthday DATE, ChkinDate DATETIME);
+CREATE TABLE TWNID_EDU (ImagePath TEXT, FaceImage TEXT, ID TEXT, Name TEXT, Birthday DATE, IssueDate DATE, Address TEXT, code128 TEXT, ChkinDate DATETIME);
+CREATE TABLE TWNID (ImagePath TEXT, FaceImage TEXT, ID TEXT, Name TEXT, Birthday DATE, IssueDate DATE, Address TEXT, code128 TEXT, ChkinDate DATETIME);
+CREATE TABLE MXID (ImagePath TEXT, Name TEXT, CURP TEXT, Address TEXT, OCRCardID TEXT, MUNICIPIO TEXT, ESTADO TEXT, CLAVE TEXT, EDAD TEXT, VIGENCIA_HASTA TEXT, ChkinDate DATETIME);
+CREATE TABLE GOVDOC_NY (ImagePath TEXT, PublishDate DATE, DescDate DATE, Agent TEXT, ChkinDate DATETIME);
+CREATE TABLE US_CA_DL (ImagePath TEXT, Raw TEXT, IDNumber TEXT, FamilyName TEXT, FirstName TEXT, MiddleNames TEXT, DateOfBirth DATE, IssueDate DATE, ExpirationDate DATE, Sex TEXT, EyeColor TEXT, HairColor TEXT, Height TEXT, AddressStreet1 TEXT, AddressCity TEXT, AddressJurisdictionCode TEXT, AddressPostalCode TEXT, DocumentDiscriminator TEXT, ChkinDate DATETIME);
+CREATE TABLE IN_PASS (ImagePath TEXT, FatherName TEXT, MotherName TEXT, SpouseName TEXT, Address TEXT, OldPassportNo TEXT, FileNo TEXT, ChkinDate DATETIME);
