@@ -559,7 +559,7 @@ namespace iKnow
             {
                 // A target past the end is clamped to the last row. After deleting more than two
                 // rows, the selection goes back to row 0.
-                if (m_ListID[m_nType].UIControl.panelLeft.DataGV.RowCount < DGVNowRow)
+                if (m_ListID[m_nType].UIControl.panelLeft.DataGV.RowCount <= DGVNowRow)
                 {
                     DGVNowRow = m_ListID[m_nType].UIControl.panelLeft.DataGV.RowCount - 1;
                 }

@@ -45,6 +45,8 @@ namespace iKnow
             ExportTWNIDPICBackgroundWorker = new BackgroundWorker();
             CalibrationBackgroundWorker = new BackgroundWorker();
             DeleteAllFilesWorker = new BackgroundWorker();
+            DeleteAllFilesWorker.DoWork += DeleteAllFilesWorker_DoWork;
+            DeleteAllFilesWorker.RunWorkerCompleted += DeleteAllFilesWorker_RunWorkerCompleted;
             RefreshDevicesWorker = new BackgroundWorker();
 
             UpdateDatabaseWorker = new BackgroundWorker();
