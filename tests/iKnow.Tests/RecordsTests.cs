@@ -250,6 +250,7 @@ namespace iKnow.Tests
         {
             DataRow scanned = ScanPassport();
             string szImagePath = scanned["ImagePath"].ToString();
+            int nRow = CurrentRow();
             Setting.CITEM family = p.Form.m_ListID[p.Form.m_nType].UIControl.panelRight.listItemCtrl.Find(c => c.DBName == "FamilyName");
             Setting.CITEM expiry = p.Form.m_ListID[p.Form.m_nType].UIControl.panelRight.listItemCtrl.Find(c => c.DBName == "ExpiryDate");
             p.Ui(() =>
@@ -261,13 +262,16 @@ namespace iKnow.Tests
             DataRow saved = p.Form.m_DBConnecter.DBDataAll("PASSPORT").Select("ImagePath = '" + szImagePath + "'").Single();
             Assert.Equal("SMITH", saved["FamilyName"].ToString());
             Assert.Equal(new DateTime(2036, 2, 3), Convert.ToDateTime(saved["ExpiryDate"]).Date);
-            Assert.Equal("SMITH", CurrentCell("FamilyName"));
+            Assert.Equal("SMITH", p.Ui(() => Grid.Rows[nRow].Cells["FamilyName"].Value.ToString()));
             Assert.Equal("SMITH", p.FieldText("FamilyName"));
 
+            // Mono's grid does not select a whole row through one of its cells, so the row the
+            // save selects again is clicked once more before Ctrl+S.
+            SelectRows(nRow);
             p.Ui(() => family.Textbox.Text = "JONES");
             Key(Keys.Control | Keys.S);
-            Assert.Equal("JONES", CurrentCell("FamilyName"));
-            Assert.Equal(szImagePath, CurrentCell("ImagePath"));
+            Assert.Equal("JONES", p.Ui(() => Grid.Rows[nRow].Cells["FamilyName"].Value.ToString()));
+            Assert.Equal(szImagePath, p.Ui(() => Grid.Rows[nRow].Cells["ImagePath"].Value.ToString()));
         }
 
         [Fact]
@@ -284,8 +288,8 @@ namespace iKnow.Tests
             Assert.All(Files(last), f => Assert.False(File.Exists(f)));
 
             // Two rows or more are deleted only after a Yes.
-            int nRows = p.Ui(() => Grid.Rows.Count);
-            SelectRows(nRows - 2, nRows - 1);
+            Key(Keys.Control | Keys.Up);
+            SelectRows(0, 1);
             p.Click("BTN_DELETE_Click");
             PressButton(p.WaitForDialog(f => Shows(f, FormMain.m_ResLang.GetString("MSG_DELETE_2"))), "No");
             ProgramFixture.WaitFor(() => !p.Form.DeleteFilesWorker.IsBusy ? "" : null);
