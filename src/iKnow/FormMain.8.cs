@@ -453,11 +453,12 @@ namespace iKnow
 
         /// <summary>
         /// Reads an image without keeping its file open, so that it can still be deleted.
-        /// A record copy ("X-copy-003.jpg") shows the image of its original ("X.jpg").
+        /// A record copy ("X-copy-003.jpg", "X-copy-003_PHOTO.jpg") shows the image of its original
+        /// ("X.jpg", "X_PHOTO.jpg").
         /// </summary>
         private static Image LoadImage(string szPath)
         {
-            szPath = Regex.Replace(szPath, @"-copy-\d+(?=\.jpg$)", "");
+            szPath = Regex.Replace(szPath, @"-copy-\d+(?=(_PHOTO)?\.jpg$)", "");
             if (string.IsNullOrEmpty(szPath) || !File.Exists(szPath))
                 return null;
             return Image.FromStream(new MemoryStream(File.ReadAllBytes(szPath)));

@@ -350,7 +350,9 @@ namespace iKnow.Tests
             Assert.Equal(szStem + "-copy-001.jpg", CurrentCell("ImagePath"));
             Assert.Equal(szStem + "-copy-001_PHOTO.jpg", CurrentCell("FaceImage"));
             Assert.Equal(scanned["DocumentNo"].ToString(), CurrentCell("DocumentNo"));
+            // No file is copied: the copy shows its original's image and face photo.
             Assert.NotNull(p.Ui(() => Picture.Image));
+            Assert.Equal(120, p.Ui(() => p.Form.m_ListID[p.Form.m_nType].UIControl.panelRight.Picbox.Image.Width));
 
             p.Click("BTN_COPY_Click");
             Assert.Equal(szStem + "-copy-002.jpg", CurrentCell("ImagePath"));
