@@ -143,7 +143,8 @@ namespace iKnow
                     // found earlier in the path.
                     string Str_TMP_FILE = Regex.Replace(TMP_FILE, @"[^0-9]", "");
                     // The running best is re-read on each pass. An empty result becomes "0", so
-                    // the first file with any digits always wins.
+                    // a file without digits ("mrtds.db") is taken while nothing better was found,
+                    // and the first file with any digits wins over it.
                     string Str_OLD_DB_FILE = Regex.Replace(OldDbFileName, @"[^0-9]", "");
                     if (string.IsNullOrEmpty(Str_TMP_FILE))
                     {
@@ -158,7 +159,7 @@ namespace iKnow
                     // Keeps the file whose digit string is numerically largest. A digit string
                     // longer than an Int32 can hold makes Convert throw, and the catch at the end
                     // of the constructor then stops the rest of startup.
-                    if (Convert.ToInt32(Str_TMP_FILE) > Convert.ToInt32(Str_OLD_DB_FILE))
+                    if (Convert.ToInt32(Str_TMP_FILE) >= Convert.ToInt32(Str_OLD_DB_FILE))
                     {
                         OldDbFileName = TMP_FILE;
                     }

@@ -556,9 +556,9 @@ namespace iKnow
         /// </summary>
         private IntPtr MsgRecv_WndProc(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam)
         {
-            // 0xFA9 from another process closes this window, which leads to the process kill in
-            // FormMain_FormClosing.
-            if (msg == 0xFA9) // 4025:  关闭iKnow窗口
+            // 4025 (WM_IKNOW_CLOSE, sent by "iKnow.exe /q") from another process closes this
+            // window, which leads to the process kill in FormMain_FormClosing.
+            if (msg == 0xFB9) // 4025:  关闭iKnow窗口
             {
                 this.Close();
             }

@@ -46,6 +46,11 @@ namespace iKnow
             CalibrationBackgroundWorker = new BackgroundWorker();
             DeleteAllFilesWorker = new BackgroundWorker();
             RefreshDevicesWorker = new BackgroundWorker();
+            RefreshDeviceWorker.DoWork += RefreshDeviceWorker_DoWork;
+            RefreshDeviceWorker.RunWorkerCompleted += RefreshDeviceWorker_RunWorkerCompleted;
+            RefreshDevicesWorker.DoWork += RefreshDeviceWorker_DoWork;
+            RefreshDevicesWorker.RunWorkerCompleted += RefreshDeviceWorker_RunWorkerCompleted;
+            CalibrationBackgroundWorker.DoWork += CalibrationBackgroundWorker_DoWork;
 
             UpdateDatabaseWorker = new BackgroundWorker();
             UpdateDatabaseWorker.WorkerSupportsCancellation = true;
@@ -270,15 +275,13 @@ namespace iKnow
             OpenDevice();
         }
 
+        // Opening the list changes nothing: a choice is handled by SelectedIndexChanged, and the
+        // list is kept current by the plug and unplug notice (WM_DEVICECHANGE in WndProc).
         private void COMBO_DEVICE_LIST_Click(object sender, EventArgs e)
         {
         }
 
-        private void BTN_DEVICE_REFRESH_Click(object sender, EventArgs e)
-        {
-            InitDevices();
-        }
-
+        // Nothing fills m_lsNotify or shows this list, so a click on it has nothing to act on.
         private void LsB_Notification_Click(object sender, EventArgs e)
         {
         }

@@ -774,8 +774,9 @@ namespace iKnow
                 {
                     MessageBox.Show(FormMain.m_ResLang.GetString("MSG_NOTIFICATION_NO_CALIBRATION"));
                     frmTest.myUI(false, frmTest.PANEL_PROCESSING);
-                    // While an image is still being read, the timeout timer is left running.
-                    if (!frmTest.m_bReadImg)
+                    // While an image is still being read, the timeout timer is left running. There
+                    // is no timer yet when no sheet was detected since the start.
+                    if (!frmTest.m_bReadImg && frmTest.timer != null)
                         frmTest.timer.Dispose();
                     if (!frmTest.CalibrationBackgroundWorker.IsBusy)
                         frmTest.CalibrationBackgroundWorker.RunWorkerAsync();

@@ -5,7 +5,7 @@ namespace iKnow
 {
     /// <summary>
     /// A hidden window of the program, named after it, that receives messages sent to the
-    /// program from outside the main form (the installer's close request, 0xFA9) and hands each
+    /// program from outside the main form (the installer's close request, 4025) and hands each
     /// one to m_wnd_custom_delegate when that is set.
     /// </summary>
     public class MessageReceiver

@@ -34,6 +34,7 @@ namespace iKnow.Tests
                     Directory.Delete(dir, true);
             }
             Directory.CreateDirectory(ScannerDir);
+            DevicesTests.PlaceOlderDatabase(DataDir, ProgramDir);
             Environment.SetEnvironmentVariable("IKNOW_SCANNER_DIR", ScannerDir);
 
             MethodInfo main = typeof(FormMain).Assembly.GetType("iKnow.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
