@@ -42,8 +42,8 @@ namespace iKnow
 
         /// <summary>
         /// Started by the scan status callback when the scanner has no calibration data. The
-        /// calibration runs as from the toolbar button, on the UI thread; while it runs the status
-        /// is not reported again.
+        /// calibration runs as from the toolbar button, on the UI thread, and starts scanning
+        /// again unless the user cancels it; while it runs the status is not reported again.
         /// </summary>
         private void CalibrationBackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -51,12 +51,6 @@ namespace iKnow
             Invoke(new MethodInvoker(delegate ()
             {
                 BTN_CALIBRATION_Click(this, null);
-                // The scanner stopped when it reported the status. Auto scan is set back only when
-                // the user went on with the calibration; scanning then starts again.
-                if (m_stScanProperty.bAutoScan == 1)
-                {
-                    StartScanning();
-                }
             }));
             m_bCalibration = false;
         }

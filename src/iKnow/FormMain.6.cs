@@ -283,6 +283,9 @@ namespace iKnow
                 {
                     Console.WriteLine("AviSP_SetScanProperty [Success]");
                 }
+                // A scanner without calibration data stopped scanning when it said so; scanning
+                // starts again with the current type's settings.
+                StartScanning();
             }
         }
 

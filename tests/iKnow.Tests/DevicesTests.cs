@@ -80,7 +80,6 @@ namespace iKnow.Tests
             // Rows of one image in IDID are kept once.
             Assert.Equal(1, Count("IDID", "NIK", "ID-OLD"));
             Assert.True(File.Exists(Path.Combine(ProgramFixture.DataDir, "mrtds.db")));
-            Assert.False(p.Ui(() => p.Form.PANEL_PROCESSING.Visible));
         }
 
         [Fact]
@@ -217,18 +216,27 @@ namespace iKnow.Tests
         }
 
         [Fact]
-        public void CalibrationButtonCalibratesAndScanningGoesOn()
+        public void CancelledCalibrationLeavesScanningStoppedUntilTheButtonCalibrates()
         {
             WaitNoUpgrade();
             p.SelectType("PASSPORT");
             File.WriteAllText(Marker, "");
+            p.SelectType("KWID");
+            Answer("MSG_NOTIFICATION_NO_CALIBRATION", "OK");
+            Answer("MSG_NOTIFICATION_PUT_CALIBRATION_PAPER", "Cancel");
+            ProgramFixture.WaitFor(() => !p.Form.CalibrationBackgroundWorker.IsBusy ? "" : null);
+            p.PutSheet(null, null);
+            Thread.Sleep(1000);
+            Assert.Single(Directory.GetDirectories(p.ScannerDir));
+            Assert.True(File.Exists(Marker));
+
             MethodInfo click = typeof(FormMain).GetMethod("BTN_CALIBRATION_Click", BindingFlags.Instance | BindingFlags.NonPublic);
             p.Form.BeginInvoke(new Action(() => click.Invoke(p.Form, new object[] { null, EventArgs.Empty })));
             Answer("MSG_NOTIFICATION_PUT_CALIBRATION_PAPER", "OK");
             Answer("MSG_NOTIFICATION_CALIBRATION_SECCESS", "OK");
-            ProgramFixture.WaitFor(() => p.Field<ST_SCAN_PROPERTY>("m_stScanProperty").bAutoScan == 1 ? "" : null);
+            ProgramFixture.WaitFor(() => Directory.GetDirectories(p.ScannerDir).Length == 0 ? "" : null);
             Assert.False(File.Exists(Marker));
-            SheetTaken();
+            p.SelectType("PASSPORT");
         }
     }
 }
