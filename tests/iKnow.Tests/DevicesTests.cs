@@ -130,11 +130,17 @@ namespace iKnow.Tests
             Directory.Move(p.ScannerDir + "-away", p.ScannerDir);
         }
 
-        /// <summary>Puts a blank sheet in and waits until the scanner has taken it.</summary>
-        private void SheetTaken()
+        private static int s_nSheet;
+
+        private static string PassportMrz()
         {
-            p.PutSheet(null, null);
-            ProgramFixture.WaitFor(() => Directory.GetDirectories(p.ScannerDir).Length == 0 ? "" : null);
+            return "{\"Type\":\"P\",\"FamilyName\":\"DEVICE\",\"GivenName\":\"TEST\",\"DocumentNo\":\"DV" + Interlocked.Increment(ref s_nSheet) + "\"}";
+        }
+
+        /// <summary>Does what is given, then waits until a passport sheet put in before or after is scanned.</summary>
+        private void Scanned(Action action = null)
+        {
+            p.Scan("PASSPORT", action ?? (() => p.PutSheet(PassportMrz(), null)));
         }
 
         [Fact]
@@ -151,7 +157,7 @@ namespace iKnow.Tests
             DeviceChange(DBT_DEVICEARRIVAL);
             WaitScanner(true);
             Assert.Equal("Virtual Scanner", p.Ui(() => (string)p.Field<ComboBox>("COMBO_DEVICE_LIST").SelectedItem));
-            SheetTaken();
+            Scanned();
         }
 
         [Fact]
@@ -172,7 +178,7 @@ namespace iKnow.Tests
             Assert.False(ScannerShown());
             p.Click("BTN_DEVICE_REFRESH_Click");
             WaitScanner(true);
-            SheetTaken();
+            Scanned();
         }
 
         /// <summary>Waits for the program's message box with this text and presses one of its buttons.</summary>
@@ -203,16 +209,15 @@ namespace iKnow.Tests
             File.WriteAllText(Marker, "");
             // As after a start at which no sheet was detected yet: no timeout timer.
             p.Form.timer = null;
-            // Another tab starts scanning again, with that tab's settings.
-            p.SelectType("KWID");
+            // The scanner plugged in starts scanning and has no calibration data.
+            DeviceChange(DBT_DEVICEARRIVAL);
             Answer("MSG_NOTIFICATION_NO_CALIBRATION", "OK");
             Answer("MSG_NOTIFICATION_PUT_CALIBRATION_PAPER", "OK");
             Answer("MSG_NOTIFICATION_CALIBRATION_SECCESS", "OK");
             ProgramFixture.WaitFor(() => !p.Form.CalibrationBackgroundWorker.IsBusy ? "" : null);
             Assert.False(File.Exists(Marker));
             Assert.False(p.Form.m_bCalibration);
-            SheetTaken();
-            p.SelectType("PASSPORT");
+            Scanned();
         }
 
         [Fact]
@@ -221,22 +226,23 @@ namespace iKnow.Tests
             WaitNoUpgrade();
             p.SelectType("PASSPORT");
             File.WriteAllText(Marker, "");
-            p.SelectType("KWID");
+            DeviceChange(DBT_DEVICEARRIVAL);
             Answer("MSG_NOTIFICATION_NO_CALIBRATION", "OK");
             Answer("MSG_NOTIFICATION_PUT_CALIBRATION_PAPER", "Cancel");
             ProgramFixture.WaitFor(() => !p.Form.CalibrationBackgroundWorker.IsBusy ? "" : null);
-            p.PutSheet(null, null);
+            p.PutSheet(PassportMrz(), null);
             Thread.Sleep(1000);
             Assert.Single(Directory.GetDirectories(p.ScannerDir));
             Assert.True(File.Exists(Marker));
 
             MethodInfo click = typeof(FormMain).GetMethod("BTN_CALIBRATION_Click", BindingFlags.Instance | BindingFlags.NonPublic);
-            p.Form.BeginInvoke(new Action(() => click.Invoke(p.Form, new object[] { null, EventArgs.Empty })));
-            Answer("MSG_NOTIFICATION_PUT_CALIBRATION_PAPER", "OK");
-            Answer("MSG_NOTIFICATION_CALIBRATION_SECCESS", "OK");
-            ProgramFixture.WaitFor(() => Directory.GetDirectories(p.ScannerDir).Length == 0 ? "" : null);
+            Scanned(() =>
+            {
+                p.Form.BeginInvoke(new Action(() => click.Invoke(p.Form, new object[] { null, EventArgs.Empty })));
+                Answer("MSG_NOTIFICATION_PUT_CALIBRATION_PAPER", "OK");
+                Answer("MSG_NOTIFICATION_CALIBRATION_SECCESS", "OK");
+            });
             Assert.False(File.Exists(Marker));
-            p.SelectType("PASSPORT");
         }
     }
 }
