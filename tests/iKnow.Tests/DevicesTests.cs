@@ -33,7 +33,7 @@ namespace iKnow.Tests
         {
             Directory.CreateDirectory(dataDir);
             string file = Path.Combine(dataDir, "mrtds.db");
-            File.Copy(Path.Combine(programDir, "mrtds_16.db"), file);
+            File.Copy(Directory.GetFiles(programDir, "mrtds*.db").Last(), file);
             Execute(file, "INSERT INTO KWID (ImagePath, ID, Name) VALUES ('old-1.jpg', 'KW-OLD-1', 'OLD ONE'), ('old-2.jpg', 'KW-OLD-2', 'OLD TWO')");
             Execute(file, "INSERT INTO IDID (ImagePath, NIK) VALUES ('old-3.jpg', 'ID-OLD'), ('old-3.jpg', 'ID-OLD')");
         }
@@ -48,9 +48,9 @@ namespace iKnow.Tests
             }
         }
 
-        private static long Count(string table, string column, string value)
+        private long Count(string table, string column, string value)
         {
-            using (SQLiteConnection conn = new SQLiteConnection("Data source = " + Path.Combine(ProgramFixture.DataDir, "mrtds_16.db")))
+            using (SQLiteConnection conn = new SQLiteConnection("Data source = " + Path.Combine(ProgramFixture.DataDir, Path.GetFileName(p.Form.NewDbFileName))))
             {
                 conn.Open();
                 using (SQLiteCommand cmd = new SQLiteCommand("SELECT COUNT(*) FROM [" + table + "] WHERE [" + column + "] = @v", conn))
@@ -89,7 +89,7 @@ namespace iKnow.Tests
             foreach (string version in new[] { "15", "20" })
             {
                 string file = Path.Combine(ProgramFixture.DataDir, "mrtds_" + version + ".db");
-                File.Copy(Path.Combine(p.ProgramDir, "mrtds_16.db"), file, true);
+                File.Copy(p.Form.NewDbFileName, file, true);
                 Execute(file, "INSERT INTO KWID (ImagePath, ID) VALUES ('v.jpg', 'KW-V" + version + "')");
                 // As at a start that found this file: the scanner is ready, then the upgrade runs.
                 p.Form.OldDbFileName = file;
