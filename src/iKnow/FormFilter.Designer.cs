@@ -168,7 +168,7 @@ namespace iKnow
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "FormFilter";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormFilter_FormClosing);
-            this.Load += new System.EventHandler(this.FormFilter_Load);
+            this.VisibleChanged += new System.EventHandler(this.FormFilter_Load);
             this.PANEL_TitleBar.ResumeLayout(false);
             this.PANEL_TitleBar.PerformLayout();
             this.panel1.ResumeLayout(false);

@@ -47,13 +47,13 @@ namespace iKnow
         }
 
         /// <summary>
-        /// Close() from the title-bar button also arrives here as UserClosing, so both ways of
-        /// closing report Cancel.
+        /// Any other close than OK reports Cancel. Mono raises UserClosing also when OK sets
+        /// DialogResult, so an OK is kept.
         /// </summary>
         private void FormFilter_FormClosing(object sender, FormClosingEventArgs e)
         {
             // 按右上角的 x
-            if (e.CloseReason == CloseReason.UserClosing)
+            if (e.CloseReason == CloseReason.UserClosing && DialogResult != DialogResult.OK)
             {
                 DialogResult = DialogResult.Cancel;
                 this.Hide();
@@ -160,7 +160,8 @@ namespace iKnow
 
         /// <summary>
         /// Each checkbox is enabled only if the current list has a column with that DBName.
-        /// Unchecking fires CheckedChanged, which also disables that row's pickers.
+        /// Unchecking fires CheckedChanged, which also disables that row's pickers. The one dialog
+        /// serves every tab, so this runs each time it is shown (VisibleChanged), not only on Load.
         /// </summary>
         private void FormFilter_Load(object sender, EventArgs e)
         {
@@ -205,6 +206,9 @@ namespace iKnow
 
         private void BTN_TITLEBAR_CLOSE_Click(object sender, EventArgs e)
         {
+            // The dialog is reused and keeps the DialogResult of its last OK, so closing reports
+            // Cancel itself.
+            DialogResult = DialogResult.Cancel;
             Close();
         }
 

@@ -57,9 +57,9 @@ namespace iKnow
         /// </summary>
         private void FormFilter_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // The title-bar close button calls Close, which arrives here as UserClosing, so the
-            // caller sees Cancel.
-            if (e.CloseReason == CloseReason.UserClosing)
+            // Any other close than OK reports Cancel. Mono raises UserClosing also when OK sets
+            // DialogResult, so an OK is kept.
+            if (e.CloseReason == CloseReason.UserClosing && DialogResult != DialogResult.OK)
             {
                 DialogResult = DialogResult.Cancel;
                 this.Hide();
@@ -204,6 +204,9 @@ namespace iKnow
 
         private void BTN_TITLEBAR_CLOSE_Click(object sender, EventArgs e)
         {
+            // The dialog is reused and keeps the DialogResult of its last OK, so closing reports
+            // Cancel itself.
+            DialogResult = DialogResult.Cancel;
             Close();
         }
 

@@ -103,6 +103,9 @@ namespace iKnow
 
         private void BTN_TITLEBAR_CLOSE_Click(object sender, EventArgs e)
         {
+            // The dialog is reused and keeps the DialogResult of its last OK, so closing reports
+            // Cancel itself.
+            DialogResult = DialogResult.Cancel;
             Close();
         }
 
