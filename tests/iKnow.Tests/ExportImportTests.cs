@@ -35,6 +35,13 @@ namespace iKnow.Tests
             return p.Scan("PASSPORT", () => p.PutSheet(PassportMrz, null));
         }
 
+        /// <summary>Passport rows none of whose images other tests left in the save folder: an import takes them as new.</summary>
+        private int LostImages()
+        {
+            return p.Form.m_DBConnecter.DBDataAll("PASSPORT").Rows.Cast<DataRow>().Count(r => !(r["ImagePath"] + ";" + r["FaceImage"])
+                .Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).Any(s => File.Exists(p.Form.m_szSavePath + "\\" + Path.GetFileName(s))));
+        }
+
         /// <summary>Types a full path into the open file dialog and presses its Open/Save button.</summary>
         private void ChooseFile(string path)
         {
@@ -96,8 +103,9 @@ namespace iKnow.Tests
             Assert.True(File.Exists(Path.Combine(dir, "Images-PASSPORT", Path.GetFileName(image))));
 
             // The scanned record goes; the import brings it back with its image, and leaves out
-            // every other row as a conflict, since their images are still in the save folder.
+            // as a conflict every other row whose image is still in the save folder.
             int before = p.RowCount("PASSPORT");
+            int lost = LostImages();
             p.Form.m_DBConnecter.DeleteDBData("PASSPORT", new ArrayList { image }, "ImagePath");
             File.Delete(image);
             IAsyncResult click = p.ClickAsync("BTN_IMPORT_Click");
@@ -105,9 +113,9 @@ namespace iKnow.Tests
             click.AsyncWaitHandle.WaitOne();
             WaitIdle("ImportBackgroundWorker");
 
-            Assert.Equal(before, p.RowCount("PASSPORT"));
-            Assert.Equal(1, p.Form.nImportNum);
-            Assert.Equal(lines.Count(l => l != "") - 2, p.Form.IndexConflict.Length);
+            Assert.Equal(before + lost, p.RowCount("PASSPORT"));
+            Assert.Equal(1 + lost, p.Form.nImportNum);
+            Assert.Equal(lines.Count(l => l != "") - 2 - lost, p.Form.IndexConflict.Length);
             Assert.True(File.Exists(image));
             DataRow last = p.Form.m_DBConnecter.DBDataAll("PASSPORT").Rows.Cast<DataRow>().Last();
             Assert.Equal(image, last["ImagePath"].ToString());
@@ -224,13 +232,14 @@ namespace iKnow.Tests
             Assert.Equal(names, File.ReadAllLines(csv)[0].Split('\t'));
 
             // Field names are read back as well as database names.
+            int lost = LostImages();
             p.Form.m_DBConnecter.DeleteDBData("PASSPORT", new ArrayList { image }, "ImagePath");
             File.Delete(image);
             IAsyncResult click = p.ClickAsync("BTN_IMPORT_Click");
             ChooseFile(csv);
             click.AsyncWaitHandle.WaitOne();
             WaitIdle("ImportBackgroundWorker");
-            Assert.Equal(1, p.Form.nImportNum);
+            Assert.Equal(1 + lost, p.Form.nImportNum);
             Assert.True(File.Exists(image));
 
             // The passport file does not fit the cheque tab: nothing is added.

@@ -151,7 +151,10 @@ namespace iKnow.Tests
                 var row = id.UIControl.panelLeft.DataGV.CurrentRow;
                 if (id.szType != type || row == null || row.Index != id.UIControl.panelLeft.DataGV.Rows.Count - 1 || Form.PANEL_PROCESSING.Visible)
                     return null;
-                return ((DataRowView)row.DataBoundItem).Row;
+                // A copy: the grid's table is refilled by the next refresh.
+                DataTable copy = ((DataRowView)row.DataBoundItem).Row.Table.Clone();
+                copy.ImportRow(((DataRowView)row.DataBoundItem).Row);
+                return copy.Rows[0];
             }));
         }
 
