@@ -244,7 +244,8 @@ namespace iKnow
         /// </summary>
         private void StartScanning()
         {
-            if (m_hAviScanHnd == IntPtr.Zero || m_ListID.Count == 0)
+            // Before the save folder is known the scanner would have nowhere to put its images.
+            if (m_hAviScanHnd == IntPtr.Zero || m_ListID.Count == 0 || m_szSavePath == null)
                 return;
 
             Setting.IDControl id = m_ListID[m_nType];
@@ -492,7 +493,7 @@ namespace iKnow
             if (nRow < 0 || nRow >= dgv.Rows.Count)
                 return;
 
-            string[] aszPath = dgv.Rows[nRow].Cells["ImagePath"].Value.ToString().Split(new char[] { ';', ',' });
+            string[] aszPath = Convert.ToString(dgv.Rows[nRow].Cells["ImagePath"].Value).Split(new char[] { ';', ',' });
             for (int i = 0; i < picbxs.Length && i < aszPath.Length; i++)
             {
                 picbxs[i].Image = LoadImage(aszPath[i]);
@@ -500,7 +501,7 @@ namespace iKnow
 
             if (dgv.Columns.Contains("FaceImage"))
             {
-                m_ListID[m_nType].UIControl.panelRight.Picbox.Image = LoadImage(dgv.Rows[nRow].Cells["FaceImage"].Value.ToString())
+                m_ListID[m_nType].UIControl.panelRight.Picbox.Image = LoadImage(Convert.ToString(dgv.Rows[nRow].Cells["FaceImage"].Value))
                     ?? iKnow.Properties.Resources.ProfilePhoto_512x512;
             }
         }
