@@ -18,6 +18,7 @@ namespace iKnow
         private Button BTN_ADD;
         private Button BTN_EDIT;
         private Button BTN_DELETE;
+        private Button BTN_CLOSE;
 
         public FormCustom(FormMain form)
         {
@@ -50,8 +51,13 @@ namespace iKnow
             BTN_DELETE.SetBounds(350, 350, 120, 30);
             BTN_DELETE.Text = FormMain.m_ResLang.GetString("CUSTOM_BTN_DELETE");
             BTN_DELETE.Click += BTN_DELETE_Click;
-            Controls.AddRange(new Control[] { DATA_GV, LB_NO, TXT_NO, LB_NAME, TXT_NAME, BTN_ADD, BTN_EDIT, BTN_DELETE });
-            ClientSize = new System.Drawing.Size(480, 395);
+            BTN_CLOSE = new Button();
+            BTN_CLOSE.SetBounds(350, 390, 120, 30);
+            BTN_CLOSE.Text = FormMain.m_ResLang.GetString("CUSTOM_BTN_CLOSE");
+            BTN_CLOSE.DialogResult = DialogResult.OK;
+            Controls.AddRange(new Control[] { DATA_GV, LB_NO, TXT_NO, LB_NAME, TXT_NAME, BTN_ADD, BTN_EDIT, BTN_DELETE, BTN_CLOSE });
+            CancelButton = BTN_CLOSE;
+            ClientSize = new System.Drawing.Size(480, 430);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = false;
