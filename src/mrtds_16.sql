@@ -17,3 +17,11 @@ BEGIN
         BranchName = (SELECT BranchName FROM Bank WHERE BankCode = substr(NEW.Transit, 3, 3) AND BranchCode = substr(NEW.Transit, 6, 4) LIMIT 1)
     WHERE rowid = NEW.rowid;
 END;
+CREATE TABLE KEDL (ImagePath TEXT, Type TEXT, JSON TEXT, DocumentNo TEXT, Names TEXT, BOD DATE, DOI DATE, DOE DATE, ChkinDate DATETIME, Date DATE, Time DATETIME);
+CREATE TABLE RWID (ImagePath TEXT, Type TEXT, JSON TEXT, DocumentNo TEXT, ExpiryDate DATE, Name TEXT, DOB DATE, Sex TEXT, ChkinDate DATETIME, Date DATE, Time DATETIME);
+CREATE TABLE SSDL (ImagePath TEXT, Type TEXT, JSON TEXT, Names TEXT, DocumentNo TEXT, DOB DATE, DOI DATE, DOE DATE, ChkinDate DATETIME, Date DATE, Time DATETIME);
+CREATE TABLE UGDL (ImagePath TEXT, Type TEXT, JSON TEXT, DocumentNo TEXT, ExpiryDate DATE, Name TEXT, BOD DATE, ChkinDate DATETIME, Date DATE, Time DATETIME);
+CREATE TABLE DEDL (ImagePath TEXT, FaceImage TEXT, Surname TEXT, GivenName TEXT, BOD DATE, DateIssue DATE, DateExpiry DATE, LicenseNo TEXT, IssueAuth TEXT, ChkinDate DATETIME);
+CREATE TABLE DEID (ImagePath TEXT, FaceImage TEXT, DocumentNo TEXT, Surname TEXT, GivenName TEXT, Nationality TEXT, Birthday DATE, Sex TEXT, Dateofexpiry DATE, Address TEXT, ChkinDate DATETIME);
+CREATE TABLE AUID (ImagePath TEXT, FaceImage TEXT, Name TEXT, LicenceNo TEXT, Address TEXT, DOB DATE, ExpiryDate DATE, ChkinDate DATETIME);
+CREATE TABLE UVCI (ImagePath TEXT, FaceImage TEXT, Name TEXT, DOB DATE, CertificateIssued DATETIME, Type1 TEXT, Date1 DATE, Brand1 TEXT, Dose1 TEXT, Type2 TEXT, Date2 DATE, Brand2 TEXT, Dose2 TEXT, Type3 TEXT, Date3 DATE, Brand3 TEXT, Dose3 TEXT, ChkinDate DATETIME);
