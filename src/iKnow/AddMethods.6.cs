@@ -91,13 +91,15 @@ namespace iKnow
                         // The merged file sits next to the front image, with "0" added before the
                         // extension. For example, C:\scan\123.jpg becomes C:\scan\1230.jpg.
                         string szPath3 = Path.GetDirectoryName(szPath1) + "\\" + Path.GetFileNameWithoutExtension(szPath1) + "0" + Path.GetExtension(szPath1);
-                        Bitmap orgBmp1 = new Bitmap(szPath1);
-                        Bitmap orgBmp2 = new Bitmap(szPath2);
+                        // GDI+ opens files by their native path, so the paths' backslashes are turned
+                        // into slashes for it; elsewhere the runtime maps them.
+                        Bitmap orgBmp1 = new Bitmap(szPath1.Replace('\\', '/'));
+                        Bitmap orgBmp2 = new Bitmap(szPath2.Replace('\\', '/'));
                         Bitmap combineBmp = null;
                         // The front image goes on the left and the back on the right. Any
                         // uncovered area is filled with white.
                         IL.IL_MergeImage(orgBmp1, orgBmp2, ref combineBmp, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White) ;
-                        combineBmp.Save(szPath3, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        combineBmp.Save(szPath3.Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
 
                         // Clear the pending front before the database update, so an exception
                         // further on cannot pair the same front with another scan.
@@ -348,11 +350,13 @@ namespace iKnow
                         string szPath2 = form.m_szSavePath + "\\" + szfilename + ".jpg";
                         // For example, D:\img\55.jpg gives D:\img\550.jpg as the merged file.
                         string szPath3 = Path.GetDirectoryName(szPath1) + "\\" + Path.GetFileNameWithoutExtension(szPath1) + "0" + Path.GetExtension(szPath1);
-                        Bitmap orgBmp1 = new Bitmap(szPath1);
-                        Bitmap orgBmp2 = new Bitmap(szPath2);
+                        // GDI+ opens files by their native path, so the paths' backslashes are turned
+                        // into slashes for it; elsewhere the runtime maps them.
+                        Bitmap orgBmp1 = new Bitmap(szPath1.Replace('\\', '/'));
+                        Bitmap orgBmp2 = new Bitmap(szPath2.Replace('\\', '/'));
                         Bitmap combineBmp = null;
                         IL.IL_MergeImage(orgBmp1, orgBmp2, ref combineBmp, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
-                        combineBmp.Save(szPath3, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        combineBmp.Save(szPath3.Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
 
                         // Cleared before the update, so the front is never merged twice even if a
                         // later step throws.
@@ -600,11 +604,13 @@ namespace iKnow
                         // The merged image name is the front name with "0" appended. For example,
                         // 7.jpg becomes 70.jpg in the same folder.
                         string szPath3 = Path.GetDirectoryName(szPath1) + "\\" + Path.GetFileNameWithoutExtension(szPath1) + "0" + Path.GetExtension(szPath1);
-                        Bitmap orgBmp1 = new Bitmap(szPath1);
-                        Bitmap orgBmp2 = new Bitmap(szPath2);
+                        // GDI+ opens files by their native path, so the paths' backslashes are turned
+                        // into slashes for it; elsewhere the runtime maps them.
+                        Bitmap orgBmp1 = new Bitmap(szPath1.Replace('\\', '/'));
+                        Bitmap orgBmp2 = new Bitmap(szPath2.Replace('\\', '/'));
                         Bitmap combineBmp = null;
                         IL.IL_MergeImage(orgBmp1, orgBmp2, ref combineBmp, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
-                        combineBmp.Save(szPath3, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        combineBmp.Save(szPath3.Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
 
                         // Reset first, so one front can pair with at most one back.
                         form.m_szCombineData = "";
@@ -827,11 +833,13 @@ namespace iKnow
                         string szPath2 = form.m_szSavePath + "\\" + szfilename + ".jpg";
                         // For example, E:\s\9.jpg gives E:\s\90.jpg.
                         string szPath3 = Path.GetDirectoryName(szPath1) + "\\" + Path.GetFileNameWithoutExtension(szPath1) + "0" + Path.GetExtension(szPath1);
-                        Bitmap orgBmp1 = new Bitmap(szPath1);
-                        Bitmap orgBmp2 = new Bitmap(szPath2);
+                        // GDI+ opens files by their native path, so the paths' backslashes are turned
+                        // into slashes for it; elsewhere the runtime maps them.
+                        Bitmap orgBmp1 = new Bitmap(szPath1.Replace('\\', '/'));
+                        Bitmap orgBmp2 = new Bitmap(szPath2.Replace('\\', '/'));
                         Bitmap combineBmp = null;
                         IL.IL_MergeImage(orgBmp1, orgBmp2, ref combineBmp, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
-                        combineBmp.Save(szPath3, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        combineBmp.Save(szPath3.Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
 
                         // Cleared before the update so a throw cannot leave it set.
                         form.m_szCombineData = "";

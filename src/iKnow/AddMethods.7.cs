@@ -262,11 +262,11 @@ namespace iKnow
                     {
                         obj_deid_addr = JsonConvert.DeserializeObject<JSONOBJ_DEID_ADDR>(obj_smartzone.Data.ToString());
 
-                        // Missing address lines become empty strings so the join below never
-                        // concatenates nulls.
-                        if (obj_deid_addr.Addr[0] == null)
+                        // Of a two-line address, missing lines become empty strings so the join
+                        // below never concatenates nulls.
+                        if (obj_deid_addr.Addr.Count() > 1 && obj_deid_addr.Addr[0] == null)
                             obj_deid_addr.Addr[0] = "";
-                        if (obj_deid_addr.Addr[1] == null)
+                        if (obj_deid_addr.Addr.Count() > 1 && obj_deid_addr.Addr[1] == null)
                             obj_deid_addr.Addr[1] = "";
                     }
                 }
@@ -745,20 +745,20 @@ namespace iKnow
                             JObject jObject = JObject.Parse(jInfoVList[i].ToString());
 
 
-                            str_field.Add("Type" + (i + 1).ToString());
                             str_value.Add(jObject["vp"].ToString());
+                            str_field.Add("Type" + (i + 1).ToString());
                             field_flag.Add(0);
 
-                            str_field.Add("Date" + (i + 1).ToString());
                             str_value.Add(jObject["dt"].ToString());
+                            str_field.Add("Date" + (i + 1).ToString());
                             field_flag.Add(1);
 
-                            str_field.Add("Brand" + (i + 1).ToString());
                             str_value.Add(jObject["mp"].ToString());
+                            str_field.Add("Brand" + (i + 1).ToString());
                             field_flag.Add(0);
 
-                            str_field.Add("Dose" + (i + 1).ToString());
                             str_value.Add(jObject["dn"].ToString());
+                            str_field.Add("Dose" + (i + 1).ToString());
                             field_flag.Add(0);
 
                             // A dose value that is not an integer throws here after its four
@@ -785,19 +785,22 @@ namespace iKnow
 
                 form.myUI(false, form.PANEL_PROCESSING);
 
-                // Dose Alert 
-                if (form.m_FormSetting.m_bDoseAlert && doseNum<2)
-                    form.m_FormMsgBox5.notPass();
-                else
-                    form.m_FormMsgBox5.isPass();
-
-                // isShow prevents Show being called again while the box is already open. The box
-                // only updates its pass state.
-                if (!form.m_FormMsgBox5.isShow)
+                // Dose Alert (the box belongs to the UI thread; AddData runs on a worker thread)
+                form.Invoke(new MethodInvoker(delegate
                 {
-                    form.m_FormMsgBox5.isShow = true;
-                    form.m_FormMsgBox5.Show();
-                }
+                    if (form.m_FormSetting.m_bDoseAlert && doseNum<2)
+                        form.m_FormMsgBox5.notPass();
+                    else
+                        form.m_FormMsgBox5.isPass();
+
+                    // isShow prevents Show being called again while the box is already open. The box
+                    // only updates its pass state.
+                    if (!form.m_FormMsgBox5.isShow)
+                    {
+                        form.m_FormMsgBox5.isShow = true;
+                        form.m_FormMsgBox5.Show();
+                    }
+                }));
             }
             catch (Exception ex)
             {
