@@ -659,11 +659,15 @@ namespace iKnow
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, fields, values, flag);
                         form.myUI(false, form.PANEL_PROCESSING);
+                        if (!form.m_bReadImg)
+                            form.timer.Dispose();
                         return 1;
                     }
                     else
                     {
                         form.myUI(false, form.PANEL_PROCESSING);
+                        if (!form.m_bReadImg)
+                            form.timer.Dispose();
 
                         MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
                         if (szImagePath1_save != null)
@@ -784,6 +788,8 @@ namespace iKnow
                 }
 
                 form.myUI(false, form.PANEL_PROCESSING);
+                if (!form.m_bReadImg)
+                    form.timer.Dispose();
 
                 // Dose Alert (the box belongs to the UI thread; AddData runs on a worker thread)
                 form.Invoke(new MethodInvoker(delegate
@@ -806,6 +812,8 @@ namespace iKnow
             {
                 FormMain.WriteErrorLog(ex.ToString());
                 form.myUI(false, form.PANEL_PROCESSING);
+                if (!form.m_bReadImg)
+                    form.timer.Dispose();
 
                 form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);

@@ -3,6 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -192,6 +193,27 @@ namespace iKnow.Tests
             {
                 p.Form.m_FormSetting.m_bDoseAlert = false;
             }
+        }
+
+        [Fact]
+        public void UvciScanEndsTheScanTimeout()
+        {
+            int timeout = p.Form.timeout;
+            p.Form.timeout = 1000;
+            try
+            {
+                ScanViz("UVCI", Certificate(Vaccination(2, "2021-05-01")));
+            }
+            finally
+            {
+                p.Form.timeout = timeout;
+            }
+            PassBoxText();
+            Thread.Sleep(2000);
+            Form timedOut = p.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != p.Form && f.Visible && f.Text == "iKnow"));
+            if (timedOut != null)
+                timedOut.Invoke(new MethodInvoker(timedOut.Close));
+            Assert.Null(timedOut);
         }
 
         [Fact]
