@@ -26,10 +26,20 @@ namespace iKnow.Tests
         }
 
         // These types remember the last stored image as a pending front side; a later failed
-        // scan of another test would be merged into it.
+        // scan of another test would be merged into it. KEDL, RWID, SSDL and UGDL also start the
+        // export after a scan, which asks for a file when the type has no local path: the
+        // question is cancelled as a user would.
         public void Dispose()
         {
             p.Form.m_szCombineData = "";
+            ProgramFixture.WaitFor(() => p.Ui(() =>
+            {
+                if (!p.Form.ExportBackgroundWorker.IsBusy)
+                    return "";
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != p.Form && f.Visible && f.Modal).ToList())
+                    dialog.Close();
+                return null;
+            }));
         }
 
         private DataRow ScanViz(string type, string viz, bool photo = false)
