@@ -34,3 +34,11 @@ CREATE TABLE MXID (ImagePath TEXT, Name TEXT, CURP TEXT, Address TEXT, OCRCardID
 CREATE TABLE GOVDOC_NY (ImagePath TEXT, PublishDate DATE, DescDate DATE, Agent TEXT, ChkinDate DATETIME);
 CREATE TABLE US_CA_DL (ImagePath TEXT, Raw TEXT, IDNumber TEXT, FamilyName TEXT, FirstName TEXT, MiddleNames TEXT, DateOfBirth DATE, IssueDate DATE, ExpirationDate DATE, Sex TEXT, EyeColor TEXT, HairColor TEXT, Height TEXT, AddressStreet1 TEXT, AddressCity TEXT, AddressJurisdictionCode TEXT, AddressPostalCode TEXT, DocumentDiscriminator TEXT, ChkinDate DATETIME);
 CREATE TABLE IN_PASS (ImagePath TEXT, FatherName TEXT, MotherName TEXT, SpouseName TEXT, Address TEXT, OldPassportNo TEXT, FileNo TEXT, ChkinDate DATETIME);
+CREATE TABLE KEDL (ImagePath TEXT, Type TEXT, JSON TEXT, DocumentNo TEXT, Names TEXT, BOD DATE, DOI DATE, DOE DATE, ChkinDate DATETIME, Date DATE, Time DATETIME);
+CREATE TABLE RWID (ImagePath TEXT, Type TEXT, JSON TEXT, DocumentNo TEXT, ExpiryDate DATE, Name TEXT, DOB DATE, Sex TEXT, ChkinDate DATETIME, Date DATE, Time DATETIME);
+CREATE TABLE SSDL (ImagePath TEXT, Type TEXT, JSON TEXT, Names TEXT, DocumentNo TEXT, DOB DATE, DOI DATE, DOE DATE, ChkinDate DATETIME, Date DATE, Time DATETIME);
+CREATE TABLE UGDL (ImagePath TEXT, Type TEXT, JSON TEXT, DocumentNo TEXT, ExpiryDate DATE, Name TEXT, BOD DATE, ChkinDate DATETIME, Date DATE, Time DATETIME);
+CREATE TABLE DEDL (ImagePath TEXT, FaceImage TEXT, Surname TEXT, GivenName TEXT, BOD DATE, DateIssue DATE, DateExpiry DATE, LicenseNo TEXT, IssueAuth TEXT, ChkinDate DATETIME);
+CREATE TABLE DEID (ImagePath TEXT, FaceImage TEXT, DocumentNo TEXT, Surname TEXT, GivenName TEXT, Nationality TEXT, Birthday DATE, Sex TEXT, Dateofexpiry DATE, Address TEXT, ChkinDate DATETIME);
+CREATE TABLE AUID (ImagePath TEXT, FaceImage TEXT, Name TEXT, LicenceNo TEXT, Address TEXT, DOB DATE, ExpiryDate DATE, ChkinDate DATETIME);
+CREATE TABLE UVCI (ImagePath TEXT, FaceImage TEXT, Name TEXT, DOB DATE, CertificateIssued DATETIME, Type1 TEXT, Date1 DATE, Brand1 TEXT, Dose1 TEXT, Type2 TEXT, Date2 DATE, Brand2 TEXT, Dose2 TEXT, Type3 TEXT, Date3 DATE, Brand3 TEXT, Dose3 TEXT, ChkinDate DATETIME);
