@@ -149,7 +149,8 @@ namespace iKnow.Tests
             {
                 var id = Form.m_ListID[Form.m_nType];
                 var row = id.UIControl.panelLeft.DataGV.CurrentRow;
-                if (id.szType != type || row == null || row.Index != id.UIControl.panelLeft.DataGV.Rows.Count - 1 || Form.PANEL_PROCESSING.Visible)
+                if (id.szType != type || row == null || row.Index != id.UIControl.panelLeft.DataGV.Rows.Count - 1 || Form.PANEL_PROCESSING.Visible
+                    || ((DataRowView)row.DataBoundItem).Row["ImagePath"].ToString() != Form.m_DBConnecter.DBDataLastOne(type, "ImagePath"))
                     return null;
                 // A copy: the grid's table is refilled by the next refresh.
                 DataTable copy = ((DataRowView)row.DataBoundItem).Row.Table.Clone();
