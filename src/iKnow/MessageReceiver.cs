@@ -30,25 +30,6 @@ namespace iKnow
             m_window.CreateHandle(cp);
         }
 
-        /// <summary>
-        /// The window's handle.
-        /// </summary>
-        public IntPtr Handle
-        {
-            get { return m_window.Handle; }
-        }
-
-        /// <summary>
-        /// Delivers a message to the window on the calling thread, as a SendMessage from the
-        /// window's own thread does, and returns the delegate's answer.
-        /// </summary>
-        public IntPtr SendMessage(uint msg, IntPtr wParam, IntPtr lParam)
-        {
-            Message m = Message.Create(m_window.Handle, (int)msg, wParam, lParam);
-            m_window.Receive(ref m);
-            return m.Result;
-        }
-
         private class ReceiverWindow : NativeWindow
         {
             private MessageReceiver m_owner;
@@ -56,11 +37,6 @@ namespace iKnow
             public ReceiverWindow(MessageReceiver owner)
             {
                 m_owner = owner;
-            }
-
-            public void Receive(ref Message m)
-            {
-                WndProc(ref m);
             }
 
             protected override void WndProc(ref Message m)
