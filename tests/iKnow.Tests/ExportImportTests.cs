@@ -42,17 +42,6 @@ namespace iKnow.Tests
                 .Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).Any(s => File.Exists(p.Form.m_szSavePath + "\\" + Path.GetFileName(s))));
         }
 
-        /// <summary>Types a full path into the open file dialog and presses its Open/Save button.</summary>
-        private void ChooseFile(string path)
-        {
-            Form dlg = p.WaitForDialog(f => f.GetType().Name == "DialogForm" && f.AcceptButton != null && f.Controls.OfType<ComboBox>().Any(c => c.DropDownStyle == ComboBoxStyle.DropDown));
-            p.Ui(() =>
-            {
-                dlg.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                ((Button)dlg.AcceptButton).PerformClick();
-            });
-        }
-
         /// <summary>
         /// Picks a folder in the open folder dialog and presses OK (the dialog's tree reaches only
         /// folders under its root, so the pick is set on the dialog, as a click in the tree does).
@@ -109,7 +98,7 @@ namespace iKnow.Tests
             p.Form.m_DBConnecter.DeleteDBData("PASSPORT", new ArrayList { image }, "ImagePath");
             File.Delete(image);
             IAsyncResult click = p.ClickAsync("BTN_IMPORT_Click");
-            ChooseFile(csv);
+            p.ChooseFile(csv);
             click.AsyncWaitHandle.WaitOne();
             WaitIdle("ImportBackgroundWorker");
 
@@ -136,7 +125,7 @@ namespace iKnow.Tests
             try
             {
                 p.ClickAsync("BTN_EXPORT_Click");
-                ChooseFile(xlsx);
+                p.ChooseFile(xlsx);
                 ProgramFixture.WaitFor(() => File.Exists(xlsx) ? "" : null);
                 WaitIdle("ExportBackgroundWorker");
             }
@@ -162,7 +151,7 @@ namespace iKnow.Tests
             p.Scan("CHK", () => p.PutSheet(ChequeMrz, null));
             string xlsx = Path.Combine(dir, "collection.xlsx");
             IAsyncResult click = p.ClickAsync("BTN_BANKLIST_Click");
-            ChooseFile(xlsx);
+            p.ChooseFile(xlsx);
             click.AsyncWaitHandle.WaitOne();
             WaitIdle("ExportBankListBackgroundWorker");
 
@@ -236,7 +225,7 @@ namespace iKnow.Tests
             p.Form.m_DBConnecter.DeleteDBData("PASSPORT", new ArrayList { image }, "ImagePath");
             File.Delete(image);
             IAsyncResult click = p.ClickAsync("BTN_IMPORT_Click");
-            ChooseFile(csv);
+            p.ChooseFile(csv);
             click.AsyncWaitHandle.WaitOne();
             WaitIdle("ImportBackgroundWorker");
             Assert.Equal(1 + lost, p.Form.nImportNum);
@@ -246,9 +235,9 @@ namespace iKnow.Tests
             p.SelectType("CHK");
             int cheques = p.RowCount("CHK");
             p.ClickAsync("BTN_IMPORT_Click");
-            ChooseFile(csv);
+            p.ChooseFile(csv);
             Form box = p.WaitForDialog(f => f.Text == "iKnow");
-            string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+            string text = ProgramFixture.MessageBoxText(box);
             p.Ui(() => box.Close());
             Assert.Equal(FormMain.m_ResLang.GetString("MSG_ER_FILE_FORMAT"), text);
             WaitIdle("ImportBackgroundWorker");

@@ -36,6 +36,10 @@ namespace iKnow.Tests
             Directory.CreateDirectory(ScannerDir);
             DevicesTests.PlaceOlderDatabase(DataDir, ProgramDir);
             Environment.SetEnvironmentVariable("IKNOW_SCANNER_DIR", ScannerDir);
+            // Mono's file dialogs remember their last folder across runs (~/.mono/mwf_config); one
+            // that is gone makes them stop on an error box, so they start in this folder.
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue", BindingFlags.Static | BindingFlags.Public)
+                .Invoke(null, new object[] { "FileDialog", "LastFolder", ProgramDir });
 
             MethodInfo main = typeof(FormMain).Assembly.GetType("iKnow.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
             Exception failure = null;
@@ -188,11 +192,22 @@ namespace iKnow.Tests
             return Form.BeginInvoke(new MethodInvoker(() => method.Invoke(Form, new object[] { null, EventArgs.Empty })));
         }
 
-        /// <summary>Types on the keyboard into whatever window has the focus (xdotool), e.g. "type x" or "key Return".</summary>
-        public static void Keyboard(string xdotoolArguments)
+        /// <summary>Types a full path into the open file dialog and presses its Open/Save button.</summary>
+        public void ChooseFile(string path)
         {
-            Thread.Sleep(1500);
-            System.Diagnostics.Process.Start("xdotool", xdotoolArguments).WaitForExit();
+            Form dialog = WaitForDialog(f => f.GetType().Name == "DialogForm" && f.AcceptButton != null && f.Controls.OfType<ComboBox>().Any(c => c.DropDownStyle == ComboBoxStyle.DropDown));
+            Ui(() =>
+            {
+                dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                ((Button)dialog.AcceptButton).PerformClick();
+            });
+        }
+
+        /// <summary>The text of an open message box (Mono draws it itself, from this field).</summary>
+        public static string MessageBoxText(Form box)
+        {
+            FieldInfo field = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            return field == null ? null : (string)field.GetValue(box);
         }
 
         /// <summary>Waits for an open window other than the main one whose text contains text, and returns it.</summary>

@@ -168,9 +168,9 @@ namespace iKnow.Tests
             DataRow row = p.Scan("TWNHID", () =>
             {
                 p.ClickAsync("BTN_INSERTPICTURE_Click");
-                ProgramFixture.Keyboard("type --delay 20 " + image);
-                ProgramFixture.Keyboard("key Return");
-                ProgramFixture.Keyboard("key Return");
+                p.ChooseFile(image);
+                Form shown = p.WaitForDialog(f => ProgramFixture.MessageBoxText(f) == image);
+                p.Ui(() => shown.Close());
             });
 
             Assert.Equal("B222333444", row["ID"]);

@@ -88,7 +88,7 @@ namespace iKnow.Tests
         private string Answer()
         {
             Form box = p.WaitForDialog(f => f.GetType().Name == "MessageBoxForm");
-            string text = p.Ui(() => (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+            string text = p.Ui(() => ProgramFixture.MessageBoxText(box));
             p.Ui(() => box.Close());
             return text;
         }
