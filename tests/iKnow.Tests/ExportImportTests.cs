@@ -35,6 +35,39 @@ namespace iKnow.Tests
             return p.Scan("PASSPORT", () => p.PutSheet(PassportMrz, null));
         }
 
+        /// <summary>Exports the passports without a dialog, under the type's local path; returns the file.</summary>
+        private string ExportUnderLocalPath()
+        {
+            Setting.IDControl id = p.Form.m_ListID.Find(t => t.szType == "PASSPORT");
+            id.arrLocalPath = dir;
+            try
+            {
+                p.Click("BTN_EXPORT_Click");
+                WaitIdle("ExportBackgroundWorker");
+            }
+            finally
+            {
+                id.arrLocalPath = "";
+            }
+            return Path.Combine(dir, "PASSPORT.csv");
+        }
+
+        /// <summary>
+        /// Deletes a scanned passport and its image, then imports the file through the Open
+        /// dialog; returns how many other rows the import takes as new (see LostImages).
+        /// </summary>
+        private int DeleteAndImport(string image, string csv)
+        {
+            int lost = LostImages();
+            p.Form.m_DBConnecter.DeleteDBData("PASSPORT", new ArrayList { image }, "ImagePath");
+            File.Delete(image);
+            IAsyncResult click = p.ClickAsync("BTN_IMPORT_Click");
+            p.ChooseFile(csv);
+            click.AsyncWaitHandle.WaitOne();
+            WaitIdle("ImportBackgroundWorker");
+            return lost;
+        }
+
         /// <summary>Passport rows none of whose images other tests left in the save folder: an import takes them as new.</summary>
         private int LostImages()
         {
@@ -75,18 +108,7 @@ namespace iKnow.Tests
         {
             DataRow row = ScanPassport();
             string image = row["ImagePath"].ToString();
-            Setting.IDControl id = p.Form.m_ListID.Find(t => t.szType == "PASSPORT");
-            id.arrLocalPath = dir;
-            try
-            {
-                p.Click("BTN_EXPORT_Click");
-                WaitIdle("ExportBackgroundWorker");
-            }
-            finally
-            {
-                id.arrLocalPath = "";
-            }
-            string csv = Path.Combine(dir, "PASSPORT.csv");
+            string csv = ExportUnderLocalPath();
             string[] lines = File.ReadAllLines(csv);
             Assert.Equal("PASSPORT_ImagePath", lines[0].Split('\t')[0]);
             Assert.True(File.Exists(Path.Combine(dir, "Images-PASSPORT", Path.GetFileName(image))));
@@ -94,13 +116,7 @@ namespace iKnow.Tests
             // The scanned record goes; the import brings it back with its image, and leaves out
             // as a conflict every other row whose image is still in the save folder.
             int before = p.RowCount("PASSPORT");
-            int lost = LostImages();
-            p.Form.m_DBConnecter.DeleteDBData("PASSPORT", new ArrayList { image }, "ImagePath");
-            File.Delete(image);
-            IAsyncResult click = p.ClickAsync("BTN_IMPORT_Click");
-            p.ChooseFile(csv);
-            click.AsyncWaitHandle.WaitOne();
-            WaitIdle("ImportBackgroundWorker");
+            int lost = DeleteAndImport(image, csv);
 
             Assert.Equal(before + lost, p.RowCount("PASSPORT"));
             Assert.Equal(1 + lost, p.Form.nImportNum);
@@ -203,31 +219,22 @@ namespace iKnow.Tests
             DataRow row = ScanPassport();
             string image = row["ImagePath"].ToString();
             Setting.IDControl passport = p.Form.m_ListID.Find(t => t.szType == "PASSPORT");
-            passport.arrLocalPath = dir;
             p.Form.m_FormSetting.m_bLocalColumnName = true;
+            string csv;
             try
             {
-                p.Click("BTN_EXPORT_Click");
-                WaitIdle("ExportBackgroundWorker");
+                csv = ExportUnderLocalPath();
             }
             finally
             {
-                passport.arrLocalPath = "";
                 p.Form.m_FormSetting.m_bLocalColumnName = false;
             }
-            string csv = Path.Combine(dir, "PASSPORT.csv");
             string[] names = passport.arrOrder.Where((c, i) => passport.arrCheck[i])
                 .Select(c => passport.UIControl.panelRight.listItemCtrl.Find(item => item.DBName == c).Name).ToArray();
             Assert.Equal(names, File.ReadAllLines(csv)[0].Split('\t'));
 
             // Field names are read back as well as database names.
-            int lost = LostImages();
-            p.Form.m_DBConnecter.DeleteDBData("PASSPORT", new ArrayList { image }, "ImagePath");
-            File.Delete(image);
-            IAsyncResult click = p.ClickAsync("BTN_IMPORT_Click");
-            p.ChooseFile(csv);
-            click.AsyncWaitHandle.WaitOne();
-            WaitIdle("ImportBackgroundWorker");
+            int lost = DeleteAndImport(image, csv);
             Assert.Equal(1 + lost, p.Form.nImportNum);
             Assert.True(File.Exists(image));
 
