@@ -89,6 +89,9 @@ namespace iKnow
             m_FormMsgBox2 = new FormMsgBox2(this);
             m_FormMsgBox3 = new FormMsgBox3(this, m_ResLang.GetString("MSG_DUPLEX_MERGE"), 0);
             m_FormMsgBox5 = new FormMsgBox5(this);
+            // Mono lays out a ToolStripTextBox that does not size itself at width 0; its box's
+            // minimum size keeps the designed width.
+            TXT_SEARCH.Control.MinimumSize = TXT_SEARCH.Size;
 
             // The supported devices are known only once the settings are read, and the save
             // folder only after the first tab was laid out, so the scanner is set up again here.

@@ -203,6 +203,15 @@ namespace iKnow.Tests
             });
         }
 
+        /// <summary>Posts a window message to a window of the program, as another window or the keyboard does.</summary>
+        public void Post(IntPtr hwnd, int message, IntPtr wParam)
+        {
+            Type xplat = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI");
+            Type msg = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
+            MethodInfo post = xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+            post.Invoke(null, new object[] { hwnd, Enum.ToObject(msg, message), wParam, IntPtr.Zero });
+        }
+
         /// <summary>The text of an open message box (Mono draws it itself, from this field).</summary>
         public static string MessageBoxText(Form box)
         {

@@ -137,12 +137,15 @@ namespace iKnow.Tests
             p.Form.m_nDGVPageSize = 1;
             try
             {
+                // The box is where a click on the toolbar reaches it; its keys are typed into it
+                // (WM_CHAR each, then WM_KEYDOWN Enter).
                 ToolStripTextBox box = SearchBox;
-                p.Ui(() => box.Text = name);
-                MethodInfo keyDown = typeof(FormMain).GetMethod("TXT_SEARCH_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
-                ManualResetEventSlim done = Start(() => keyDown.Invoke(p.Form, new object[] { box, new KeyEventArgs(Keys.Enter) }));
+                Assert.Same(box, p.Ui(() => box.Owner.GetItemAt(box.Bounds.X + box.Bounds.Width / 2, box.Bounds.Y + box.Bounds.Height / 2)));
+                IntPtr hwnd = p.Ui(() => box.Control.Handle);
+                foreach (char c in name)
+                    p.Post(hwnd, 0x0102, (IntPtr)c);
+                p.Post(hwnd, 0x0100, (IntPtr)Keys.Enter);
                 Assert.Equal(Found(2), Answer());
-                Assert.True(done.Wait(10000));
 
                 Assert.True(Search.Checked);
                 Assert.Equal(new[] { first }, Shown("ImagePath"));

@@ -158,11 +158,7 @@ namespace iKnow.Tests
             BitConverter.GetBytes(nPercent).CopyTo(buf, 4);
             BitConverter.GetBytes(nErrorMessage).CopyTo(buf, 8);
             p.Field<FileMapping>("m_fileMapping").Write(buf, 0, buf.Length);
-            Type xplat = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI");
-            Type msg = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
-            MethodInfo post = xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
-            IntPtr hwnd = p.Ui(() => p.Form.Handle);
-            post.Invoke(null, new object[] { hwnd, Enum.ToObject(msg, 0xBC9), IntPtr.Zero, IntPtr.Zero });
+            p.Post(p.Ui(() => p.Form.Handle), 0xBC9, IntPtr.Zero);
         }
 
         /// <summary>Waits for the zip name the program writes back to the mapping, and returns the zip's path.</summary>
