@@ -188,29 +188,30 @@ namespace iKnow.Tests
         [Fact]
         public void MergedPictureStacksTheFrontAboveTheBack()
         {
-            // No shown type keeps front and back in one record here, so such a record is put into
-            // the passport table, and the button's handler is called on the passport tab.
-            // The paths are written as the scans write them.
-            string name = "merge-" + Guid.NewGuid().ToString("N");
-            string front = p.Form.m_szSavePath + "\\" + name + ".jpg";
-            string back = p.Form.m_szSavePath + "\\" + name + "-back.jpg";
-            ProgramFixture.SaveImage(Path.Combine(ProgramFixture.SaveDir, name + ".jpg"), Color.LightBlue, 600, 380);
-            ProgramFixture.SaveImage(Path.Combine(ProgramFixture.SaveDir, name + "-back.jpg"), Color.LightGreen, 600, 400);
-            p.Form.m_DBConnecter.AddDBData("PASSPORT", new ArrayList { "ImagePath", "DocumentNo" }, new ArrayList { front + ";" + back, "M1" }, new ArrayList { 0, 0 });
-            p.SelectType("PASSPORT");
+            // A Taiwan ID's front and then its back, as two sheets, make one record of both images.
+            string id = "M" + Guid.NewGuid().ToString("N").Substring(0, 9).ToUpper();
+            p.SelectType("TWNID");
+            p.Scan("TWNID", () => p.PutSheet(null, "{\"Type\":\"TWID-F\",\"ID\":\"" + id + "\",\"code128\":\"\",\"Name\":\"林美\"}"));
+            p.PutSheet(null, "{\"Type\":\"TWID-B\",\"ID\":\"\",\"code128\":\"" + id + "\",\"Address\":\"高雄市1號\"}", frontColor: Color.LightGreen);
+            string[] images = ProgramFixture.WaitFor(() => p.Form.m_DBConnecter.DBDataAll("TWNID").Rows.Cast<DataRow>()
+                .Where(r => r["ID"].ToString() == id).Select(r => r["ImagePath"].ToString().Split(';')).FirstOrDefault(a => a.Length == 2));
 
-            IAsyncResult click = p.ClickAsync("BTN_TWNIDIMGEXPORT_Click");
+            ToolStripButton button = p.Field<ToolStripButton>("BTN_TWNIDIMGEXPORT");
+            Assert.True(p.Ui(() => button.Visible));
+            IAsyncResult click = p.Form.BeginInvoke(new MethodInvoker(button.PerformClick));
             ChooseFolder(dir);
             click.AsyncWaitHandle.WaitOne();
             WaitIdle("ExportTWNIDPICBackgroundWorker");
 
-            string merged = Path.Combine(dir, name + ".jpg");
-            using (Bitmap image = new Bitmap(merged))
+            using (Bitmap image = new Bitmap(Path.Combine(dir, Path.GetFileName(images[0].Replace('\\', '/')))))
             {
-                Assert.Equal(new Size(600, 780), image.Size);
+                Assert.Equal(new Size(600, 760), image.Size);
                 Assert.True(image.GetPixel(300, 100).B > image.GetPixel(300, 600).B);
             }
-            Assert.Single(Directory.GetFiles(dir));
+            // One file for each record that has both images, named after its front.
+            string[] fronts = p.Form.m_DBConnecter.DBDataAll("TWNID").Rows.Cast<DataRow>().Select(r => r["ImagePath"].ToString().Split(';'))
+                .Where(a => a.Length == 2 && a.All(File.Exists)).Select(a => Path.GetFileName(a[0].Replace('\\', '/'))).ToArray();
+            Assert.Equal(fronts.OrderBy(f => f), Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(f => f));
         }
 
         [Fact]

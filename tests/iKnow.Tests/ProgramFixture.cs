@@ -90,14 +90,15 @@ namespace iKnow.Tests
 
         /// <summary>
         /// Puts a sheet into the virtual scanner: its image(s), made here, and the recognition
-        /// texts given (null leaves a text out). The sheet is moved in whole, as the scanner wants.
+        /// texts given (null leaves a text out; the front is light blue unless a colour is given).
+        /// The sheet is moved in whole, as the scanner wants.
         /// </summary>
-        public void PutSheet(string frontMrz, string frontViz, string backMrz = null, string backViz = null, bool back = false, bool photo = false)
+        public void PutSheet(string frontMrz, string frontViz, string backMrz = null, string backViz = null, bool back = false, bool photo = false, Color? frontColor = null)
         {
             string name = Guid.NewGuid().ToString("N");
             string stage = Path.Combine(Path.GetTempPath(), "iknow-stage-" + name);
             Directory.CreateDirectory(stage);
-            SaveImage(Path.Combine(stage, "front.jpg"), Color.LightBlue, 600, 380);
+            SaveImage(Path.Combine(stage, "front.jpg"), frontColor ?? Color.LightBlue, 600, 380);
             if (back || backMrz != null || backViz != null)
                 SaveImage(Path.Combine(stage, "back.jpg"), Color.LightGreen, 600, 380);
             if (photo)

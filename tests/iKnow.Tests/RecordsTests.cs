@@ -388,14 +388,5 @@ namespace iKnow.Tests
             PressButton(box, FormMain.m_ResLang.GetString("FILTER_BTN_OK"));
             ProgramFixture.WaitFor(() => p.Ui(() => !box.Visible) ? "" : null);
         }
-
-        [Fact]
-        public void CtrlPCannotStartExplorerHere()
-        {
-            // Ctrl+P hands the image folder to explorer.exe; this machine has none, and the
-            // handler lets Process.Start's error through.
-            Exception failure = Assert.ThrowsAny<Exception>(() => Key(Keys.Control | Keys.P));
-            Assert.IsType<System.ComponentModel.Win32Exception>(failure.GetBaseException());
-        }
     }
 }

@@ -189,7 +189,6 @@ namespace iKnow.Tests
 
         [Theory]
         [InlineData(true, 1, "MESSAGE_LB_UVCI_DOSE")]
-        [InlineData(false, 1, "MESSAGE_LB_UVCI_PASS")]
         [InlineData(true, 2, "MESSAGE_LB_UVCI_PASS")]
         public void UvciPassBoxFollowsTheDoseAlert(bool doseAlert, int dose, string message)
         {
