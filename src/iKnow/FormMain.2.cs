@@ -619,9 +619,12 @@ namespace iKnow
 
             DeviceWrapper.AviSP_StopScan(m_hAviScanHnd);
 
-            // These controls are set directly from the worker thread, without Invoke.
-            this.PROC_INDIC.Text = "Database \n Uploding...";
-            this.PROC_INDIC.ShowText = true;
+            // The busy control belongs to the UI thread, so it is set there.
+            this.Invoke(new MethodInvoker(() =>
+            {
+                this.PROC_INDIC.Text = "Database \n Uploding...";
+                this.PROC_INDIC.ShowText = true;
+            }));
 
             myUI(true, this.PANEL_PROCESSING);
 

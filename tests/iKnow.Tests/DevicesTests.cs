@@ -244,5 +244,30 @@ namespace iKnow.Tests
             });
             Assert.False(File.Exists(Marker));
         }
+
+        [Fact]
+        public void UpgradeSetsItsBusyTextOnTheWindowsThread()
+        {
+            WaitNoUpgrade();
+            string file = Path.Combine(ProgramFixture.DataDir, "mrtds_15.db");
+            File.Copy(p.Form.NewDbFileName, file, true);
+            Execute(file, "INSERT INTO KWID (ImagePath, ID) VALUES ('t.jpg', 'KW-THREAD')");
+            p.Form.OldDbFileName = file;
+            p.Form.m_bUpdateDBEnd = false;
+            p.Form.m_bCanUpdateDB = true;
+            // As Windows does: a control touched from another thread than its window's throws.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                p.Ui(() => typeof(FormMain).GetMethod("UpdateDatabase", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(p.Form, null));
+                WaitUpgradeEnd();
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+                File.Delete(file);
+            }
+            Assert.Equal(1, Count("KWID", "ID", "KW-THREAD"));
+        }
     }
 }
