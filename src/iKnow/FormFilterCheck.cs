@@ -95,7 +95,8 @@ namespace iKnow
                             i = ii;
                         }
                     }
-                    // Today only, for example "DueDate=2020-01-10".
+                    // Today and later, for example "DueDate=2020-01-10": a single value is a
+                    // lower bound.
                     Unexpired = formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[i].DBName + "=" +
                                 string.Format("{0:yyyy-MM-dd}", DateTime.Now);
                 }

@@ -242,12 +242,11 @@ namespace iKnow
                 if (!string.IsNullOrEmpty(NewCustomFileName))
                 {
 
-                    // The comparison reads OldJsonFileName, not OldCustomFileName, so the
-                    // threshold comes from the settings JSON that was chosen earlier.
+                    // The same highest-number selection.
                     foreach (string TMP_FILE in Directory.GetFileSystemEntries(m_tmpPath, "custom*.json"))
                     {
                         string Str_TMP_FILE = Regex.Replace(TMP_FILE, @"[^0-9]", "");
-                        string Str_OLD_JSON_FILE = Regex.Replace(OldJsonFileName, @"[^0-9]", "");
+                        string Str_OLD_JSON_FILE = Regex.Replace(OldCustomFileName, @"[^0-9]", "");
                         if (string.IsNullOrEmpty(Str_TMP_FILE))
                         {
                             Str_TMP_FILE = "0";
@@ -711,12 +710,13 @@ namespace iKnow
                 // Belmeza SDK set setting
                 int szStScanProrityIn = Marshal.SizeOf(typeof(ST_SCAN_PROPERTY));
                 m_pstScanProrityIn = Marshal.AllocHGlobal(szStScanProrityIn);
-                Marshal.StructureToPtr(m_stScanProperty, m_pstScanProrityIn, true);
+                Marshal.StructureToPtr(m_stScanProperty, m_pstScanProrityIn, false);
                 ENUM_AVISP_STATUS ff = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
 
                 IntPtr muPtrString = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
                 Marshal.StructureToPtr(m_stScanProperty, muPtrString, false);
                 ff = DeviceWrapper.AviSP_SetScanProperty(m_hAviScanHnd, muPtrString, m_CBNotify, Handle);
+                Marshal.FreeHGlobal(muPtrString);
                 Console.WriteLine("AviSP_SetScanProperty [Success]");
 
                 // Devices whose name contains "OpticSlim 550" have their properties set but are
@@ -731,6 +731,8 @@ namespace iKnow
                     {
                         Console.WriteLine("AviSP_StartScan [Fail] : " + ((int)ff).ToString());
                         Cursor.Current = Cursors.Default;
+                        m_bCanUpdateDB = false;
+                        m_bUpdateDBEnd = true;
                         return;
                     }
                     Console.WriteLine("AviSP_StartScan [Success]");

@@ -485,6 +485,7 @@ namespace iKnow
                         this.ImportBackgroundWorker.RunWorkerAsync();
                     }
                 }
+                dlg.Dispose();
             }
             catch (Exception ex)
             {
@@ -700,10 +701,7 @@ namespace iKnow
                 var dateTimeColumn = dt.Columns.IndexOf("ChkinDate");
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    // The row loop relies on ColumnNames, so it works only when HasColumnName is
-                    // true. Otherwise ColumnNames is null and the exception is caught and logged,
-                    // and no file is written.
-                    for (int j = 0; j < ColumnNames.Length; j++)
+                    for (int j = 0; j < dt.Columns.Count; j++)
                     {
                         try
                         {

@@ -254,7 +254,7 @@ namespace iKnow
             byte[] arrRawdatas = new byte[iRawsize];
             IntPtr iBuffer = Marshal.AllocHGlobal(iRawsize);
 
-            Marshal.StructureToPtr(msg, iBuffer, true);
+            Marshal.StructureToPtr(msg, iBuffer, false);
             Marshal.Copy(iBuffer, arrRawdatas, 0, iRawsize);
             Marshal.FreeHGlobal(iBuffer);
             return arrRawdatas;
@@ -638,6 +638,7 @@ namespace iKnow
                         // StartScan runs only if the property was accepted. On either failure the
                         // handler returns without starting a scan.
                         enStatus = DeviceWrapper.AviSP_SetScanProperty(frmTest.m_hAviScanHnd, pselectDevice, m_CBNotify, frmTest.Handle);
+                        Marshal.FreeHGlobal(pselectDevice);
                         if ((int)enStatus != 0)
                         {
                             Console.WriteLine("AviSP_SetScanProperty [Fail] : " + (int)enStatus);

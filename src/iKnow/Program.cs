@@ -38,6 +38,10 @@ namespace iKnow
                 return;
             }
 
+            // The shipped files lie beside the program, which a shortcut or startup entry may
+            // start from another folder.
+            Environment.CurrentDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+
             #region Solution
             string solution = "";
             using (StreamReader r = new StreamReader(@"SettingConfig.json"))
