@@ -23,15 +23,20 @@ namespace iKnow
             if (m_bSearchMode)
             {
                 // The record count for paging must come from the same query that fills the grid,
-                // so search mode counts matches over every right-panel column and filter mode over
-                // the active filter expression. The final 0 argument asks DBDataSearch for a
-                // count, read from cell [0][0].
+                // so search mode counts matches over the right-panel columns the search uses (a
+                // cheque's bank, branch and TWNCH names left out) and filter mode over the active
+                // filter expression. The final 0 argument asks DBDataSearch for a count, read from
+                // cell [0][0].
                 string[] szOutputColumn = new string[m_ListID[m_nType].UIControl.panelRight.listItemCtrl.Count];
                 for (int i = 0; i < szOutputColumn.Count(); i++)
                 {
-                    szOutputColumn[i] = m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    if (m_ListID[m_nType].szType != "CHK" || (m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName != "BankName" && m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName != "BranchName" && m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName != "TWNCHName"))
+                    {
+                        szOutputColumn[i] = m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    }
                 }
-                intDatanum = Convert.ToInt16(m_DBConnecter.DBDataSearch(m_ListID[m_nType].szType, TXT_SEARCH.Text.ToString(), szOutputColumn, 0).Rows[0][0]);
+                szOutputColumn = szOutputColumn.Where(val => !string.IsNullOrEmpty(val)).ToArray();
+                intDatanum = Convert.ToInt32(m_DBConnecter.DBDataSearch(m_ListID[m_nType].szType, TXT_SEARCH.Text.ToString(), szOutputColumn, 0).Rows[0][0]);
             }
             else if (m_bFilterMode)
             {
@@ -39,7 +44,7 @@ namespace iKnow
                 // general, cheque and receipt filters is used, so a stale expression left in an
                 // earlier form takes precedence.
                 string[] filterColumn = ((m_FormFilter.m_filterExpression == null) ? ((m_FormFilterCheck.m_filterExpression != null) ? m_FormFilterCheck.m_filterExpression.Split('=') : m_FormFilterReceipt.m_filterExpression.Split('=')) : m_FormFilter.m_filterExpression.Split('='));
-                intDatanum = Convert.ToInt16(m_DBConnecter.DBDataSearch(m_ListID[m_nType].szType, filterColumn[0], filterColumn[1], 0).Rows[0][0]);
+                intDatanum = Convert.ToInt32(m_DBConnecter.DBDataSearch(m_ListID[m_nType].szType, filterColumn[0], filterColumn[1], 0).Rows[0][0]);
             }
             else
             {
@@ -47,9 +52,8 @@ namespace iKnow
             }
 
             // Moves forward only while a next page exists: with 45 records and a page size of 20
-            // there are 3 pages, so from page index 2 nothing happens. Convert.ToInt16 limits
-            // counts to 32767.
-            if ((m_nCurrentPageIdx + 1) < Convert.ToInt16(Math.Ceiling(Convert.ToDouble(intDatanum) / m_nDGVPageSize)))
+            // there are 3 pages, so from page index 2 nothing happens.
+            if ((m_nCurrentPageIdx + 1) < Convert.ToInt32(Math.Ceiling(Convert.ToDouble(intDatanum) / m_nDGVPageSize)))
             {
                 if (this.InvokeRequired)
                 {
@@ -96,7 +100,7 @@ namespace iKnow
                         }
 
                         string[] filterColumn = ((m_FormFilter.m_filterExpression == null) ? ((m_FormFilterCheck.m_filterExpression == null) ? m_FormFilterReceipt.m_filterExpression.Split('=') : m_FormFilterCheck.m_filterExpression.Split('=')) : m_FormFilter.m_filterExpression.Split('='));
-                        int intDatanum = Convert.ToInt16(m_DBConnecter.DBDataSearch(m_ListID[m_nType].szType, filterColumn[0], filterColumn[1], 0).Rows[0][0]);
+                        int intDatanum = Convert.ToInt32(m_DBConnecter.DBDataSearch(m_ListID[m_nType].szType, filterColumn[0], filterColumn[1], 0).Rows[0][0]);
                         // An empty result unchecks the button and clears the expressions, so the
                         // next page count does not use a filter that matched nothing.
                         if (intDatanum == 0)
@@ -173,7 +177,7 @@ namespace iKnow
                         // The mode is set before counting so the paging code sees search mode; it
                         // is reset if nothing is found.
                         m_bSearchMode = true;
-                        int intDatanum = Convert.ToInt16(m_DBConnecter.DBDataSearch(m_ListID[m_nType].szType, TXT_SEARCH.Text.ToString(), szOutputColumn, 0).Rows[0][0]);
+                        int intDatanum = Convert.ToInt32(m_DBConnecter.DBDataSearch(m_ListID[m_nType].szType, TXT_SEARCH.Text.ToString(), szOutputColumn, 0).Rows[0][0]);
                         if (intDatanum == 0)
                         {
                             if (bShowBox)
@@ -354,7 +358,8 @@ namespace iKnow
 
                 openFileImageDialog.Title = m_ResLang.GetString("MESSAGE_LB_CHOOSE_FOLDER");
                 openFileImageDialog.DefaultExt = "jpg";
-                openFileImageDialog.ShowDialog();
+                if (openFileImageDialog.ShowDialog() != DialogResult.OK)
+                    return;
                 string openFileImagePath = openFileImageDialog.FileName;
                 if (!string.IsNullOrEmpty(openFileImagePath))
                 {
@@ -376,6 +381,7 @@ namespace iKnow
                 IntPtr pstScanProrityIn = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
                 Marshal.StructureToPtr(m_stScanProperty, pstScanProrityIn, false);
                 ENUM_AVISP_STATUS nResult = DeviceWrapper.AviSP_SetScanProperty(m_hAviScanHnd, pstScanProrityIn, m_CBNotify, this.Handle);
+                Marshal.FreeHGlobal(pstScanProrityIn);
                 nResult = DeviceWrapper.AviSP_ReadImageAndIPProcess(m_hAviScanHnd, openFileImagePath);
 
                 if (nResult != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
@@ -386,7 +392,7 @@ namespace iKnow
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex);
+                WriteErrorLog(ex.ToString());
             }
         }
 
@@ -465,13 +471,13 @@ namespace iKnow
                     {
                         // Stripping the stem and ".jpg" leaves "" for the original and "-copy-NNN"
                         // for a copy; side j is matched against stem j, so records are expected to
-                        // hold as many ';'-separated images as the selected one.
+                        // hold as many ';'-separated images as the selected one. Another image
+                        // whose name only starts with the stem (e.g. "A1" and "A12.jpg") leaves
+                        // other text and is not a copy.
                         string imgName = imgPath[j].Replace(simFileName[j], "").Replace(".jpg", "");
-                        if (imgName != "")
+                        if (imgName.StartsWith("-copy-"))
                         {
-                            // "-copy-007" becomes 7. Any other leftover text that is not a number
-                            // makes Convert.ToInt32 throw, and the whole copy is abandoned into
-                            // the error log.
+                            // "-copy-007" becomes 7.
                             int imgNum = Convert.ToInt32(imgName.Replace("-copy-", ""));
                             if (imgNum > countNum) countNum = imgNum;
                         }

@@ -388,5 +388,20 @@ namespace iKnow.Tests
             PressButton(box, FormMain.m_ResLang.GetString("FILTER_BTN_OK"));
             ProgramFixture.WaitFor(() => p.Ui(() => !box.Visible) ? "" : null);
         }
+
+        [Fact]
+        public void CopyCountsOnlyTheCopiesOfItsOwnImage()
+        {
+            DataRow scanned = ScanPassport();
+            string szStem = scanned["ImagePath"].ToString().Replace(".jpg", "");
+            // An imported record whose image is numbered on from the same name ("..._0", "..._02").
+            File.Copy(scanned["ImagePath"].ToString(), szStem + "2.jpg");
+            p.Form.m_DBConnecter.AddDBData("PASSPORT", new System.Collections.ArrayList { "ImagePath", "DocumentNo" },
+                new System.Collections.ArrayList { szStem + "2.jpg", "IMPORTED2" }, new System.Collections.ArrayList { 0, 0 });
+
+            p.Click("BTN_COPY_Click");
+            Assert.Equal(szStem + "-copy-001.jpg", CurrentCell("ImagePath"));
+            Assert.Equal(scanned["DocumentNo"].ToString(), CurrentCell("DocumentNo"));
+        }
     }
 }

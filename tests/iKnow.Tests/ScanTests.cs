@@ -176,5 +176,24 @@ namespace iKnow.Tests
             Assert.Equal("B222333444", row["ID"]);
             Assert.True(File.Exists(row["ImagePath"].ToString()));
         }
+
+        [Fact]
+        public void CancellingInsertPictureReadsNothing()
+        {
+            p.SelectType("TWNHID");
+            IAsyncResult click = p.ClickAsync("BTN_INSERTPICTURE_Click");
+            Form dialog = p.WaitForDialog(f => f.GetType().Name == "DialogForm" && f.CancelButton != null);
+            p.Ui(() => ((Button)dialog.CancelButton).PerformClick());
+
+            bool returned = click.AsyncWaitHandle.WaitOne(5000);
+            if (!returned)
+            {
+                Form box = p.WaitForDialog(f => f.GetType().Name == "MessageBoxForm");
+                string text = ProgramFixture.MessageBoxText(box);
+                p.Ui(() => box.Close());
+                Assert.True(returned, "a box after the cancel: " + text);
+            }
+            Assert.False(p.Form.m_bReadImg);
+        }
     }
 }

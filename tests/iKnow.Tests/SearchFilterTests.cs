@@ -305,5 +305,36 @@ namespace iKnow.Tests
                 Ctl<DateTimePicker>(dialog, "DTP_ISSUE_DATE_T").Value = to;
             });
         }
+
+        [Fact]
+        public void PagingDownAChequeSearchStaysWithinItsMatches()
+        {
+            string text = "PGX" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
+            string match = ScanCheque("0077004");
+            string other = ScanCheque("0077005");
+            p.Form.m_DBConnecter.UpdateDBData("CHK", new ArrayList { "ImagePath", "NoteData" }, new ArrayList { match, text }, new ArrayList { 0, 0 }, "ImagePath");
+            p.Form.m_DBConnecter.UpdateDBData("CHK", new ArrayList { "ImagePath", "BankName" }, new ArrayList { other, "BANK" + text }, new ArrayList { 0, 0 }, "ImagePath");
+
+            int pageSize = p.Form.m_nDGVPageSize;
+            p.Form.m_nDGVPageSize = 1;
+            try
+            {
+                // The other cheque holds the text only in its bank name, which is not searched.
+                p.Ui(() => SearchBox.Text = text);
+                ManualResetEventSlim done = Start(() => Search.Checked = true);
+                Assert.Equal(Found(1), Answer());
+                Assert.True(done.Wait(10000));
+                Assert.Equal("/ 1", PageLabel());
+                p.Click("BTN_DOWN_PAGE_Click");
+                Assert.Equal(0, p.Field<int>("m_nCurrentPageIdx"));
+                Assert.Equal(new[] { match }, Shown("ImagePath"));
+            }
+            finally
+            {
+                p.Form.m_nDGVPageSize = pageSize;
+                p.Ui(() => Search.Checked = false);
+                p.Ui(() => SearchBox.Text = "");
+            }
+        }
     }
 }
