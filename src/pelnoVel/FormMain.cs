@@ -400,7 +400,7 @@ namespace iKnow
                 string[] ColumName;
                 ColumName = dt.Columns.Cast<DataColumn>().Select(column => "\"" + column.ColumnName + "\"").ToArray();
 
-                int sumAmount = 0, columCnt= 0; 
+                decimal sumAmount = 0; int columCnt= 0; 
                 for (int i = 0; i < dt.Rows.Count; ++i)
                 {
                     sheet.CreateRow(6 + i);
@@ -413,9 +413,9 @@ namespace iKnow
                     // created.
                     for (int j = 0; j < ColumName.Length; ++j)
                     {
-                        // A failure in one column, such as an unparseable DueDate or a non-integer
-                        // amount, is swallowed. The row is still written without that cell, and a
-                        // bad amount is left out of the total.
+                        // A failure in one column, such as an unparseable DueDate or an amount that
+                        // is not a number, is swallowed. The row is still written without that
+                        // cell, and a bad amount is left out of the total.
                         try
                         {
                             if (j == dt.Columns.IndexOf("Number"))
@@ -457,11 +457,11 @@ namespace iKnow
                                 ICell CheckAmountfCell = sheet.GetRow(6 + i).CreateCell(7);
                                 CheckAmountfCell.SetCellValue(dt.Rows[i][j].ToString());
                                 CheckAmountfCell.CellStyle = Row12BorderR;
-                                // The total is an int. It throws on decimal amounts such as
-                                // "1500.5", and can overflow on very large sums. Either way the
-                                // amount is skipped by the catch above, even though its cell was
-                                // already written.
-                                sumAmount += Convert.ToInt32(dt.Rows[i][j].ToString());
+                                // The total is a decimal, so amounts such as "1500.5" and very
+                                // large sums are added. Text that is no number throws and is
+                                // skipped by the catch above, even though its cell was already
+                                // written.
+                                sumAmount += Convert.ToDecimal(dt.Rows[i][j].ToString());
                             }
                             if (j == dt.Columns.IndexOf("NoteData"))
                             {
@@ -549,16 +549,16 @@ namespace iKnow
 
                             // GDI+ opens files by their native path, so the paths' backslashes
                             // are turned into slashes for it; elsewhere the runtime maps them.
-                            Bitmap FImg = new Bitmap(strImgs[0].Replace('\\', '/'));
-                            Bitmap BImg = new Bitmap(strImgs[1].Replace('\\', '/'));
-                            Bitmap ResultImg = null;
-                            // Mode 0 is passed to IL_MergeImage, which is expected to fill
-                            // ResultImg. If it leaves the value null, Save throws. ResultImg is
-                            // never disposed here.
-                            IL_MergeImage(FImg, BImg, 0, ref ResultImg);
-                            ResultImg.Save((LocalPath + "\\" + Savname).Replace('\\', '/'), ImageFormat.Jpeg);
-                            FImg.Dispose();
-                            BImg.Dispose();
+                            using (Bitmap FImg = new Bitmap(strImgs[0].Replace('\\', '/')))
+                            using (Bitmap BImg = new Bitmap(strImgs[1].Replace('\\', '/')))
+                            {
+                                Bitmap ResultImg = null;
+                                // Mode 0 is passed to IL_MergeImage, which is expected to fill
+                                // ResultImg. If it leaves the value null, Save throws.
+                                IL_MergeImage(FImg, BImg, 0, ref ResultImg);
+                                using (ResultImg)
+                                    ResultImg.Save((LocalPath + "\\" + Savname).Replace('\\', '/'), ImageFormat.Jpeg);
+                            }
                         }
 
                     }

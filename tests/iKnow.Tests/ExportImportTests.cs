@@ -251,5 +251,30 @@ namespace iKnow.Tests
             WaitIdle("ImportBackgroundWorker");
             Assert.Equal(cheques, p.RowCount("CHK"));
         }
+
+        [Fact]
+        public void CollectionListTotalIncludesAnAmountWithCents()
+        {
+            p.SelectType("CHK");
+            DataRow row = p.Scan("CHK", () => p.PutSheet(ChequeMrz, null));
+            // An imported cheque may carry cents.
+            p.Form.m_DBConnecter.UpdateDBData("CHK", new ArrayList { "ImagePath", "OriginalCurrency" }, new ArrayList { row["ImagePath"].ToString(), "1500.5" }, new ArrayList { 0, 0 }, "ImagePath");
+            decimal total = 0, amount;
+            foreach (DataRow cheque in p.Form.m_DBConnecter.DBDataAll("CHK").Rows)
+            {
+                if (decimal.TryParse(cheque["OriginalCurrency"].ToString(), out amount))
+                    total += amount;
+            }
+            string xlsx = Path.Combine(dir, "cents.xlsx");
+            IAsyncResult click = p.ClickAsync("BTN_BANKLIST_Click");
+            p.ChooseFile(xlsx);
+            click.AsyncWaitHandle.WaitOne();
+            WaitIdle("ExportBankListBackgroundWorker");
+
+            ISheet sheet = ReadSheet(xlsx);
+            int cheques = p.RowCount("CHK");
+            Assert.Equal("1500.5", sheet.GetRow(5 + cheques).GetCell(7).StringCellValue);
+            Assert.Equal(total.ToString(), sheet.GetRow(6 + cheques).GetCell(7).StringCellValue);
+        }
     }
 }
