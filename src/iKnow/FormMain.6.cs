@@ -63,9 +63,11 @@ namespace iKnow
             }
             FormMain.SaveJpeg(Path.GetTempPath() + "Belmeza\\\\iKnow\\\\TmpExport.jpg", bitmap);
             // A Bitmap loaded from a file keeps that file open until it is disposed, and
-            // ConvertToGray writes to the same temp path. JPEG is lossy, so pixels of the reloaded
-            // result can land between 0 and 255.
-            Bitmap result = new Bitmap(Path.GetTempPath() + "Belmeza\\\\iKnow\\\\TmpExport.jpg");
+            // ConvertToGray writes to the same temp path, so the result is read from the file's
+            // bytes in memory. JPEG is lossy, so pixels of the reloaded result can land between 0
+            // and 255.
+            Bitmap result = new Bitmap(new MemoryStream(File.ReadAllBytes(Path.GetTempPath() + "Belmeza\\\\iKnow\\\\TmpExport.jpg")));
+            bitmap.Dispose();
             Marshal.FreeHGlobal(bufferPtr);
             return result;
         }
@@ -98,7 +100,8 @@ namespace iKnow
                 Directory.CreateDirectory(Path.GetTempPath() + "Belmeza\\\\iKnow");
             }
             FormMain.SaveJpeg(Path.GetTempPath() + "Belmeza\\\\iKnow\\\\TmpExport.jpg", bitmap);
-            Bitmap result = new Bitmap(Path.GetTempPath() + "Belmeza\\\\iKnow\\\\TmpExport.jpg");
+            Bitmap result = new Bitmap(new MemoryStream(File.ReadAllBytes(Path.GetTempPath() + "Belmeza\\\\iKnow\\\\TmpExport.jpg")));
+            bitmap.Dispose();
             Marshal.FreeHGlobal(bufferPtr);
             return result;
         }
@@ -221,6 +224,7 @@ namespace iKnow
             IntPtr propertyPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
             Marshal.StructureToPtr(this.m_stScanProperty, propertyPtr, false);
             status = DeviceWrapper.AviSP_SetScanProperty(this.m_hAviScanHnd, propertyPtr, FormMain.m_CBNotify, this.Handle);
+            Marshal.FreeHGlobal(propertyPtr);
             if (status != ENUM_AVISP_STATUS.AVISP_STATUS_OK)
             {
                 Console.WriteLine("AviSP_SetScanProperty [Fail] : " + (int)status);
@@ -275,6 +279,7 @@ namespace iKnow
                 propertyPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
                 Marshal.StructureToPtr(this.m_stScanProperty, propertyPtr, false);
                 status = DeviceWrapper.AviSP_SetScanProperty(this.m_hAviScanHnd, propertyPtr, FormMain.m_CBNotify, this.Handle);
+                Marshal.FreeHGlobal(propertyPtr);
                 if (status != ENUM_AVISP_STATUS.AVISP_STATUS_OK)
                 {
                     Console.WriteLine("AviSP_SetScanProperty [Fail] : " + (int)status);

@@ -65,7 +65,7 @@ namespace iKnow
                         this.szMRZResult = "";
                         if (this.stImageAttr2 != null)
                         {
-                            this.szMRZResult = Marshal.PtrToStringUni(this.stImageAttr2.Value.stImgConfig.szMRZResult);
+                            this.szMRZResult = Marshal.PtrToStringUni(this.stImageAttr2.Value.stImgConfig.szMRZResult) ?? "";
                             if (!this.szMRZResult.Contains("{"))
                             {
                                 this.szMRZResult = "";
@@ -84,7 +84,7 @@ namespace iKnow
                 {
                     if (this.stImageAttr2 != null)
                     {
-                        this.szMRZResult = Marshal.PtrToStringUni(this.stImageAttr2.Value.stImgConfig.szMRZResult);
+                        this.szMRZResult = Marshal.PtrToStringUni(this.stImageAttr2.Value.stImgConfig.szMRZResult) ?? "";
                         if (this.szMRZResult.Contains("{"))
                         {
                             string tmpFile = this.fileName1;
@@ -116,7 +116,7 @@ namespace iKnow
                         this.szVIZ1Result = "";
                     }
 
-                    this.szVIZ1Result = this.szVIZ1Result.Replace("/n", " ");
+                    this.szVIZ1Result = this.szVIZ1Result.Replace("\n", " ");
                 }
 
                 if (this.szVIZ2Result != null)
@@ -126,7 +126,7 @@ namespace iKnow
                         this.szVIZ2Result = "";
                     }
 
-                    this.szVIZ2Result = this.szVIZ2Result.Replace("/n", " ");
+                    this.szVIZ2Result = this.szVIZ2Result.Replace("\n", " ");
                 }
 
                 if (string.IsNullOrEmpty(this.fileName1))
