@@ -403,7 +403,7 @@ namespace iKnow
 
             // This is the page count, for example 45 records at 20 per page gives ceil(2.25) = 3
             // pages.
-            int totalPageIdx = Convert.ToInt16(Math.Ceiling(Convert.ToDouble(m_DBConnecter.GetDataNum(m_ListID[m_nType].szType)) /
+            int totalPageIdx = Convert.ToInt32(Math.Ceiling(Convert.ToDouble(m_DBConnecter.GetDataNum(m_ListID[m_nType].szType)) /
                                                        m_nDGVPageSize));
 
             // At the last row of the last full page, there is no next record.
