@@ -271,9 +271,9 @@ namespace iKnow
                                 if (strdbName == "ExpiryDate")
                                     intDatatype = 1;
                             }
-                            // Unlike the other handlers, the "1912" filter here also applies to
-                            // untyped text fields.
-                            if (!strValue.ToString().Contains("1912"))
+                            // As in the other handlers, only a typed value whose text contains
+                            // "1912" is left out.
+                            if (intDatatype <= 0 || !strValue.ToString().Contains("1912"))
                             {
                                 DBname.Add(strdbName);
                                 DBvalue.Add(strValue);
@@ -583,6 +583,7 @@ namespace iKnow
                 Bitmap imgPhotoC = null;
                 FormMain.IL_MergeImage(imgPhotoA, imgPhotoB, 0, ref imgPhotoC);   //合併正反面，IL_MergeImage(圖1, 圖2, 合併模式, 輸出圖)
                 imgPhotoC.Save((form.m_szSavePath + "\\" + FileName + "0.jpg").Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
+                imgPhotoC.Dispose();
                 // The sources are disposed before deletion, because a Bitmap keeps its file locked
                 // while open.
                 imgPhotoA.Dispose();
@@ -661,13 +662,11 @@ namespace iKnow
                                 strValue = string.IsNullOrEmpty(numb) ? "" : numb;
                                 jsonChecks.Number = strValue.ToString();
                             }
-                            // Amount is also copied into OriginalCurrency as a whole number:
-                            // "1250" stays "1250". Text with a decimal point makes Convert.ToInt32
-                            // throw, which sends the scan through the exception path and deletes
-                            // the image.
+                            // Amount is also copied into OriginalCurrency as a whole number, with
+                            // any decimal part cut off: "1250.75" becomes "1250".
                             if (strdbName == "Amount" && !string.IsNullOrEmpty(strValue.ToString()))
                             {
-                                strValue = Convert.ToInt32(strValue.ToString()).ToString();  //強制不留小數點
+                                strValue = ((int)Convert.ToDecimal(strValue.ToString(), System.Globalization.CultureInfo.InvariantCulture)).ToString();  //強制不留小數點
                                 DBname.Add("OriginalCurrency");
                                 DBvalue.Add(strValue);
                                 arrDBtype.Add(0);

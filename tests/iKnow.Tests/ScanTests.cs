@@ -176,5 +176,28 @@ namespace iKnow.Tests
             Assert.Equal("B222333444", row["ID"]);
             Assert.True(File.Exists(row["ImagePath"].ToString()));
         }
+
+        [Fact]
+        public void ChequeAmountWithCentsIsStoredAsAWholeNumber()
+        {
+            p.SelectType("PASSPORT");
+            DataRow row = p.Scan("CHK", () => p.PutSheet(
+                "{\"Type\":\"Ck\",\"Number\":\"0054321\",\"Transit\":\"12345678\",\"Account\":\"9876543210\",\"Amount\":\"1250.75\",\"MICR\":\"x\",\"NoteData\":\"n\"}", null));
+
+            Assert.Equal("0054321", row["Number"]);
+            Assert.Equal("1250", row["Amount"].ToString());
+            Assert.Equal("1250", row["OriginalCurrency"].ToString());
+        }
+
+        [Fact]
+        public void IndonesianCardKeepsANumberThatContains1912()
+        {
+            p.SelectType("IDID");
+            DataRow row = p.Scan("IDID", () => p.PutSheet(null,
+                "{\"Type\":\"IDID\",\"NIK\":\"3171234567891912\",\"Name\":\"SITI\",\"Birthday\":\"01021990\"}"));
+
+            Assert.Equal("3171234567891912", row["NIK"]);
+            Assert.Equal("SITI", row["Name"]);
+        }
     }
 }
