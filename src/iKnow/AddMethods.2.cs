@@ -654,6 +654,8 @@ namespace iKnow
 
                 if (szPath != null)
                     File.Delete(szPath);
+                if (File.Exists(szPath_p))
+                    File.Delete(szPath_p);
 
                 // m_szCombineData is left as it was, so a row still waiting for its partner can be
                 // joined later.
