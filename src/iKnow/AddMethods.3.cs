@@ -533,12 +533,12 @@ namespace iKnow
                 JSONOBJ_US_CA_DL_DATA DATA2 = new JSONOBJ_US_CA_DL_DATA();
                 //AC代表規格沒有背面，JSON中會沒有包含PDF417的部分
 
-                if (json != null && !string.IsNullOrEmpty(json.PDF417.ToString()))
+                if (json != null && !string.IsNullOrEmpty(Convert.ToString(json.PDF417)))
                 {
                     PDF417 = JsonConvert.DeserializeObject<JSONOBJ_US_CA_DL_B_PDF417>(json.PDF417.ToString());
                 } 
 
-                if (PDF417 != null && !string.IsNullOrEmpty(PDF417.Data.ToString()))
+                if (PDF417 != null && !string.IsNullOrEmpty(Convert.ToString(PDF417.Data)))
                 {
                     DATA = JsonConvert.DeserializeObject<JSONOBJ_US_CA_DL_DATA>(PDF417.Data.ToString());
                     // When FirstName is empty in the barcode data, GivenNames is used instead.
@@ -751,8 +751,8 @@ namespace iKnow
                     catch (Exception)
                     { }
                 }
-                // After a full card is stored, the prompt is shown only when merge mode is active;
-                // every other call hides it.
+                // After a full card is stored, the prompt is shown only when merge mode is active
+                // and stays shown if it already was; every other call hides it.
                 showMergeMsg(form, true);
             }
             catch (Exception ex)
@@ -765,7 +765,7 @@ namespace iKnow
                 form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);
                 if (Filepath != null)
-                    File.Delete(Filepath);
+                    foreach (string p in Filepath.Split(';')) File.Delete(p);
                 
                 return -1;
             }
@@ -775,8 +775,8 @@ namespace iKnow
         private void showMergeMsg(FormMain form, bool bShow)
         {
             // isShow is set alongside Show and Hide, so the prompt is not shown again while it is
-            // already visible. The form may be updated from a worker thread, so the call goes
-            // through Invoke when that is required.
+            // already visible, and a show request then leaves it visible. The form may be updated
+            // from a worker thread, so the call goes through Invoke when that is required.
             if (form.m_FormSetting.m_bDuplexMerge && form.m_ListDeviceOnline[form.m_nCurrentDevice].sdkenDuplex != 6
                 && bShow && !form.m_FormMsgBox3.isShow)
             {
@@ -795,7 +795,7 @@ namespace iKnow
                     form.m_FormMsgBox3.Show();
                 }
             }
-            else
+            else if (!bShow || !form.m_FormMsgBox3.isShow)
             {
                 if (form.InvokeRequired)
                 {

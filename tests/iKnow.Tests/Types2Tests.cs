@@ -284,5 +284,23 @@ namespace iKnow.Tests
             Assert.Equal("RAM KUMAR", row["FatherName"]);
             Assert.Equal("12 MG ROAD DELHI", p.FieldText("Address"));
         }
+
+        [Fact]
+        public void CaliforniaLicenceWithoutABarcodeIsKeptAsAFailedRecognition()
+        {
+            p.SelectType("US_CA_DL");
+            p.Form.m_FormSetting.m_bSaveRecgFail = true;
+            try
+            {
+                DataRow row = p.Scan("US_CA_DL", () => p.PutSheet(null, "{\"Type\":\"USDL_B\",\"PDF417\":null}"));
+
+                Assert.True(File.Exists(row["ImagePath"].ToString()));
+                Assert.Equal(DBNull.Value, row["IDNumber"]);
+            }
+            finally
+            {
+                p.Form.m_FormSetting.m_bSaveRecgFail = false;
+            }
+        }
     }
 }
