@@ -263,11 +263,11 @@ namespace iKnow
                     // from there when no second file name was given.
                     data_B = JsonConvert.DeserializeObject<JSONOBJ_US_CA_DL_B>(blnGetBack ? jsondata_B : jsondata_F);
 
-                    if (data_B != null && !string.IsNullOrEmpty(data_B.PDF417.ToString()))
+                    if (data_B != null && !string.IsNullOrEmpty(Convert.ToString(data_B.PDF417)))
                     {
                         data_Bpdf = JsonConvert.DeserializeObject<JSONOBJ_US_CA_DL_B_PDF417>(data_B.PDF417.ToString());
                     }
-                    if (data_Bpdf != null && !string.IsNullOrEmpty(data_Bpdf.Data.ToString()))
+                    if (data_Bpdf != null && !string.IsNullOrEmpty(Convert.ToString(data_Bpdf.Data)))
                     {
                         data_Bgeo = JsonConvert.DeserializeObject<JSONOBJ_US_CA_DL_DATA>(data_Bpdf.Data.ToString());
                         // When the barcode data has no first name, the given names are copied in
@@ -464,7 +464,7 @@ namespace iKnow
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);
                 if (szPath != null)
                 {
-                    File.Delete(szPath);
+                    foreach (string p in szPath.Split(';')) File.Delete(p);
                 }
                 return -1;
             }
@@ -649,7 +649,7 @@ namespace iKnow
                     data = null;
                 }
 
-                if (data == null || string.IsNullOrEmpty(jsondata))
+                if (dataCLI == null || string.IsNullOrEmpty(jsondata))
                 {
                     if (form.m_FormSetting.m_bSaveRecgFail)
                     {
@@ -720,8 +720,8 @@ namespace iKnow
 
                 for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                 {
-                    // dataCLI is null when Data was empty. If that happens, this indexer call
-                    // throws and the outer catch deletes the images.
+                    // dataCLI is not null here: an empty Data took the failed-recognition path
+                    // above.
                     object data_info = dataCLI[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nValueType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
                     string nColumn = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
@@ -816,42 +816,40 @@ namespace iKnow
             JSONOBJ_SMARTZONE data_B = new JSONOBJ_SMARTZONE();
             JSONOBJ_COID_B data_Bnionly = new JSONOBJ_COID_B();
 
-            // The front is parsed when two files were given, or when a single scan carries the
-            // "COID_0" marker. Finding data on either side sets bCOIDInfo.
-            if (blnGetBack || (!blnGetBack && jsondata_F.Contains("COID_0")))  //身分證
-            {
-                // This parsing runs before the try block. An exception here is not logged and no
-                // UI cleanup happens in this method.
-                data_F = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsonstr_F.ToString());
-                if (data_F != null && !string.IsNullOrEmpty(data_F.Data.ToString()))
-                {
-                    data_Fnionly = JsonConvert.DeserializeObject<JSONOBJ_COID_F>(data_F.Data.ToString());
-                    bCOIDInfo = true;
-                }
-
-            }
-
-            if (blnGetBack)  //身分證
-            {
-                data_B = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsondata_B);
-                if (data_B != null && !string.IsNullOrEmpty(data_B.Data.ToString()))
-                {
-                    data_Bnionly = JsonConvert.DeserializeObject<JSONOBJ_COID_B>(data_B.Data.ToString());
-                    bCOIDInfo = true;
-                }
-            }
-            else if (!blnGetBack && jsondata_F.Contains("COID_1"))
-            {
-                data_B = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsondata_F);
-                if (data_B != null && !string.IsNullOrEmpty(data_B.Data.ToString()))
-                {
-                    data_Bnionly = JsonConvert.DeserializeObject<JSONOBJ_COID_B>(data_B.Data.ToString());
-                    bCOIDInfo = true;
-                }
-            }
-
             try
             {
+                // The front is parsed when two files were given, or when a single scan carries the
+                // "COID_0" marker. Finding data on either side sets bCOIDInfo.
+                if (blnGetBack || (!blnGetBack && jsondata_F.Contains("COID_0")))  //身分證
+                {
+                    data_F = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsonstr_F.ToString());
+                    if (data_F != null && !string.IsNullOrEmpty(Convert.ToString(data_F.Data)))
+                    {
+                        data_Fnionly = JsonConvert.DeserializeObject<JSONOBJ_COID_F>(data_F.Data.ToString());
+                        bCOIDInfo = true;
+                    }
+
+                }
+
+                if (blnGetBack)  //身分證
+                {
+                    data_B = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsondata_B);
+                    if (data_B != null && !string.IsNullOrEmpty(Convert.ToString(data_B.Data)))
+                    {
+                        data_Bnionly = JsonConvert.DeserializeObject<JSONOBJ_COID_B>(data_B.Data.ToString());
+                        bCOIDInfo = true;
+                    }
+                }
+                else if (!blnGetBack && jsondata_F.Contains("COID_1"))
+                {
+                    data_B = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsondata_F);
+                    if (data_B != null && !string.IsNullOrEmpty(Convert.ToString(data_B.Data)))
+                    {
+                        data_Bnionly = JsonConvert.DeserializeObject<JSONOBJ_COID_B>(data_B.Data.ToString());
+                        bCOIDInfo = true;
+                    }
+                }
+
                 if (!bCOIDInfo)  //判斷是否有辨識資料
                 {
                     //if check save failed image, if true then save to database
@@ -982,7 +980,7 @@ namespace iKnow
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);
                 if (szPath != null)
                 {
-                    File.Delete(szPath);
+                    foreach (string p in szPath.Split(';')) File.Delete(p);
                 }
                 if (File.Exists(faceimage))
                     File.Delete(faceimage);

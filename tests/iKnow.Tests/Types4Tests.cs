@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace iKnow.Tests
@@ -221,6 +223,62 @@ namespace iKnow.Tests
                 Assert.Equal("", p.Form.m_DBConnecter.DBDataLastOne("UNID", "DocumentNo"));
                 Assert.Equal("", p.Form.m_szCombineData);
             });
+        }
+
+        /// <summary>
+        /// Puts a sheet in with the type's tab open, waits for the program's "Exception!" notice to
+        /// come and go, and then for the save folder to hold as many files as before.
+        /// </summary>
+        private void ScanFailsLeavingNoImages(string type, Action putSheet)
+        {
+            p.SelectType(type);
+            int rows = p.RowCount(type);
+            int files = Directory.GetFiles(ProgramFixture.SaveDir).Length;
+            putSheet();
+            Form box = p.WaitForDialog(f => f.Controls.Cast<Control>().Any(c => c.Text == "Exception!"));
+            ProgramFixture.WaitFor(() => p.Ui(() => box.Visible || p.Form.PANEL_PROCESSING.Visible) ? null : "");
+            ProgramFixture.WaitFor(() => Directory.GetFiles(ProgramFixture.SaveDir).Length == files ? "" : null);
+            Assert.Equal(rows, p.RowCount(type));
+        }
+
+        [Fact]
+        public void NewYorkLicenceTwoSidedSheetThatFailsLeavesNoImages()
+        {
+            ScanFailsLeavingNoImages("US_NY_DL", () => p.PutSheet("{\"Type\":\"US_NYDL0_F\",\"id\":", null, back: true));
+        }
+
+        [Fact]
+        public void NewYorkLicenceBackWithoutABarcodeIsKeptAsAFailedRecognition()
+        {
+            p.Form.m_FormSetting.m_bSaveRecgFail = true;
+            try
+            {
+                DataRow row = ScanFront("US_NY_DL", "{\"Type\":\"US_NYDL0_B\",\"PDF417\":null}");
+
+                Assert.True(File.Exists((string)row["ImagePath"]));
+                Assert.Equal(DBNull.Value, row["IDNumber"]);
+            }
+            finally
+            {
+                p.Form.m_FormSetting.m_bSaveRecgFail = false;
+            }
+        }
+
+        [Fact]
+        public void ColombianIdBackWithoutDataKeepsTheFront()
+        {
+            p.SelectType("COID");
+            DataRow row = p.Scan("COID", () => p.PutSheet(null, "{\"Type\":\"COID_0\",\"Data\":{\"NUIP\":\"1020304051\",\"Surname\":\"PEREZ\",\"Name\":\"ANA\"}}",
+                null, "{\"Type\":\"COID_1\"}"));
+
+            Assert.Equal("1020304051", row["NUIP"]);
+            Assert.Equal(2, ((string)row["ImagePath"]).Split(';').Length);
+        }
+
+        [Fact]
+        public void ColombianIdWithAnUnreadableBackEndsTheScanLeavingNoImages()
+        {
+            ScanFailsLeavingNoImages("COID", () => p.PutSheet(null, "{\"Type\":\"COID_0\",\"Data\":{\"NUIP\":\"1020304052\"}}", null, "{\"Type\":\"COID_1\",\"Data\":"));
         }
     }
 }
