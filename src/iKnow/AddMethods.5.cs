@@ -49,39 +49,43 @@ namespace iKnow
             JSONOBJ_PEID_F jsonobjf = new JSONOBJ_PEID_F();
             JSONOBJ_SMARTZONE jsonobjSmartZoneB = new JSONOBJ_SMARTZONE();
             JSONOBJ_PEID_B jsonobjb = new JSONOBJ_PEID_B();
-            // A single-sided scan is read as a front only if its JSON contains "PEID_0"; "PEID_1"
-            // makes it a back below.
-            if (IsBIdCard || !IsBIdCard && jsonstr.Contains("PEID_0"))
+            // A result that does not parse, e.g. one without Data, takes the recognition-failure
+            // path below like an empty one.
+            try
             {
-                // Deserialization errors here are not caught inside the try below, so they leave
-                // the method as exceptions instead of taking the failure path.
-                jsonobjSmartZoneF = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsonstr_F.ToString());
-                if (jsonobjSmartZoneF != null && !string.IsNullOrEmpty(jsonobjSmartZoneF.Data.ToString()))
+                // A single-sided scan is read as a front only if its JSON contains "PEID_0";
+                // "PEID_1" makes it a back below.
+                if (IsBIdCard || !IsBIdCard && jsonstr.Contains("PEID_0"))
                 {
-                    jsonobjf = JsonConvert.DeserializeObject<JSONOBJ_PEID_F>(jsonobjSmartZoneF.Data.ToString());
-                    IsJson = true;
+                    jsonobjSmartZoneF = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsonstr_F.ToString());
+                    if (jsonobjSmartZoneF != null && !string.IsNullOrEmpty(jsonobjSmartZoneF.Data.ToString()))
+                    {
+                        jsonobjf = JsonConvert.DeserializeObject<JSONOBJ_PEID_F>(jsonobjSmartZoneF.Data.ToString());
+                        IsJson = true;
+                    }
+                }
+                // For two-sided cards the back JSON is parsed from jsonstr_B; IsJson becomes true if
+                // either side yields data and neither fails to parse.
+                if (IsBIdCard)
+                {
+                    jsonobjSmartZoneB = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(photo);
+                    if (jsonobjSmartZoneB != null && !string.IsNullOrEmpty(jsonobjSmartZoneB.Data.ToString()))
+                    {
+                        jsonobjb = JsonConvert.DeserializeObject<JSONOBJ_PEID_B>(jsonobjSmartZoneB.Data.ToString());
+                        IsJson = true;
+                    }
+                }
+                else if (!IsBIdCard && jsonstr.Contains("PEID_1"))
+                {
+                    jsonobjSmartZoneB = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsonstr);
+                    if (jsonobjSmartZoneB != null && !string.IsNullOrEmpty(jsonobjSmartZoneB.Data.ToString()))
+                    {
+                        jsonobjb = JsonConvert.DeserializeObject<JSONOBJ_PEID_B>(jsonobjSmartZoneB.Data.ToString());
+                        IsJson = true;
+                    }
                 }
             }
-            // For two-sided cards the back JSON is parsed from jsonstr_B; IsJson becomes true if
-            // either side yields data.
-            if (IsBIdCard)
-            {
-                jsonobjSmartZoneB = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(photo);
-                if (jsonobjSmartZoneB != null && !string.IsNullOrEmpty(jsonobjSmartZoneB.Data.ToString()))
-                {
-                    jsonobjb = JsonConvert.DeserializeObject<JSONOBJ_PEID_B>(jsonobjSmartZoneB.Data.ToString());
-                    IsJson = true;
-                }
-            }
-            else if (!IsBIdCard && jsonstr.Contains("PEID_1"))
-            {
-                jsonobjSmartZoneB = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsonstr);
-                if (jsonobjSmartZoneB != null && !string.IsNullOrEmpty(jsonobjSmartZoneB.Data.ToString()))
-                {
-                    jsonobjb = JsonConvert.DeserializeObject<JSONOBJ_PEID_B>(jsonobjSmartZoneB.Data.ToString());
-                    IsJson = true;
-                }
-            }
+            catch (Exception) { IsJson = false; }
 
             try
             {
@@ -198,10 +202,9 @@ namespace iKnow
                 form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);
 
-                // For a two-sided card imgfullpath holds two ';'-joined paths, so this delete
-                // targets a combined name rather than each file.
+                // For a two-sided card imgfullpath holds two ';'-joined paths, each deleted.
                 if (imgfullpath != null)
-                    File.Delete(imgfullpath);
+                    foreach (string p in imgfullpath.Split(';')) File.Delete(p);
 
                 if (File.Exists(pathPicFile))
                     File.Delete(pathPicFile);
@@ -496,7 +499,7 @@ namespace iKnow
                 catch (Exception) { jsonobjSmartZone = null; }
                 
                 // DB 에 저장할 데이터 받을 공간 생성
-                if (jsonobjSmartZone == null || string.IsNullOrEmpty(jsonstring))
+                if (jsonobj == null || string.IsNullOrEmpty(jsonstring))
                 {
                     if (form.m_FormSetting.m_bSaveRecgFail == true)
                     {
@@ -534,15 +537,18 @@ namespace iKnow
                                 Path.GetExtension(bfil);
 
                         // GDI+ takes a path as it is; under Mono a backslash is no separator there, so
-                        // the paths are made full ones of this system.
-                        Bitmap src = new Bitmap(Path.GetFullPath(bfil));
-                        Bitmap src1 = new Bitmap(Path.GetFullPath(img1));
+                        // the paths are made full ones of this system. The bitmaps lock their files
+                        // until disposed, so they are released here, also on a throw.
                         Bitmap result = null;
+                        using (Bitmap src = new Bitmap(Path.GetFullPath(bfil)))
+                        using (Bitmap src1 = new Bitmap(Path.GetFullPath(img1)))
+                        {
+                            IL.IL_MergeImage(src, src1, ref result, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
 
-                        IL.IL_MergeImage(src, src1, ref result, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
-
-                        // result 저장
-                        result.Save(Path.GetFullPath(img0), System.Drawing.Imaging.ImageFormat.Jpeg);
+                            // result 저장
+                            using (result)
+                                result.Save(Path.GetFullPath(img0), System.Drawing.Imaging.ImageFormat.Jpeg);
+                        }
                         // Cleared before the update so a later failure does not keep this front
                         // pending.
                         form.m_szCombineData = "";
@@ -553,10 +559,6 @@ namespace iKnow
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, arrColName, arrData, arrType, "ImagePath");
 
-                        // Bitmaps are released before deletion because they hold a lock on their
-                        // files.
-                        src.Dispose();
-                        src1.Dispose();
                         // imgfullpath and img1 are the same path here, so the second delete acts
                         // on a file that is already gone; File.Delete does not throw for a missing
                         // file.
@@ -682,15 +684,19 @@ namespace iKnow
                             Path.GetExtension(bfil);
 
                     // GDI+ takes a path as it is; under Mono a backslash is no separator there, so
-                    // the paths are made full ones of this system.
-                    Bitmap src = new Bitmap(Path.GetFullPath(bfil));
-                    Bitmap src1 = new Bitmap(Path.GetFullPath(img1));
+                    // the paths are made full ones of this system. The bitmaps must be disposed
+                    // before the files are deleted, since Bitmap keeps its source file locked while
+                    // alive; the usings release them, also on a throw.
                     Bitmap result = null;
+                    using (Bitmap src = new Bitmap(Path.GetFullPath(bfil)))
+                    using (Bitmap src1 = new Bitmap(Path.GetFullPath(img1)))
+                    {
+                        IL.IL_MergeImage(src, src1, ref result, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
 
-                    IL.IL_MergeImage(src, src1, ref result, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
-
-                    // result 저장
-                    result.Save(Path.GetFullPath(img0), System.Drawing.Imaging.ImageFormat.Jpeg);
+                        // result 저장
+                        using (result)
+                            result.Save(Path.GetFullPath(img0), System.Drawing.Imaging.ImageFormat.Jpeg);
+                    }
                     // Cleared before the database update so that a failure further on does not
                     // leave a stale front waiting to be joined to the next scan.
                     form.m_szCombineData = "";
@@ -701,9 +707,8 @@ namespace iKnow
                     arrData.Add(bfil + "," + img0);
                     arrType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
-                    // Calls ToString on jsonobj.UNID, so a null UNID raises here and is handled by
-                    // the outer catch.
-                    if (!string.IsNullOrEmpty(jsonobj.UNID.ToString()))
+                    // A back whose UNID was not read is still joined, without a document number.
+                    if (!string.IsNullOrEmpty(jsonobj.UNID))
                     {
                         arrColName.Add("DocumentNo");
                         arrData.Add(jsonobj.UNID);
@@ -718,13 +723,9 @@ namespace iKnow
                     // written earlier is updated in place rather than a new one being added.
                     form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, arrColName, arrData, arrType, "ImagePath");
 
-                    // The bitmaps must be disposed before the files are deleted, since Bitmap
-                    // keeps its source file locked while alive.
-                    src.Dispose();
-                    src1.Dispose();
-                    // Here the front image itself is deleted after merging; only the merged image
-                    // and the path text in the database remain.
-                    File.Delete(bfil);
+                    // Only the back is deleted: the front stays, as ImagePath lists it first.
+                    // imgfullpath and img1 are the same path here.
+                    File.Delete(imgfullpath);
                     File.Delete(img1);
 
                     // RunWorkerAsync throws if the worker is already busy, and the check plus

@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace iKnow.Tests
@@ -216,6 +218,56 @@ namespace iKnow.Tests
                 string frontPath = (string)front["ImagePath"];
 
                 p.PutSheet(null, null);
+                ProgramFixture.WaitFor(() => p.Form.m_DBConnecter.DBDataLastOne("UNID", "ImagePath").StartsWith(frontPath + ",") ? "" : null);
+
+                Assert.Equal("", p.Form.m_DBConnecter.DBDataLastOne("UNID", "DocumentNo"));
+                Assert.Equal("", p.Form.m_szCombineData);
+            });
+        }
+
+        [Fact]
+        public void PeruvianIdWhoseFrontHasNoDataIsARecognitionFailure()
+        {
+            p.Form.m_FormSetting.m_bSaveRecgFail = false;
+            p.SelectType("PEID");
+            int before = p.RowCount("PEID");
+            int files = Directory.GetFiles(ProgramFixture.SaveDir).Length;
+
+            p.PutSheet(null, "{\"Type\":\"PEID_0\"}", null, "{\"Type\":\"PEID_1\",\"Data\":{\"Address\":\"AV. LIMA 123\"}}");
+            Form box = p.WaitForDialog(f => f.Controls.Cast<Control>().Any(c => c.Text == FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE")));
+            ProgramFixture.WaitFor(() => p.Ui(() => box.Visible) ? null : "");
+
+            Assert.Equal(before, p.RowCount("PEID"));
+            Assert.False(p.Ui(() => p.Form.PANEL_PROCESSING.Visible));
+            ProgramFixture.WaitFor(() => Directory.GetFiles(ProgramFixture.SaveDir).Length == files ? "" : null);
+        }
+
+        [Fact]
+        public void UnIdWithAnEmptyDataIsKeptAsAFailedScan()
+        {
+            p.Form.m_FormSetting.m_bSaveRecgFail = true;
+            try
+            {
+                DataRow row = ScanFront("UNID", "{\"Type\":\"UNID0_F\",\"Data\":\"\"}");
+
+                Assert.True(File.Exists((string)row["ImagePath"]));
+                Assert.Equal(DBNull.Value, row["JSON"]);
+            }
+            finally
+            {
+                p.Form.m_FormSetting.m_bSaveRecgFail = false;
+            }
+        }
+
+        [Fact]
+        public void UnIdUnderApmsJoinsABackWhoseNumberWasNotRead()
+        {
+            UnderApms(() =>
+            {
+                DataRow front = ScanFront("UNID", "{\"Type\":\"UNID0_F\",\"Data\":{\"Name\":\"JOHN ROE\"}}");
+                string frontPath = (string)front["ImagePath"];
+
+                p.PutSheet(null, "{\"Type\":\"UNID0_B\",\"Data\":{\"Name\":\"JOHN ROE\"}}");
                 ProgramFixture.WaitFor(() => p.Form.m_DBConnecter.DBDataLastOne("UNID", "ImagePath").StartsWith(frontPath + ",") ? "" : null);
 
                 Assert.Equal("", p.Form.m_DBConnecter.DBDataLastOne("UNID", "DocumentNo"));
