@@ -38,10 +38,8 @@ namespace iKnow
 
                 JSONOBJ_SMARTZONE jsonsmartzone = null;
                 JSONOBJ_KEDL jsonObj = null;
-                // Any parse failure, including a null Data whose ToString throws, is folded into
-                // jsonsmartzone being null so it takes the failed-scan path below. If Data is
-                // present but empty, jsonsmartzone stays set while jsonObj stays null, and the
-                // first jsonObj access further down ends in the outer catch.
+                // Any parse failure, including a null Data whose ToString throws, and an empty
+                // Data leave jsonObj null, so the scan takes the failed-scan path below.
                 try
                 {
                     jsonsmartzone = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(szjsonstr);
@@ -53,7 +51,7 @@ namespace iKnow
                 catch(Exception ex) { jsonsmartzone = null; }
                 // This setting is checked before the merge branch, so while it is on a failed scan
                 // is always stored on its own and never merged as a back side.
-                if (jsonsmartzone == null || string.IsNullOrEmpty(szjsonstr))
+                if (jsonObj == null || string.IsNullOrEmpty(szjsonstr))
                 {
                     if (form.m_FormSetting.m_bSaveRecgFail)
                     {
@@ -92,14 +90,19 @@ namespace iKnow
                         // extension. For example, C:\scan\123.jpg becomes C:\scan\1230.jpg.
                         string szPath3 = Path.GetDirectoryName(szPath1) + "\\" + Path.GetFileNameWithoutExtension(szPath1) + "0" + Path.GetExtension(szPath1);
                         // GDI+ opens files by their native path, so the paths' backslashes are turned
-                        // into slashes for it; elsewhere the runtime maps them.
-                        Bitmap orgBmp1 = new Bitmap(szPath1.Replace('\\', '/'));
-                        Bitmap orgBmp2 = new Bitmap(szPath2.Replace('\\', '/'));
+                        // into slashes for it; elsewhere the runtime maps them. Bitmap(path) keeps
+                        // the file locked until disposal, so the usings release the bitmaps before
+                        // the deletes below, also on a throw.
                         Bitmap combineBmp = null;
-                        // The front image goes on the left and the back on the right. Any
-                        // uncovered area is filled with white.
-                        IL.IL_MergeImage(orgBmp1, orgBmp2, ref combineBmp, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White) ;
-                        combineBmp.Save(szPath3.Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
+                        using (Bitmap orgBmp1 = new Bitmap(szPath1.Replace('\\', '/')))
+                        using (Bitmap orgBmp2 = new Bitmap(szPath2.Replace('\\', '/')))
+                        {
+                            // The front image goes on the left and the back on the right. Any
+                            // uncovered area is filled with white.
+                            IL.IL_MergeImage(orgBmp1, orgBmp2, ref combineBmp, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
+                            using (combineBmp)
+                                combineBmp.Save(szPath3.Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
+                        }
 
                         // Clear the pending front before the database update, so an exception
                         // further on cannot pair the same front with another scan.
@@ -112,11 +115,6 @@ namespace iKnow
                         typeList.Add(0);
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
-
-                        // Bitmap(path) keeps the file locked until disposal, so both bitmaps must
-                        // be disposed before the File.Delete calls below or the deletes fail.
-                        orgBmp1.Dispose();
-                        orgBmp2.Dispose();
 
                         File.Delete(szphotopath);
                         File.Delete(szPath2);
@@ -303,7 +301,7 @@ namespace iKnow
 
                 JSONOBJ_SMARTZONE jsonsmartzone = null;
                 JSONOBJ_RWID jsonObj = null;
-                // A parse exception or a null Data both lead to jsonsmartzone being null and so to
+                // A parse exception, a null or an empty Data all leave jsonObj null and so lead to
                 // the failed-scan path.
                 try
                 {
@@ -316,7 +314,7 @@ namespace iKnow
                 catch (Exception ex) { jsonsmartzone = null; }
                 // When failed scans are kept, this path returns before the merge check, so no
                 // pairing happens.
-                if (jsonsmartzone == null || string.IsNullOrEmpty(szjsonstr))
+                if (jsonObj == null || string.IsNullOrEmpty(szjsonstr))
                 {
                     if (form.m_FormSetting.m_bSaveRecgFail)
                     {
@@ -351,12 +349,17 @@ namespace iKnow
                         // For example, D:\img\55.jpg gives D:\img\550.jpg as the merged file.
                         string szPath3 = Path.GetDirectoryName(szPath1) + "\\" + Path.GetFileNameWithoutExtension(szPath1) + "0" + Path.GetExtension(szPath1);
                         // GDI+ opens files by their native path, so the paths' backslashes are turned
-                        // into slashes for it; elsewhere the runtime maps them.
-                        Bitmap orgBmp1 = new Bitmap(szPath1.Replace('\\', '/'));
-                        Bitmap orgBmp2 = new Bitmap(szPath2.Replace('\\', '/'));
+                        // into slashes for it; elsewhere the runtime maps them. Bitmap(path) keeps
+                        // the file locked until disposal, so the usings release the bitmaps before
+                        // the deletes below, also on a throw.
                         Bitmap combineBmp = null;
-                        IL.IL_MergeImage(orgBmp1, orgBmp2, ref combineBmp, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
-                        combineBmp.Save(szPath3.Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
+                        using (Bitmap orgBmp1 = new Bitmap(szPath1.Replace('\\', '/')))
+                        using (Bitmap orgBmp2 = new Bitmap(szPath2.Replace('\\', '/')))
+                        {
+                            IL.IL_MergeImage(orgBmp1, orgBmp2, ref combineBmp, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
+                            using (combineBmp)
+                                combineBmp.Save(szPath3.Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
+                        }
 
                         // Cleared before the update, so the front is never merged twice even if a
                         // later step throws.
@@ -368,14 +371,9 @@ namespace iKnow
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
-                        // Dispose before deleting, because GDI+ keeps image files open while a
-                        // Bitmap built from the path is alive.
-                        orgBmp1.Dispose();
-                        orgBmp2.Dispose();
-
-                        // Only the merged file and the "front,merged" path pair remain after these
-                        // two deletes.
-                        File.Delete(szPath1);
+                        // Only the back is deleted: the front stays, as the "front,merged" pair
+                        // lists it first.
+                        File.Delete(szphotopath);
                         File.Delete(szPath2);
 
                         // The worker is started on the UI thread. The IsBusy check stops
@@ -558,8 +556,8 @@ namespace iKnow
 
                 JSONOBJ_SMARTZONE jsonsmartzone = null;
                 JSONOBJ_SSDL jsonObj = null;
-                // A failed parse or a null Data turns into jsonsmartzone being null. An empty Data
-                // leaves jsonObj null, and the later access then hits the outer catch.
+                // A failed parse, a null or an empty Data leave jsonObj null, which sends the scan
+                // to the failed path.
                 try
                 {
                     jsonsmartzone = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(szjsonstr);
@@ -569,7 +567,7 @@ namespace iKnow
                     }
                 }
                 catch (Exception ex) { jsonsmartzone = null; }
-                if (jsonsmartzone == null || string.IsNullOrEmpty(szjsonstr))
+                if (jsonObj == null || string.IsNullOrEmpty(szjsonstr))
                 {
                     if (form.m_FormSetting.m_bSaveRecgFail)
                     {
@@ -605,12 +603,17 @@ namespace iKnow
                         // 7.jpg becomes 70.jpg in the same folder.
                         string szPath3 = Path.GetDirectoryName(szPath1) + "\\" + Path.GetFileNameWithoutExtension(szPath1) + "0" + Path.GetExtension(szPath1);
                         // GDI+ opens files by their native path, so the paths' backslashes are turned
-                        // into slashes for it; elsewhere the runtime maps them.
-                        Bitmap orgBmp1 = new Bitmap(szPath1.Replace('\\', '/'));
-                        Bitmap orgBmp2 = new Bitmap(szPath2.Replace('\\', '/'));
+                        // into slashes for it; elsewhere the runtime maps them. Bitmap(path) keeps
+                        // the file locked until disposal, so the usings release the bitmaps before
+                        // the deletes below, also on a throw.
                         Bitmap combineBmp = null;
-                        IL.IL_MergeImage(orgBmp1, orgBmp2, ref combineBmp, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
-                        combineBmp.Save(szPath3.Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
+                        using (Bitmap orgBmp1 = new Bitmap(szPath1.Replace('\\', '/')))
+                        using (Bitmap orgBmp2 = new Bitmap(szPath2.Replace('\\', '/')))
+                        {
+                            IL.IL_MergeImage(orgBmp1, orgBmp2, ref combineBmp, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
+                            using (combineBmp)
+                                combineBmp.Save(szPath3.Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
+                        }
 
                         // Reset first, so one front can pair with at most one back.
                         form.m_szCombineData = "";
@@ -621,11 +624,8 @@ namespace iKnow
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
-                        // The bitmaps hold file locks, so they are disposed before the deletes.
-                        orgBmp1.Dispose();
-                        orgBmp2.Dispose();
-
-                        File.Delete(szPath1);
+                        // Only the back is deleted; the front stays, as ImagePath lists it first.
+                        File.Delete(szphotopath);
                         File.Delete(szPath2);
 
                         // Starting the export from the UI thread, with IsBusy guarding against
@@ -789,8 +789,8 @@ namespace iKnow
 
                 JSONOBJ_SMARTZONE jsonsmartzone = null;
                 JSONOBJ_UGDL jsonObj = null;
-                // Parse errors and a null Data both become jsonsmartzone being null, which sends
-                // the scan to the failed path.
+                // Parse errors, a null or an empty Data leave jsonObj null, which sends the scan to
+                // the failed path.
                 try
                 {
                     jsonsmartzone = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(szjsonstr);
@@ -800,7 +800,7 @@ namespace iKnow
                     }
                 }
                 catch (Exception ex) { jsonsmartzone = null; }
-                if (jsonsmartzone == null || string.IsNullOrEmpty(szjsonstr))
+                if (jsonObj == null || string.IsNullOrEmpty(szjsonstr))
                 {
                     if (form.m_FormSetting.m_bSaveRecgFail)
                     {
@@ -834,12 +834,17 @@ namespace iKnow
                         // For example, E:\s\9.jpg gives E:\s\90.jpg.
                         string szPath3 = Path.GetDirectoryName(szPath1) + "\\" + Path.GetFileNameWithoutExtension(szPath1) + "0" + Path.GetExtension(szPath1);
                         // GDI+ opens files by their native path, so the paths' backslashes are turned
-                        // into slashes for it; elsewhere the runtime maps them.
-                        Bitmap orgBmp1 = new Bitmap(szPath1.Replace('\\', '/'));
-                        Bitmap orgBmp2 = new Bitmap(szPath2.Replace('\\', '/'));
+                        // into slashes for it; elsewhere the runtime maps them. Bitmap(path) keeps
+                        // the file locked until disposal, so the usings release the bitmaps before
+                        // the deletes below, also on a throw.
                         Bitmap combineBmp = null;
-                        IL.IL_MergeImage(orgBmp1, orgBmp2, ref combineBmp, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
-                        combineBmp.Save(szPath3.Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
+                        using (Bitmap orgBmp1 = new Bitmap(szPath1.Replace('\\', '/')))
+                        using (Bitmap orgBmp2 = new Bitmap(szPath2.Replace('\\', '/')))
+                        {
+                            IL.IL_MergeImage(orgBmp1, orgBmp2, ref combineBmp, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
+                            using (combineBmp)
+                                combineBmp.Save(szPath3.Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
+                        }
 
                         // Cleared before the update so a throw cannot leave it set.
                         form.m_szCombineData = "";
@@ -850,11 +855,8 @@ namespace iKnow
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
-                        // Release the file locks before deleting.
-                        orgBmp1.Dispose();
-                        orgBmp2.Dispose();
-
-                        File.Delete(szPath1);
+                        // Only the back is deleted; the front stays, as ImagePath lists it first.
+                        File.Delete(szphotopath);
                         File.Delete(szPath2);
 
                         // Export is started on the UI thread, and only when the worker is idle.

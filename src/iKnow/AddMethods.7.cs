@@ -46,8 +46,8 @@ namespace iKnow
                 JSONOBJ_DEDL obj_dedl = null;
                 try 
                 {
-                    // Any parse error is folded into the null result below, so malformed JSON
-                    // takes the same path as an empty result.
+                    // Any parse error, like an empty Data, leaves obj_dedl null below, so
+                    // malformed JSON takes the same path as an empty result.
                     obj_smartzone = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(szRecognitionResult); 
                     if (obj_smartzone!=null && !string.IsNullOrEmpty(obj_smartzone.Data.ToString()))
                         obj_dedl = JsonConvert.DeserializeObject<JSONOBJ_DEDL>(obj_smartzone.Data.ToString());
@@ -55,7 +55,7 @@ namespace iKnow
                 catch (Exception e1) { obj_smartzone = null; }
 
                 //辨識結果為Null
-                if (obj_smartzone == null || string.IsNullOrEmpty(szRecognitionResult))
+                if (obj_dedl == null || string.IsNullOrEmpty(szRecognitionResult))
                 {
                     // With the setting on, a failed recognition still stores a row holding only
                     // the image paths and check-in time, and the images are kept. With it off,
@@ -273,7 +273,7 @@ namespace iKnow
                 catch (Exception e1) { obj_smartzone = null; }
 
                 //辨識結果為Null
-                if (obj_smartzone == null || string.IsNullOrEmpty(szRecognitionResult))
+                if (obj_deid == null || string.IsNullOrEmpty(szRecognitionResult))
                 {
                     if (form.m_FormSetting.m_bSaveRecgFail)
                     {
@@ -449,7 +449,7 @@ namespace iKnow
                 catch (Exception e1) { obj_smartzone = null; }
 
                 //辨識結果為Null
-                if (obj_smartzone == null || string.IsNullOrEmpty(szRecognitionResult))
+                if (obj_auid == null || string.IsNullOrEmpty(szRecognitionResult))
                 {
                     if (form.m_FormSetting.m_bSaveRecgFail)
                     {
@@ -834,15 +834,15 @@ namespace iKnow
         }
 
         /// <summary>
-        /// Treats d as seconds since the Unix epoch, counted from that epoch converted to local
-        /// time. For example, 86400 gives one day after the local epoch.
+        /// Treats d as seconds since the Unix epoch (UTC) and returns that moment in local time.
+        /// For example, 86400 gives 1970-01-02 00:00 UTC in local time.
         /// </summary>
         public static DateTime ConvertIntDateTime(double d)
         {
-            // The epoch DateTime has no Kind, so ToLocalTime handles it as UTC and shifts it by
-            // the machine's current zone.
-            DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-            return startTime.AddSeconds(d);
+            // The seconds are added to the UTC epoch before the shift to local time, so the zone's
+            // offset of that date (daylight saving included) applies.
+            DateTime startTime = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            return startTime.AddSeconds(d).ToLocalTime();
         }
 
         /// <summary>
