@@ -173,7 +173,8 @@ namespace iKnow.Tests
             }
             finally
             {
-                ProgramFixture.WaitFor(() => p.Form.ExportBackgroundWorker.IsBusy ? null : "");
+                // The join starts the export before the scan ends; the type's path stays set until then.
+                ProgramFixture.WaitFor(() => p.Ui(() => p.Form.PANEL_PROCESSING.Visible || p.Form.ExportBackgroundWorker.IsBusy) ? null : "");
                 Setting.m_szSolution = solution;
                 unid.arrLocalPath = "";
                 p.Form.m_szCombineData = "";
