@@ -103,6 +103,17 @@ namespace iKnow.Tests
                 return new XSSFWorkbook(stream).GetSheetAt(0);
         }
 
+        /// <summary>Presses the collection-list button, saves it under this name and reads its sheet.</summary>
+        private ISheet ExportCollectionList(string name)
+        {
+            string xlsx = Path.Combine(dir, name);
+            IAsyncResult click = p.ClickAsync("BTN_BANKLIST_Click");
+            p.ChooseFile(xlsx);
+            click.AsyncWaitHandle.WaitOne();
+            WaitIdle("ExportBankListBackgroundWorker");
+            return ReadSheet(xlsx);
+        }
+
         [Fact]
         public void ExportUnderTheLocalPathIsReadBackByImport()
         {
@@ -165,13 +176,7 @@ namespace iKnow.Tests
         {
             p.SelectType("CHK");
             p.Scan("CHK", () => p.PutSheet(ChequeMrz, null));
-            string xlsx = Path.Combine(dir, "collection.xlsx");
-            IAsyncResult click = p.ClickAsync("BTN_BANKLIST_Click");
-            p.ChooseFile(xlsx);
-            click.AsyncWaitHandle.WaitOne();
-            WaitIdle("ExportBankListBackgroundWorker");
-
-            ISheet sheet = ReadSheet(xlsx);
+            ISheet sheet = ExportCollectionList("collection.xlsx");
             int cheques = p.RowCount("CHK");
             Assert.Equal("Bank", sheet.SheetName);
             Assert.StartsWith("託收日期：" + (DateTime.Now.Year - 1911) + "年", sheet.GetRow(0).GetCell(0).StringCellValue);
@@ -265,13 +270,7 @@ namespace iKnow.Tests
                 if (decimal.TryParse(cheque["OriginalCurrency"].ToString(), out amount))
                     total += amount;
             }
-            string xlsx = Path.Combine(dir, "cents.xlsx");
-            IAsyncResult click = p.ClickAsync("BTN_BANKLIST_Click");
-            p.ChooseFile(xlsx);
-            click.AsyncWaitHandle.WaitOne();
-            WaitIdle("ExportBankListBackgroundWorker");
-
-            ISheet sheet = ReadSheet(xlsx);
+            ISheet sheet = ExportCollectionList("cents.xlsx");
             int cheques = p.RowCount("CHK");
             Assert.Equal("1500.5", sheet.GetRow(5 + cheques).GetCell(7).StringCellValue);
             Assert.Equal(total.ToString(), sheet.GetRow(6 + cheques).GetCell(7).StringCellValue);

@@ -164,6 +164,20 @@ namespace iKnow.Tests
             }));
         }
 
+        /// <summary>Runs scan with the setting that keeps a failed recognition as an image-only row.</summary>
+        public T KeepingFailedScans<T>(Func<T> scan)
+        {
+            Form.m_FormSetting.m_bSaveRecgFail = true;
+            try
+            {
+                return scan();
+            }
+            finally
+            {
+                Form.m_FormSetting.m_bSaveRecgFail = false;
+            }
+        }
+
         /// <summary>The text the right-hand panel shows for a field of the current type.</summary>
         public string FieldText(string dbName)
         {

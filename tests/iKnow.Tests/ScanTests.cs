@@ -142,17 +142,9 @@ namespace iKnow.Tests
             Assert.Equal(before, p.RowCount("TWNHID"));
             ProgramFixture.WaitFor(() => Directory.GetFiles(ProgramFixture.SaveDir).Length == files ? "" : null);
 
-            p.Form.m_FormSetting.m_bSaveRecgFail = true;
-            try
-            {
-                DataRow row = p.Scan("TWNHID", () => p.PutSheet(null, "no recognition here"));
-                Assert.True(File.Exists(row["ImagePath"].ToString()));
-                Assert.Equal(DBNull.Value, row["ID"]);
-            }
-            finally
-            {
-                p.Form.m_FormSetting.m_bSaveRecgFail = false;
-            }
+            DataRow row = p.KeepingFailedScans(() => p.Scan("TWNHID", () => p.PutSheet(null, "no recognition here")));
+            Assert.True(File.Exists(row["ImagePath"].ToString()));
+            Assert.Equal(DBNull.Value, row["ID"]);
         }
 
         [Fact]

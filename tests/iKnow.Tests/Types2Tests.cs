@@ -289,18 +289,10 @@ namespace iKnow.Tests
         public void CaliforniaLicenceWithoutABarcodeIsKeptAsAFailedRecognition()
         {
             p.SelectType("US_CA_DL");
-            p.Form.m_FormSetting.m_bSaveRecgFail = true;
-            try
-            {
-                DataRow row = p.Scan("US_CA_DL", () => p.PutSheet(null, "{\"Type\":\"USDL_B\",\"PDF417\":null}"));
+            DataRow row = p.KeepingFailedScans(() => p.Scan("US_CA_DL", () => p.PutSheet(null, "{\"Type\":\"USDL_B\",\"PDF417\":null}")));
 
-                Assert.True(File.Exists(row["ImagePath"].ToString()));
-                Assert.Equal(DBNull.Value, row["IDNumber"]);
-            }
-            finally
-            {
-                p.Form.m_FormSetting.m_bSaveRecgFail = false;
-            }
+            Assert.True(File.Exists(row["ImagePath"].ToString()));
+            Assert.Equal(DBNull.Value, row["IDNumber"]);
         }
     }
 }

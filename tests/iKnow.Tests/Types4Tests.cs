@@ -251,18 +251,10 @@ namespace iKnow.Tests
         [Fact]
         public void NewYorkLicenceBackWithoutABarcodeIsKeptAsAFailedRecognition()
         {
-            p.Form.m_FormSetting.m_bSaveRecgFail = true;
-            try
-            {
-                DataRow row = ScanFront("US_NY_DL", "{\"Type\":\"US_NYDL0_B\",\"PDF417\":null}");
+            DataRow row = p.KeepingFailedScans(() => ScanFront("US_NY_DL", "{\"Type\":\"US_NYDL0_B\",\"PDF417\":null}"));
 
-                Assert.True(File.Exists((string)row["ImagePath"]));
-                Assert.Equal(DBNull.Value, row["IDNumber"]);
-            }
-            finally
-            {
-                p.Form.m_FormSetting.m_bSaveRecgFail = false;
-            }
+            Assert.True(File.Exists((string)row["ImagePath"]));
+            Assert.Equal(DBNull.Value, row["IDNumber"]);
         }
 
         [Fact]
@@ -302,18 +294,10 @@ namespace iKnow.Tests
         [Fact]
         public void UnIdWithAnEmptyDataIsKeptAsAFailedScan()
         {
-            p.Form.m_FormSetting.m_bSaveRecgFail = true;
-            try
-            {
-                DataRow row = ScanFront("UNID", "{\"Type\":\"UNID0_F\",\"Data\":\"\"}");
+            DataRow row = p.KeepingFailedScans(() => ScanFront("UNID", "{\"Type\":\"UNID0_F\",\"Data\":\"\"}"));
 
-                Assert.True(File.Exists((string)row["ImagePath"]));
-                Assert.Equal(DBNull.Value, row["JSON"]);
-            }
-            finally
-            {
-                p.Form.m_FormSetting.m_bSaveRecgFail = false;
-            }
+            Assert.True(File.Exists((string)row["ImagePath"]));
+            Assert.Equal(DBNull.Value, row["JSON"]);
         }
 
         [Fact]
