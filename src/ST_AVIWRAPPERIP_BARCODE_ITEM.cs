@@ -1,11 +1,11 @@
 using System;
 
 
+/// <summary>
+/// Each item pairs a page type and angle with that page's barcode list.
+/// </summary>
 public struct ST_AVIWRAPPERIP_BARCODE_ITEM
 {
-    /// <summary>
-    /// Each item pairs a page type and angle with that page's barcode list.
-    /// </summary>
     public int nStructSize;                                     //结构体大小，用于版本兼容
 
     public struct ST_PageTypeInfo

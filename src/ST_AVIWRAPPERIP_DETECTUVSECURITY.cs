@@ -1,7 +1,7 @@
+/// <summary>
+/// Carries only its enable flag.
+/// </summary>
 public struct ST_AVIWRAPPERIP_DETECTUVSECURITY
 {   
-    /// <summary>
-    /// Carries only its enable flag.
-    /// </summary>
     public int nEnable;             //指示对该功能有无使能，1使能0不使能
 };
