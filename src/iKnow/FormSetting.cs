@@ -334,7 +334,7 @@ namespace iKnow
                 id.arrOrderPosition = m_arrPosition;
                 id.reNameArrOrder = id.ReOrderList(id.nameArrOrder, m_arrPosition);
                 id.arrOrderShow = (string[])id.reNameArrOrder.Clone();
-                id.reArrOrder = id.ReOrderList(id.dbArrOder, m_arrPosition);
+                id.reArrOrder = id.ReOrderList(id.dbArrOrder, m_arrPosition);
                 id.arrOrder = (string[])id.reArrOrder.Clone();
                 id.arrCheck = Enumerable.Range(0, LIST_FIELDS.Items.Count).Select(i => LIST_FIELDS.GetItemChecked(i)).ToArray();
                 id.arrLocalPath = TXT_LOCAL_PATH.Text.Trim();

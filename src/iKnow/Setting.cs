@@ -70,7 +70,7 @@ namespace iKnow
             //reOrder
             public int[] arrOrderPosition;
             public string[] reArrOrder;
-            public string[] dbArrOder;
+            public string[] dbArrOrder;
             public string[] nameArrOrder;
             public string[] reNameArrOrder;
 
@@ -118,10 +118,10 @@ namespace iKnow
                 Array.Copy(reNameArrOrder, arrOrderShow, reNameArrOrder.Length);
 
                 arrOrder = new string[dbname.Length];
-                dbArrOder = new string[dbname.Length];
-                Array.Copy(dbname, dbArrOder, dbname.Length);
+                dbArrOrder = new string[dbname.Length];
+                Array.Copy(dbname, dbArrOrder, dbname.Length);
                 reArrOrder = new string[dbname.Length];
-                reArrOrder = ReOrderList(dbArrOder, arrOrderPosition);
+                reArrOrder = ReOrderList(dbArrOrder, arrOrderPosition);
                 Array.Copy(reArrOrder, arrOrder, reArrOrder.Length);
 
                 // All fields start as forced-checked. The loop below clears only the passport
@@ -268,9 +268,9 @@ namespace iKnow
 
                     // The lambda passes this grid along, since the form's handler needs to know
                     // which tab's grid was scrolled.
-                    DataGV.MouseWheel += (sender, MouseEventArgs) =>
+                    DataGV.MouseWheel += (sender, e) =>
                     {
-                        m_form.DATA_G_MouseWheel(sender, MouseEventArgs, this.DataGV);
+                        m_form.DATA_G_MouseWheel(sender, e, this.DataGV);
                     };
                 }
 
@@ -438,13 +438,13 @@ namespace iKnow
                         Picbxs[1].Location = new Point(nPicxScale, 0);
                         Picbxs[1].Size = new Size(nPicxScale, nPicyScale);
 
-                        Picbxs[0].MouseMove += (sender, MouseEventArgs) =>
+                        Picbxs[0].MouseMove += (sender, e) =>
                         {
-                            m_form.PIC_TWNID_0_MouseMove(sender, MouseEventArgs, this.Picbxs);
+                            m_form.PIC_TWNID_0_MouseMove(sender, e, this.Picbxs);
                         };
-                        Picbxs[1].MouseMove += (sender, MouseEventArgs) =>
+                        Picbxs[1].MouseMove += (sender, e) =>
                         {
-                            m_form.PIC_TWNID_0_MouseMove(sender, MouseEventArgs, this.Picbxs);
+                            m_form.PIC_TWNID_0_MouseMove(sender, e, this.Picbxs);
                         };
                     }
                 }
@@ -479,9 +479,9 @@ namespace iKnow
                     BtnZoomIn.FlatStyle = m_form.sample_BTN_ZOOM_IN.FlatStyle;
                     // instance.panelImage is read when the click happens, not when the handler is
                     // attached. CIMG is built before CZOOM anyway, so it is set by then.
-                    BtnZoomIn.Click += (sender, EventArgs) =>
+                    BtnZoomIn.Click += (sender, e) =>
                     {
-                        m_form.BTN_ZOOM_IN_Click(sender, EventArgs, instance.panelImage.Picbxs);
+                        m_form.BTN_ZOOM_IN_Click(sender, e, instance.panelImage.Picbxs);
                     };
 
                     BtnZoomOut = new Button();
@@ -492,9 +492,9 @@ namespace iKnow
                     BtnZoomOut.BackgroundImageLayout = m_form.sample_BTN_ZOOM_OUT.BackgroundImageLayout;
                     BtnZoomOut.FlatAppearance.BorderSize = m_form.sample_BTN_ZOOM_OUT.FlatAppearance.BorderSize;
                     BtnZoomOut.FlatStyle = m_form.sample_BTN_ZOOM_OUT.FlatStyle;
-                    BtnZoomOut.Click += (sender, EventArgs) =>
+                    BtnZoomOut.Click += (sender, e) =>
                     {
-                        m_form.BTN_ZOOM_OUT_Click(sender, EventArgs, instance.panelImage.Picbxs);
+                        m_form.BTN_ZOOM_OUT_Click(sender, e, instance.panelImage.Picbxs);
                     };
                 }
             }
@@ -655,11 +655,11 @@ namespace iKnow
                             DTPicker[0].Font = new Font(m_form.sample_DTP.Font.FontFamily, m_form.sample_DTP.Font.Size);
                             DTPicker[0].BringToFront();
 
-                            DTPicker[0].ValueChanged += (sender, EventArgs) =>
+                            DTPicker[0].ValueChanged += (sender, e) =>
                             {
                                 // The handler gets the whole picker array, so for a date+time
                                 // field it can see both pickers.
-                                m_form.DTP_ValueChanged(sender, EventArgs, DTPicker);
+                                m_form.DTP_ValueChanged(sender, e, DTPicker);
                             };
                             break;
 
@@ -674,9 +674,9 @@ namespace iKnow
                             DTPicker[0].Value = m_form.sample_DTP_DATE.Value;
                             DTPicker[0].Font = new Font(m_form.sample_DTP_DATE.Font.FontFamily, m_form.sample_DTP_DATE.Font.Size);
                             DTPicker[0].BringToFront();
-                            DTPicker[0].ValueChanged += (sender, EventArgs) =>
+                            DTPicker[0].ValueChanged += (sender, e) =>
                             {
-                                m_form.DTP_ValueChanged(sender, EventArgs, DTPicker);
+                                m_form.DTP_ValueChanged(sender, e, DTPicker);
                             };
 
                             DTPicker[1] = new DateTimePicker();
@@ -691,9 +691,9 @@ namespace iKnow
                             DTPicker[1].Font = new Font(m_form.sample_DTP_TIME.Font.FontFamily, m_form.sample_DTP_TIME.Font.Size);
                             DTPicker[1].BringToFront();
 
-                            DTPicker[1].ValueChanged += (sender, EventArgs) =>
+                            DTPicker[1].ValueChanged += (sender, e) =>
                             {
-                                m_form.DTP_ValueChanged(sender, EventArgs, DTPicker);
+                                m_form.DTP_ValueChanged(sender, e, DTPicker);
                             };
                             break;
 
@@ -950,7 +950,7 @@ namespace iKnow
                         int sdkenSBIR = json[Type[nIdx]]["SDK"]["SBIR"].Value<int>();
                         // Duplex decides the number of preview boxes passed as nPicbx: 2 when
                         // true, 1 when false. CIMG lays out only these two counts.
-                        int bDuplex = json[Type[nIdx]]["Duplex"].Value<bool>() == true ? 2 : 1;//duplex
+                        int nPicbx = json[Type[nIdx]]["Duplex"].Value<bool>() == true ? 2 : 1;//duplex
                         string szType = Type[nIdx];
                         string szContents = json[Type[nIdx]]["AddMethod"].Value<string>();
                         string szName = FormMain.m_ResLang.GetString(json[Type[nIdx]]["RCName"].ToString());
@@ -964,7 +964,7 @@ namespace iKnow
                         string LocalPath = json[Type[nIdx]]["Settings"]["LocalPath"].Value<string>();
 
                         IDControl IDC = new IDControl(szType, szName, sdkenType, sdkenNation, sdkenReceiptType, sdkeszGeneralProfile
-                            , sdkenSBIR, bDuplex, name, dbname, jsonname, nfieldtype, nItem, szContents, nOrderPosition, checkStatus, szFtpInfo, Advance, LocalPath, form);
+                            , sdkenSBIR, nPicbx, name, dbname, jsonname, nfieldtype, nItem, szContents, nOrderPosition, checkStatus, szFtpInfo, Advance, LocalPath, form);
 
                         if (listID == null)
                         {
