@@ -111,16 +111,12 @@ namespace iKnow
                 arrOrderShow = new string[name.Length];
                 nameArrOrder = new string[name.Length];
                 Array.Copy(name, nameArrOrder, name.Length);
-                reNameArrOrder = new string[name.Length];
-                // The new array made on the line above is replaced at once by ReOrderList's
-                // result. The same holds for reArrOrder below.
                 reNameArrOrder = ReOrderList(nameArrOrder, arrOrderPosition);
                 Array.Copy(reNameArrOrder, arrOrderShow, reNameArrOrder.Length);
 
                 arrOrder = new string[dbname.Length];
                 dbArrOrder = new string[dbname.Length];
                 Array.Copy(dbname, dbArrOrder, dbname.Length);
-                reArrOrder = new string[dbname.Length];
                 reArrOrder = ReOrderList(dbArrOrder, arrOrderPosition);
                 Array.Copy(reArrOrder, arrOrder, reArrOrder.Length);
 
@@ -168,9 +164,7 @@ namespace iKnow
                 // The method is looked up by name on an AddMethods instance. A missing name or a
                 // mismatched signature throws ArgumentException, which ends up in the catch of
                 // InitUIandSetting.
-                Delegate del = Delegate.CreateDelegate(typeof(AddMethod), obj, strAddMethod);
-
-                this.fnAddMethod = new AddMethod(((AddMethod)del).Invoke);
+                this.fnAddMethod = (AddMethod)Delegate.CreateDelegate(typeof(AddMethod), obj, strAddMethod);
             }
 
             // 排列控制項目
@@ -350,9 +344,7 @@ namespace iKnow
                         yPos = m_form.sample_PB1.Location.Y + i * nGap;
                     }
 
-                    CITEM temper = new CITEM(name[i], dbname[i], jsonname[i], nfieldtype[i], yPos, this);
-
-                    listItemCtrl.Add(temper);
+                    listItemCtrl.Add(new CITEM(name[i], dbname[i], jsonname[i], nfieldtype[i], yPos, this));
                     // end for
                 }
 
