@@ -288,14 +288,14 @@ namespace iKnow
                 return DBNull.Value;
             }
 
-            if (type == 1 || type == 2 || type == 5)
+            if (type == (int)AddColumnType.COLUMN_TYPE_DATE || type == (int)AddColumnType.COLUMN_TYPE_TIMESTAMP || type == (int)AddColumnType.COLUMN_TYPE_TIME)
             {
                 DateTime date;
                 if (value is string && DateTime.TryParse((string)value, out date))
                 {
                     value = date;
                 }
-                if (type == 1 && value is DateTime)
+                if (type == (int)AddColumnType.COLUMN_TYPE_DATE && value is DateTime)
                 {
                     value = ((DateTime)value).Date;
                 }

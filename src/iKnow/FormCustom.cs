@@ -92,14 +92,14 @@ namespace iKnow
             if (string.IsNullOrEmpty(TXT_NO.Text) || string.IsNullOrEmpty(TXT_NAME.Text))
                 return;
             m_form.m_DBConnecterCustom.AddDBData(m_form.m_szFormCustom, new ArrayList { m_form.m_szDBColumnName, NameColumn },
-                new ArrayList { TXT_NO.Text, TXT_NAME.Text }, new ArrayList { 0, 0 });
+                new ArrayList { TXT_NO.Text, TXT_NAME.Text }, new ArrayList { (int)AddColumnType.COLUMN_TYPE_NORMAL, (int)AddColumnType.COLUMN_TYPE_NORMAL });
             RefreshTable();
         }
 
         private void BTN_EDIT_Click(object sender, EventArgs e)
         {
             m_form.m_DBConnecterCustom.UpdateDBData(m_form.m_szFormCustom, new ArrayList { m_form.m_szDBColumnName, NameColumn },
-                new ArrayList { TXT_NO.Text, TXT_NAME.Text }, new ArrayList { 0, 0 }, m_form.m_szDBColumnName);
+                new ArrayList { TXT_NO.Text, TXT_NAME.Text }, new ArrayList { (int)AddColumnType.COLUMN_TYPE_NORMAL, (int)AddColumnType.COLUMN_TYPE_NORMAL }, m_form.m_szDBColumnName);
             RefreshTable();
         }
 
