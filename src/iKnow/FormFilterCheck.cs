@@ -84,55 +84,55 @@ namespace iKnow
                 string Unexpired = null;
                 if (CB_UnexpiredCheck.Checked == true)
                 {
-                    int i = 0;
+                    int index = 0;
 
-                    // The last column whose DBName is "DueDate" wins. If there is none, i stays 0
+                    // The last column whose DBName is "DueDate" wins. If there is none, index stays 0
                     // and the first column's name is used.
-                    for (int ii = 0; ii < formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl.Count; ii++)
+                    for (int i = 0; i < formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
-                        if (formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[ii].DBName == "DueDate")
+                        if (formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[i].DBName == "DueDate")
                         {
-                            i = ii;
+                            index = i;
                         }
                     }
                     // Today and later, for example "DueDate=2020-01-10": a single value is a
                     // lower bound.
-                    Unexpired = formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[i].DBName + "=" +
+                    Unexpired = formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[index].DBName + "=" +
                                 string.Format("{0:yyyy-MM-dd}", DateTime.Now);
                 }
                 string Expired = null;
                 if (CB_ExpiredCheck.Checked == true)
                 {
-                    int i = 0;
+                    int index = 0;
 
-                    for (int ii = 0; ii < formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl.Count; ii++)
+                    for (int i = 0; i < formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
-                        if (formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[ii].DBName == "DueDate")
+                        if (formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[i].DBName == "DueDate")
                         {
-                            i = ii;
+                            index = i;
                         }
                     }
                     // For example "DueDate= ,2020-01-10", a range with an empty start and today as
                     // its end.
-                    Expired = formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[i].DBName + "= ," +
+                    Expired = formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[index].DBName + "= ," +
                                 string.Format("{0:yyyy-MM-dd}", DateTime.Now);
                 }
                 string Checkin = null;
                 if (CB_CHECKIN_DATE.Checked == true)
                 {
-                    int i = 0;
+                    int index = 0;
                     // The same lookup, on "ChkinDate". With no match, the first column is used.
-                    for (int ii = 0; ii < formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl.Count; ii++)
+                    for (int i = 0; i < formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
-                        if (formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[ii].DBName == "ChkinDate")
+                        if (formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[i].DBName == "ChkinDate")
                         {
-                            i = ii;
+                            index = i;
                         }
                     }
                     // For example, 2020-01-03 to 2020-01-05 gives "ChkinDate=2020-01-03
                     // 00:00:00,2020-01-05 24:00:00". The from and to dates are not compared, so a
                     // reversed range passes through.
-                    Checkin = formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[i].DBName + "=" +
+                    Checkin = formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[index].DBName + "=" +
                            string.Format("{0:yyyy-MM-dd 00:00:00}", DTP_CHECKIN_DATE_F.Value) + "," +
                            string.Format("{0:yyyy-MM-dd 24:00:00}", DTP_CHECKIN_DATE_T.Value);
                 }

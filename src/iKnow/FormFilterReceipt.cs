@@ -75,9 +75,7 @@ namespace iKnow
             }
             else
             {
-                string issueDate = null;
-
-                int issueDateRecord = 0;
+                int issueDateIndex = 0;
 
                 // The last column whose DBName is "IssueDate" wins. If there is none, index 0 is
                 // used.
@@ -85,16 +83,14 @@ namespace iKnow
                 {
                     if (formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[i].DBName == "IssueDate")
                     {
-                        issueDateRecord = i;
+                        issueDateIndex = i;
                     }
                 }
 
                 // Dates only, with no time part, for example "IssueDate=2020-07-01,2020-07-14".
-                issueDate = formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[issueDateRecord].DBName + "=" +
+                m_filterExpression = formMain.m_ListID[formMain.m_nType].UIControl.panelRight.listItemCtrl[issueDateIndex].DBName + "=" +
                         string.Format("{0:yyyy-MM-dd}", DTP_ISSUE_DATE_F.Value) + "," +
                         string.Format("{0:yyyy-MM-dd}", DTP_ISSUE_DATE_T.Value);
-
-                m_filterExpression = issueDate;
 
                 DialogResult = DialogResult.OK;
                 this.Hide();
