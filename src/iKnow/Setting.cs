@@ -383,7 +383,7 @@ namespace iKnow
             public PictureBox[] Picbxs;
             public CLEFT instance;
 
-            public CIMG(int nPicx, CLEFT inst)
+            public CIMG(int nPicbx, CLEFT inst)
             {
                 instance = inst;
                 FormMain m_form = instance.instance.instance;
@@ -396,10 +396,10 @@ namespace iKnow
                     panel.BorderStyle = m_form.sample_CIMG.BorderStyle;
                     panel.BackColor = m_form.sample_CIMG.BackColor;
 
-                    Picbxs = new PictureBox[nPicx];
+                    Picbxs = new PictureBox[nPicbx];
                     // Every preview box shares the form's preview handlers. Only the move handler
                     // differs by count, set below.
-                    for (int i = 0; i < nPicx; i++)
+                    for (int i = 0; i < nPicbx; i++)
                     {
                         Picbxs[i] = new PictureBox();
                         panel.Controls.Add(Picbxs[i]);
@@ -410,7 +410,7 @@ namespace iKnow
                     }
 
                     //single
-                    if (nPicx == 1)
+                    if (nPicbx == 1)
                     {
                         Picbxs[0].Location = m_form.sample_PIC.Location;
                         Picbxs[0].Size = m_form.sample_PIC.Size;
@@ -418,7 +418,7 @@ namespace iKnow
                     }
 
                     //double
-                    if (nPicx == 2)
+                    if (nPicbx == 2)
                     {
                         Picbxs[0].Location = m_form.sample_PIC.Location;
                         int nPicxScale = m_form.sample_PIC.Size.Width / 2;
