@@ -70,7 +70,7 @@ namespace iKnow
             //reOrder
             public int[] arrOrderPosition;
             public string[] reArrOrder;
-            public string[] dbArrOder;
+            public string[] dbArrOrder;
             public string[] nameArrOrder;
             public string[] reNameArrOrder;
 
@@ -111,17 +111,13 @@ namespace iKnow
                 arrOrderShow = new string[name.Length];
                 nameArrOrder = new string[name.Length];
                 Array.Copy(name, nameArrOrder, name.Length);
-                reNameArrOrder = new string[name.Length];
-                // The new array made on the line above is replaced at once by ReOrderList's
-                // result. The same holds for reArrOrder below.
                 reNameArrOrder = ReOrderList(nameArrOrder, arrOrderPosition);
                 Array.Copy(reNameArrOrder, arrOrderShow, reNameArrOrder.Length);
 
                 arrOrder = new string[dbname.Length];
-                dbArrOder = new string[dbname.Length];
-                Array.Copy(dbname, dbArrOder, dbname.Length);
-                reArrOrder = new string[dbname.Length];
-                reArrOrder = ReOrderList(dbArrOder, arrOrderPosition);
+                dbArrOrder = new string[dbname.Length];
+                Array.Copy(dbname, dbArrOrder, dbname.Length);
+                reArrOrder = ReOrderList(dbArrOrder, arrOrderPosition);
                 Array.Copy(reArrOrder, arrOrder, reArrOrder.Length);
 
                 // All fields start as forced-checked. The loop below clears only the passport
@@ -168,9 +164,7 @@ namespace iKnow
                 // The method is looked up by name on an AddMethods instance. A missing name or a
                 // mismatched signature throws ArgumentException, which ends up in the catch of
                 // InitUIandSetting.
-                Delegate del = Delegate.CreateDelegate(typeof(AddMethod), obj, strAddMethod);
-
-                this.fnAddMethod = new AddMethod(((AddMethod)del).Invoke);
+                this.fnAddMethod = (AddMethod)Delegate.CreateDelegate(typeof(AddMethod), obj, strAddMethod);
             }
 
             // 排列控制項目
@@ -268,9 +262,9 @@ namespace iKnow
 
                     // The lambda passes this grid along, since the form's handler needs to know
                     // which tab's grid was scrolled.
-                    DataGV.MouseWheel += (sender, MouseEventArgs) =>
+                    DataGV.MouseWheel += (sender, e) =>
                     {
-                        m_form.DATA_G_MouseWheel(sender, MouseEventArgs, this.DataGV);
+                        m_form.DATA_G_MouseWheel(sender, e, this.DataGV);
                     };
                 }
 
@@ -350,9 +344,7 @@ namespace iKnow
                         yPos = m_form.sample_PB1.Location.Y + i * nGap;
                     }
 
-                    CITEM temper = new CITEM(name[i], dbname[i], jsonname[i], nfieldtype[i], yPos, this);
-
-                    listItemCtrl.Add(temper);
+                    listItemCtrl.Add(new CITEM(name[i], dbname[i], jsonname[i], nfieldtype[i], yPos, this));
                     // end for
                 }
 
@@ -391,7 +383,7 @@ namespace iKnow
             public PictureBox[] Picbxs;
             public CLEFT instance;
 
-            public CIMG(int nPicx, CLEFT inst)
+            public CIMG(int nPicbx, CLEFT inst)
             {
                 instance = inst;
                 FormMain m_form = instance.instance.instance;
@@ -404,10 +396,10 @@ namespace iKnow
                     panel.BorderStyle = m_form.sample_CIMG.BorderStyle;
                     panel.BackColor = m_form.sample_CIMG.BackColor;
 
-                    Picbxs = new PictureBox[nPicx];
+                    Picbxs = new PictureBox[nPicbx];
                     // Every preview box shares the form's preview handlers. Only the move handler
                     // differs by count, set below.
-                    for (int i = 0; i < nPicx; i++)
+                    for (int i = 0; i < nPicbx; i++)
                     {
                         Picbxs[i] = new PictureBox();
                         panel.Controls.Add(Picbxs[i]);
@@ -418,7 +410,7 @@ namespace iKnow
                     }
 
                     //single
-                    if (nPicx == 1)
+                    if (nPicbx == 1)
                     {
                         Picbxs[0].Location = m_form.sample_PIC.Location;
                         Picbxs[0].Size = m_form.sample_PIC.Size;
@@ -426,7 +418,7 @@ namespace iKnow
                     }
 
                     //double
-                    if (nPicx == 2)
+                    if (nPicbx == 2)
                     {
                         Picbxs[0].Location = m_form.sample_PIC.Location;
                         int nPicxScale = m_form.sample_PIC.Size.Width / 2;
@@ -438,13 +430,13 @@ namespace iKnow
                         Picbxs[1].Location = new Point(nPicxScale, 0);
                         Picbxs[1].Size = new Size(nPicxScale, nPicyScale);
 
-                        Picbxs[0].MouseMove += (sender, MouseEventArgs) =>
+                        Picbxs[0].MouseMove += (sender, e) =>
                         {
-                            m_form.PIC_TWNID_0_MouseMove(sender, MouseEventArgs, this.Picbxs);
+                            m_form.PIC_TWNID_0_MouseMove(sender, e, this.Picbxs);
                         };
-                        Picbxs[1].MouseMove += (sender, MouseEventArgs) =>
+                        Picbxs[1].MouseMove += (sender, e) =>
                         {
-                            m_form.PIC_TWNID_0_MouseMove(sender, MouseEventArgs, this.Picbxs);
+                            m_form.PIC_TWNID_0_MouseMove(sender, e, this.Picbxs);
                         };
                     }
                 }
@@ -479,9 +471,9 @@ namespace iKnow
                     BtnZoomIn.FlatStyle = m_form.sample_BTN_ZOOM_IN.FlatStyle;
                     // instance.panelImage is read when the click happens, not when the handler is
                     // attached. CIMG is built before CZOOM anyway, so it is set by then.
-                    BtnZoomIn.Click += (sender, EventArgs) =>
+                    BtnZoomIn.Click += (sender, e) =>
                     {
-                        m_form.BTN_ZOOM_IN_Click(sender, EventArgs, instance.panelImage.Picbxs);
+                        m_form.BTN_ZOOM_IN_Click(sender, e, instance.panelImage.Picbxs);
                     };
 
                     BtnZoomOut = new Button();
@@ -492,9 +484,9 @@ namespace iKnow
                     BtnZoomOut.BackgroundImageLayout = m_form.sample_BTN_ZOOM_OUT.BackgroundImageLayout;
                     BtnZoomOut.FlatAppearance.BorderSize = m_form.sample_BTN_ZOOM_OUT.FlatAppearance.BorderSize;
                     BtnZoomOut.FlatStyle = m_form.sample_BTN_ZOOM_OUT.FlatStyle;
-                    BtnZoomOut.Click += (sender, EventArgs) =>
+                    BtnZoomOut.Click += (sender, e) =>
                     {
-                        m_form.BTN_ZOOM_OUT_Click(sender, EventArgs, instance.panelImage.Picbxs);
+                        m_form.BTN_ZOOM_OUT_Click(sender, e, instance.panelImage.Picbxs);
                     };
                 }
             }
@@ -655,11 +647,11 @@ namespace iKnow
                             DTPicker[0].Font = new Font(m_form.sample_DTP.Font.FontFamily, m_form.sample_DTP.Font.Size);
                             DTPicker[0].BringToFront();
 
-                            DTPicker[0].ValueChanged += (sender, EventArgs) =>
+                            DTPicker[0].ValueChanged += (sender, e) =>
                             {
                                 // The handler gets the whole picker array, so for a date+time
                                 // field it can see both pickers.
-                                m_form.DTP_ValueChanged(sender, EventArgs, DTPicker);
+                                m_form.DTP_ValueChanged(sender, e, DTPicker);
                             };
                             break;
 
@@ -674,9 +666,9 @@ namespace iKnow
                             DTPicker[0].Value = m_form.sample_DTP_DATE.Value;
                             DTPicker[0].Font = new Font(m_form.sample_DTP_DATE.Font.FontFamily, m_form.sample_DTP_DATE.Font.Size);
                             DTPicker[0].BringToFront();
-                            DTPicker[0].ValueChanged += (sender, EventArgs) =>
+                            DTPicker[0].ValueChanged += (sender, e) =>
                             {
-                                m_form.DTP_ValueChanged(sender, EventArgs, DTPicker);
+                                m_form.DTP_ValueChanged(sender, e, DTPicker);
                             };
 
                             DTPicker[1] = new DateTimePicker();
@@ -691,9 +683,9 @@ namespace iKnow
                             DTPicker[1].Font = new Font(m_form.sample_DTP_TIME.Font.FontFamily, m_form.sample_DTP_TIME.Font.Size);
                             DTPicker[1].BringToFront();
 
-                            DTPicker[1].ValueChanged += (sender, EventArgs) =>
+                            DTPicker[1].ValueChanged += (sender, e) =>
                             {
-                                m_form.DTP_ValueChanged(sender, EventArgs, DTPicker);
+                                m_form.DTP_ValueChanged(sender, e, DTPicker);
                             };
                             break;
 
@@ -950,7 +942,7 @@ namespace iKnow
                         int sdkenSBIR = json[Type[nIdx]]["SDK"]["SBIR"].Value<int>();
                         // Duplex decides the number of preview boxes passed as nPicbx: 2 when
                         // true, 1 when false. CIMG lays out only these two counts.
-                        int bDuplex = json[Type[nIdx]]["Duplex"].Value<bool>() == true ? 2 : 1;//duplex
+                        int nPicbx = json[Type[nIdx]]["Duplex"].Value<bool>() == true ? 2 : 1;//duplex
                         string szType = Type[nIdx];
                         string szContents = json[Type[nIdx]]["AddMethod"].Value<string>();
                         string szName = FormMain.m_ResLang.GetString(json[Type[nIdx]]["RCName"].ToString());
@@ -964,7 +956,7 @@ namespace iKnow
                         string LocalPath = json[Type[nIdx]]["Settings"]["LocalPath"].Value<string>();
 
                         IDControl IDC = new IDControl(szType, szName, sdkenType, sdkenNation, sdkenReceiptType, sdkeszGeneralProfile
-                            , sdkenSBIR, bDuplex, name, dbname, jsonname, nfieldtype, nItem, szContents, nOrderPosition, checkStatus, szFtpInfo, Advance, LocalPath, form);
+                            , sdkenSBIR, nPicbx, name, dbname, jsonname, nfieldtype, nItem, szContents, nOrderPosition, checkStatus, szFtpInfo, Advance, LocalPath, form);
 
                         if (listID == null)
                         {
