@@ -558,7 +558,7 @@ namespace iKnow
         {
             // 4025 (WM_IKNOW_CLOSE, sent by "iKnow.exe /q") from another process closes this
             // window, which leads to the process kill in FormMain_FormClosing.
-            if (msg == 0xFB9) // 4025:  关闭iKnow窗口
+            if (msg == Constants.WM_IKNOW_CLOSE) // 关闭iKnow窗口
             {
                 this.Close();
             }
@@ -780,9 +780,9 @@ namespace iKnow
                         }
                         else if (m_stProcessInfo.nErrorMessage != -1)
                         {
-                            // 0x10 is WM_CLOSE, which closes the helper window. m_bConnected is
+                            // WM_CLOSE closes the helper window. m_bConnected is
                             // reset so the next upload starts with a connection check again.
-                            SendMessage((IntPtr)(m_stProcessInfo.pHandle), 0x10, (IntPtr)0x00, (IntPtr)0x00);
+                            SendMessage((IntPtr)(m_stProcessInfo.pHandle), Constants.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
                             m_bConnected = false;
                             MessageBox.Show(m_ResLang.GetString("MSG_UP_FAIL"), "iKnow");
                         }
@@ -795,7 +795,7 @@ namespace iKnow
                             // other progress report is accepted without feedback.
                             if (m_stProcessInfo.nPage == 1 && m_stProcessInfo.nPercent == 100)
                             {
-                                SendMessage((IntPtr)(m_stProcessInfo.pHandle), 0x10, (IntPtr)0x00, (IntPtr)0x00);
+                                SendMessage((IntPtr)(m_stProcessInfo.pHandle), Constants.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
                                 m_bConnected = false;
 
                                 MessageBox.Show(m_ResLang.GetString("MSG_UP_OK"), "iKnow");
@@ -812,7 +812,7 @@ namespace iKnow
                         }
                         else if (m_stProcessInfo.nErrorMessage != -1)
                         {
-                            SendMessage((IntPtr)(m_stProcessInfo.pHandle), 0x10, (IntPtr)0x00, (IntPtr)0x00);
+                            SendMessage((IntPtr)(m_stProcessInfo.pHandle), Constants.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
                             m_bConnected = false;
 
                             MessageBox.Show(m_ResLang.GetString("MSG_UP_FAIL"), "iKnow");
@@ -825,7 +825,7 @@ namespace iKnow
 
                 // Plugging in or removing any device triggers a rescan. If a rescan is already
                 // running, the event is dropped rather than queued.
-                if (m.Msg == 537) { //537 WM_DEVICECHANGE
+                if (m.Msg == Constants.WM_DEVICECHANGE) {
                     switch ((int)m.WParam)
                     {
                         case 32768: //0x8000: //DBT_DEVICEARRIVAL:  有外部硬件接入

@@ -352,7 +352,7 @@ namespace iKnow
                 m_fileMapping = new FileMapping();
                 // Opens a named mapping "UploadsMF" of 276 bytes. The size has to match what the
                 // other side of the mapping expects.
-                m_fileMapping.Init("UploadsMF", 276L);
+                m_fileMapping.Init(Constants.CLOUD_UPLOADER_MAP_FILE_NAME, Constants.CLOUD_UPLOADER_MAP_FILE_SIZE);
             }
             catch (Exception Ex)
             {

@@ -336,7 +336,7 @@ namespace iKnow
                         // When an MRZ is present and the duplex setting is 6, both VIZ texts are
                         // dropped. The generic branch below then sees empty VIZ on both sides and
                         // stores a single MRZ record holding both images.
-                        if (m_ListDeviceOnline[m_nCurrentDevice].sdkenDuplex == 6)
+                        if (m_ListDeviceOnline[m_nCurrentDevice].sdkenDuplex == (int)sdk_app.sdkenDuplex.TWN_Single)
                         {
                             szVIZ1 = "";
                             szVIZ2 = "";
@@ -639,7 +639,7 @@ namespace iKnow
                         // handler returns without starting a scan.
                         enStatus = DeviceWrapper.AviSP_SetScanProperty(frmTest.m_hAviScanHnd, pselectDevice, m_CBNotify, frmTest.Handle);
                         Marshal.FreeHGlobal(pselectDevice);
-                        if ((int)enStatus != 0)
+                        if (enStatus != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
                         {
                             Console.WriteLine("AviSP_SetScanProperty [Fail] : " + (int)enStatus);
                             return EVENT_RETID.EVENTRET_Stop;
@@ -653,7 +653,7 @@ namespace iKnow
 
                             enStatus = DeviceWrapper.AviSP_StartScan(frmTest.m_hAviScanHnd, m_CBStatus, frmTest.Handle);
 
-                            if ((int)enStatus != 0)
+                            if (enStatus != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
                             {
                                 Console.WriteLine("AviSP_StartScan [Fail] : " + (int)enStatus);
                                 return EVENT_RETID.EVENTRET_Stop;
