@@ -562,8 +562,8 @@ namespace iKnow
 
             if (pic.Length == 1)
             {
-                pic[0].Width = System.Convert.ToInt32(pic[0].Width * 2);
-                pic[0].Height = System.Convert.ToInt32(pic[0].Height * 2);
+                pic[0].Width = pic[0].Width * 2;
+                pic[0].Height = pic[0].Height * 2;
                 // A single image is centred in its panel. When it is bigger than the panel, the
                 // offset goes negative.
                 int x = System.Convert.ToInt32(0.5 * (m_ListID[m_nType].UIControl.panelLeft.panelImage.panel.Width - pic[0].Width));
@@ -574,11 +574,11 @@ namespace iKnow
             {
                 for (int i = 0; i < pic.Length; i++)
                 {
-                    pic[i].Width = System.Convert.ToInt32(pic[i].Width * 2);
-                    pic[i].Height = System.Convert.ToInt32(pic[i].Height * 2);
+                    pic[i].Width = pic[i].Width * 2;
+                    pic[i].Height = pic[i].Height * 2;
                     // Several images are laid side by side in one row, each at its index times its
                     // new width. This assumes all the images have the same width.
-                    int x = System.Convert.ToInt32(pic[i].Width * i);
+                    int x = pic[i].Width * i;
                     pic[i].Location = new System.Drawing.Point(x, 0);
                 }
             }
@@ -602,8 +602,8 @@ namespace iKnow
             {
                 // Integer halving rounds down, so an odd size such as 101 becomes 50 and zooming
                 // back in gives 100, losing a pixel on each round trip.
-                pic[0].Width = System.Convert.ToInt32(pic[0].Width / 2);
-                pic[0].Height = System.Convert.ToInt32(pic[0].Height / 2);
+                pic[0].Width = pic[0].Width / 2;
+                pic[0].Height = pic[0].Height / 2;
                 int x = System.Convert.ToInt32(0.5 * (m_ListID[m_nType].UIControl.panelLeft.panelImage.panel.Width - pic[0].Width));
                 int y = System.Convert.ToInt32(0.5 * (m_ListID[m_nType].UIControl.panelLeft.panelImage.panel.Height - pic[0].Height));
                 pic[0].Location = new System.Drawing.Point(x, y);
@@ -612,9 +612,9 @@ namespace iKnow
             {
                 for (int i = 0; i < pic.Length; i++)
                 {
-                    pic[i].Width = System.Convert.ToInt32(pic[i].Width / 2);
-                    pic[i].Height = System.Convert.ToInt32(pic[i].Height / 2);
-                    int x = System.Convert.ToInt32(pic[i].Width * i);
+                    pic[i].Width = pic[i].Width / 2;
+                    pic[i].Height = pic[i].Height / 2;
+                    int x = pic[i].Width * i;
                     pic[i].Location = new System.Drawing.Point(x, 0);
                 }
             }
@@ -749,10 +749,9 @@ namespace iKnow
                         }
                     }
                 }
-                string myFile = FileName;
                 if (!string.IsNullOrEmpty(temp))
                 {
-                    File.WriteAllText(myFile, temp, Encoding.Unicode);
+                    File.WriteAllText(FileName, temp, Encoding.Unicode);
 
 
                 }

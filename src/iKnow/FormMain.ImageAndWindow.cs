@@ -25,7 +25,7 @@ namespace iKnow
             // Pixels whose channel mean is above 80% of IL_AvgBrightness turn white and the rest
             // turn black. With an average of 200 the threshold is 160, so (170,150,160) has a mean
             // of exactly 160 and becomes black.
-            int threshold = (int)((double)FormMain.IL_AvgBrightness(newImage) * 0.8);
+            int threshold = (int)(FormMain.IL_AvgBrightness(newImage) * 0.8);
             for (int i = 0; i < newImage.Height; i++)
             {
                 // Rows are addressed by stride, not by 3*Width, because each row may end in
@@ -35,7 +35,7 @@ namespace iKnow
                 for (int j = 0; j < newImage.Width; j++)
                 {
                     int pixelOffset = 3 * j;
-                    if ((int)((double)((int)buffer[rowOffset + pixelOffset + 2] + (int)buffer[rowOffset + pixelOffset + 1] + (int)buffer[rowOffset + pixelOffset]) / 3.0) > threshold)
+                    if ((int)((buffer[rowOffset + pixelOffset + 2] + buffer[rowOffset + pixelOffset + 1] + buffer[rowOffset + pixelOffset]) / 3.0) > threshold)
                     {
                         buffer[rowOffset + pixelOffset + 2] = byte.MaxValue;
                         buffer[rowOffset + pixelOffset + 1] = byte.MaxValue;
@@ -85,7 +85,7 @@ namespace iKnow
                     int pixelOffset = 3 * j;
                     // This is an unweighted channel mean with the fraction dropped: (30,90,150)
                     // gives 90, and (1,1,2) gives 1.
-                    int gray = (int)((double)((int)buffer[rowOffset + pixelOffset + 2] + (int)buffer[rowOffset + pixelOffset + 1] + (int)buffer[rowOffset + pixelOffset]) / 3.0);
+                    int gray = (int)((buffer[rowOffset + pixelOffset + 2] + buffer[rowOffset + pixelOffset + 1] + buffer[rowOffset + pixelOffset]) / 3.0);
                     buffer[rowOffset + pixelOffset + 2] = (byte)gray;
                     buffer[rowOffset + pixelOffset + 1] = (byte)gray;
                     buffer[rowOffset + pixelOffset] = (byte)gray;

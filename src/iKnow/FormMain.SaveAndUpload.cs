@@ -98,7 +98,7 @@ namespace iKnow
                     {
                         if (m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Visible)
                         {
-                            string expiryDate = m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text.ToString();
+                            string expiryDate = m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text;
 
                             if (string.IsNullOrEmpty(expiryDate))
                             {
@@ -252,7 +252,7 @@ namespace iKnow
                         {
                             // Dashes are removed from the CHK transit number, so 12345-678 is
                             // stored as 12345678.
-                            arrExportContents.Add(m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text.ToString().Replace("-", ""));
+                            arrExportContents.Add(m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text.Replace("-", ""));
                         }
                         else if (m_ListID[m_nType].szType == "PASSPORT" &&
                             m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName == "FullName")
@@ -263,7 +263,7 @@ namespace iKnow
                         }
                         else
                         {
-                            arrExportContents.Add(m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text.ToString());
+                            arrExportContents.Add(m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text);
                         }
 
                         arrRemarks.Add(0);
@@ -582,8 +582,7 @@ namespace iKnow
                     byte[] buf = new byte[Marshal.SizeOf(typeof(ST_PROCESS_INFO))];
                     m_fileMapping.Read(ref buf, 0, buf.Length);
 
-                    object obj = DeserializeMsg<ST_PROCESS_INFO>(buf);
-                    m_stProcessInfo = (ST_PROCESS_INFO)obj;
+                    m_stProcessInfo = DeserializeMsg<ST_PROCESS_INFO>(buf);
 
                     // While not connected, the first notice is the connection result. After that,
                     // each notice is a progress report. An nErrorMessage of -1 is ignored in both
@@ -639,7 +638,7 @@ namespace iKnow
                                     // plain mode below exports every record of the type.
                                     m_newDataTable = m_DBConnecter.DBDataSearch(
                                         m_ListID[m_nType].szType,
-                                        TXT_SEARCH.Text.ToString(),
+                                        TXT_SEARCH.Text,
                                         temparr,
                                         m_nDGVPageSize,
                                         m_nDGVPageSize * m_nCurrentPageIdx);
@@ -864,7 +863,7 @@ namespace iKnow
                 else
                 {
                     this.PROC_INDIC.Stop();
-                    this.TAB_CTRL.Enabled = true; ;
+                    this.TAB_CTRL.Enabled = true;
                 }
             }
             catch (Exception ex)
@@ -928,7 +927,7 @@ namespace iKnow
         public void DTP_ValueChanged(object sender, EventArgs e, DateTimePicker[] dtps)
         {
             DateTimePicker changed = (DateTimePicker)sender;                           
-            if (dtps.Length == 2 && (object)changed == (object)dtps[1]) {
+            if (dtps.Length == 2 && changed == dtps[1]) {
                 return;
             } 
 
@@ -943,7 +942,7 @@ namespace iKnow
             }
             else
             {
-                changed.CustomFormat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern.ToString();
+                changed.CustomFormat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
                 if (dtps.Length == 2) {
                     dtps[1].Enabled = true;
                 }

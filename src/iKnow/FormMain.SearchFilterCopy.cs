@@ -36,7 +36,7 @@ namespace iKnow
                     }
                 }
                 szOutputColumn = szOutputColumn.Where(val => !string.IsNullOrEmpty(val)).ToArray();
-                intDatanum = Convert.ToInt32(m_DBConnecter.DBDataSearch(m_ListID[m_nType].szType, TXT_SEARCH.Text.ToString(), szOutputColumn, 0).Rows[0][0]);
+                intDatanum = Convert.ToInt32(m_DBConnecter.DBDataSearch(m_ListID[m_nType].szType, TXT_SEARCH.Text, szOutputColumn, 0).Rows[0][0]);
             }
             else if (m_bFilterMode)
             {
@@ -147,7 +147,7 @@ namespace iKnow
             {
                 if (BTN_SEARCH.Checked)
                 {
-                    if (string.IsNullOrEmpty(this.TXT_SEARCH.Text.ToString()))
+                    if (string.IsNullOrEmpty(this.TXT_SEARCH.Text))
                     {
                         System.Windows.Forms.MessageBox.Show(m_ResLang.GetString("MSG_SEARCH_NULL"), "iKnow");
                         BTN_SEARCH.Checked = false;
@@ -177,7 +177,7 @@ namespace iKnow
                         // The mode is set before counting so the paging code sees search mode; it
                         // is reset if nothing is found.
                         m_bSearchMode = true;
-                        int intDatanum = Convert.ToInt32(m_DBConnecter.DBDataSearch(m_ListID[m_nType].szType, TXT_SEARCH.Text.ToString(), szOutputColumn, 0).Rows[0][0]);
+                        int intDatanum = Convert.ToInt32(m_DBConnecter.DBDataSearch(m_ListID[m_nType].szType, TXT_SEARCH.Text, szOutputColumn, 0).Rows[0][0]);
                         if (intDatanum == 0)
                         {
                             if (bShowBox)
@@ -247,7 +247,7 @@ namespace iKnow
                         Convert.ToInt32(m_ListID[m_nType].UIControl.panelLeft.panelPage.TxtDataNow.Text) > Convert.ToInt32(m_ListID[m_nType].UIControl.panelLeft.panelPage.LbDataAll.Text.Substring(2)))
                     {
                         System.Windows.Forms.MessageBox.Show(m_ResLang.GetString("MSG_ER_NUMBER"), "iKnow");
-                        m_ListID[m_nType].UIControl.panelLeft.panelPage.TxtDataNow.Text = 1.ToString();
+                        m_ListID[m_nType].UIControl.panelLeft.panelPage.TxtDataNow.Text = "1";
                     }
 
                     // The page box is 1-based, Refresh_DGV takes a 0-based index.

@@ -708,8 +708,7 @@ namespace iKnow
             if (m_hAviScanHnd != IntPtr.Zero)
             {
                 // Belmeza SDK set setting
-                int szStScanProrityIn = Marshal.SizeOf(typeof(ST_SCAN_PROPERTY));
-                m_pstScanProrityIn = Marshal.AllocHGlobal(szStScanProrityIn);
+                m_pstScanProrityIn = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
                 Marshal.StructureToPtr(m_stScanProperty, m_pstScanProrityIn, false);
                 ENUM_AVISP_STATUS ff = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
 

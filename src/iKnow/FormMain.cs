@@ -595,7 +595,7 @@ namespace iKnow
             {
                 // Button 3 starts a scan only on a device whose friendly name contains this
                 // literal.
-                if (iParam == (int)3 && frmTest.m_listActiveDeviceInfo[frmTest.m_nCurrentDevice].szFriendlyName.Contains("OpticSlim 550"))
+                if (iParam == 3 && frmTest.m_listActiveDeviceInfo[frmTest.m_nCurrentDevice].szFriendlyName.Contains("OpticSlim 550"))
                 {
                     frmTest.myUI(false, frmTest.BTN_SEARCH);
                     frmTest.myUI(false, frmTest.BTN_FILTER);
@@ -624,7 +624,6 @@ namespace iKnow
                         {
                             frmTest.m_stScanProperty.stIPProperty[2].stAdvancedConfig.Rotate.nEnable = 0;
                         }
-                        var size = Marshal.SizeOf(typeof(ST_SCAN_PROPERTY));
                         // With fDeleteOld true, m_pstScanProrityIn must already hold a marshalled
                         // ST_SCAN_PROPERTY, because the old contents are released first.
                         Marshal.StructureToPtr(frmTest.m_stScanProperty, frmTest.m_pstScanProrityIn, true);
@@ -727,7 +726,6 @@ namespace iKnow
                         if (frmTest.m_stScanProperty.stIPProperty[2].stGeneralConfig.Save.Recognition.nEnable != 0)
                         {
                             frmTest.stImageAttr1 = (ST_IMAGE_ATTRIBUTE)Marshal.PtrToStructure(pNewImgAttr1Out, typeof(ST_IMAGE_ATTRIBUTE));
-                            string test = Marshal.PtrToStringUni(frmTest.stImageAttr1.stImgConfig.szMRZResult);
                             // A second image is read only when its parameter string is non-empty.
                             // Otherwise ThreadAddData gets the single-image form.
                             if (!string.IsNullOrEmpty(pImageDefParam2Out))

@@ -32,7 +32,7 @@ namespace iKnow
                 // close iKnow automatically while install
                 if (iknowHandle != IntPtr.Zero)
                 {
-                    SendMessage((IntPtr)iknowHandle, 4025 /* WM_IKNOW_CLOSE */, IntPtr.Zero, IntPtr.Zero);
+                    SendMessage(iknowHandle, 4025 /* WM_IKNOW_CLOSE */, IntPtr.Zero, IntPtr.Zero);
                 }
 
                 return;
