@@ -225,10 +225,10 @@ namespace iKnow
             DeviceWrapper.AviSP_SetEventCallback(m_hAviScanHnd, m_CBEvent, Handle);
             if (m_stScanProperty.stIPProperty == null)
                 m_stScanProperty.stIPProperty = new ST_IP_PROPERTY[3];
-            if (m_pstScanProrityIn == IntPtr.Zero)
+            if (m_pstScanPropertyIn == IntPtr.Zero)
             {
-                m_pstScanProrityIn = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
-                Marshal.StructureToPtr(m_stScanProperty, m_pstScanProrityIn, false);
+                m_pstScanPropertyIn = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
+                Marshal.StructureToPtr(m_stScanProperty, m_pstScanPropertyIn, false);
             }
             StartScanning();
         }

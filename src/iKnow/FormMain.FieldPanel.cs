@@ -69,25 +69,25 @@ namespace iKnow
                     // Looks up the grid cell by the field's DBName. A missing column, a row index
                     // out of range or a null cell value throws, and the empty catch at the end of
                     // the loop skips that field without any notice.
-                    string tmp = m_ListID[m_nType].UIControl.panelLeft.DataGV.Rows[nowRow].Cells[m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName].Value.ToString();
+                    string szCellValue = m_ListID[m_nType].UIControl.panelLeft.DataGV.Rows[nowRow].Cells[m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName].Value.ToString();
                     if (m_ListID[m_nType].szType == "IDID" && m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName == "ExpiryDate")
                     {
                         // A stored date containing "1913" is shown as the fixed text "SEUMUR
                         // HIDUP" instead of a date.
-                        if (tmp.Contains("1913"))
+                        if (szCellValue.Contains("1913"))
                         {
                             m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = "SEUMUR HIDUP";
                         }
-                        else if (!String.IsNullOrEmpty(tmp))
+                        else if (!String.IsNullOrEmpty(szCellValue))
                         {
                             // Keeps only the first 10 characters, which drops the time part. A
                             // non-empty value shorter than 10 characters throws, and that field is
                             // skipped.
-                            m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = tmp.Remove(10);
+                            m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = szCellValue.Remove(10);
                         }
                         else
                         {
-                            m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = tmp;
+                            m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = szCellValue;
                         }
                     }
                     else if (m_ListID[m_nType].szType == "CHK" && m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName == "Transit")
@@ -95,17 +95,17 @@ namespace iKnow
                         // The transit number is shown with dashes. For example, "12345678" becomes
                         // "12-345-678" and "1234" becomes "12-34". Inserting at 6 comes after the
                         // first dash, so the second dash lands after the fifth original digit.
-                        if (tmp.Length > 5)
+                        if (szCellValue.Length > 5)
                         {
-                            m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = tmp.Insert(2, "-").Insert(6, "-");
+                            m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = szCellValue.Insert(2, "-").Insert(6, "-");
                         }
-                        else if (tmp.Length > 2)
+                        else if (szCellValue.Length > 2)
                         {
-                            m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = tmp.Insert(2, "-");
+                            m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = szCellValue.Insert(2, "-");
                         }
                         else
                         {
-                            m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = tmp;
+                            m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = szCellValue;
                         }
                     }
                     else if (m_ListID[m_nType].szType == "PASSPORT" && m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName == "FullName")
@@ -118,7 +118,7 @@ namespace iKnow
                     }
                     else
                     {
-                        m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = tmp;
+                        m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text = szCellValue;
                     }
 
                     m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Refresh();
@@ -126,7 +126,7 @@ namespace iKnow
                     // the lookups, and their results become the displayed text.
                     if (m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType == 3)
                     {
-                        if (String.IsNullOrEmpty(tmp))
+                        if (String.IsNullOrEmpty(szCellValue))
                         {
                             m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].ComboBox1.Text = "";
                             m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].ComboBox1.SelectedIndex = -1;
@@ -136,13 +136,13 @@ namespace iKnow
                             switch (m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName)
                             {
                                 case "ToBorrow":
-                                    m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].ComboBox1.Text = m_DBConnecterCustom.GetAssetsNo(tmp, true);
+                                    m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].ComboBox1.Text = m_DBConnecterCustom.GetAssetsNo(szCellValue, true);
                                     break;
                                 case "ToReturn":
-                                    m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].ComboBox1.Text = m_DBConnecterCustom.GetAssetsNo(tmp, true);
+                                    m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].ComboBox1.Text = m_DBConnecterCustom.GetAssetsNo(szCellValue, true);
                                     break;
                                 case "RegisteredStaff":
-                                    m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].ComboBox1.Text = m_DBConnecterCustom.GetPeopleID(tmp, true);
+                                    m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].ComboBox1.Text = m_DBConnecterCustom.GetPeopleID(szCellValue, true);
                                     break;
                                 default:
                                     m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].ComboBox1.Text = "";
@@ -664,7 +664,7 @@ namespace iKnow
         {
             try
             {
-                string temp = String.Empty;
+                string csvText = String.Empty;
                 String[] ColumnNames = null;
                 if (HasColumnName)
                 {
@@ -695,7 +695,7 @@ namespace iKnow
                             }
                         }
                     }
-                    temp = string.Join("\t", ColumnNames);
+                    csvText = string.Join("\t", ColumnNames);
                 }
 
                 var dateTimeColumn = dt.Columns.IndexOf("ChkinDate");
@@ -716,31 +716,31 @@ namespace iKnow
                                     // ChkinDate column, which keeps its full text unless
                                     // NoDateTime is set. Short dates follow the current culture.
                                     if (dt.Rows[i][j].GetType() == System.Type.GetType("System.DateTime") && (!(j == dateTimeColumn) || NoDateTime))
-                                        temp += "\t" + DateTime.Parse(dt.Rows[i][j].ToString()).ToShortDateString();
+                                        csvText += "\t" + DateTime.Parse(dt.Rows[i][j].ToString()).ToShortDateString();
                                     else
-                                        temp += "\t" + columnText;
+                                        csvText += "\t" + columnText;
                                 }
                                 else
-                                    if (string.IsNullOrEmpty(temp))
+                                    if (string.IsNullOrEmpty(csvText))
                                 {
-                                    temp = columnText;
+                                    csvText = columnText;
                                 }
                                 else
                                 {
-                                    temp += Environment.NewLine + columnText;
+                                    csvText += Environment.NewLine + columnText;
                                 }
                             }
                             else
                             {
                                 if (j > 0)
                                 {
-                                    temp += "\t";
+                                    csvText += "\t";
                                 }
                                 else
                                 {
                                     // An empty first cell still begins a new line, so the later
                                     // tab-separated values stay on that record's line.
-                                    temp += Environment.NewLine;
+                                    csvText += Environment.NewLine;
                                 }
                             }
                         }
@@ -749,9 +749,9 @@ namespace iKnow
                         }
                     }
                 }
-                if (!string.IsNullOrEmpty(temp))
+                if (!string.IsNullOrEmpty(csvText))
                 {
-                    File.WriteAllText(FileName, temp, Encoding.Unicode);
+                    File.WriteAllText(FileName, csvText, Encoding.Unicode);
 
 
                 }

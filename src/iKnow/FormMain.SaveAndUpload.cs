@@ -278,7 +278,7 @@ namespace iKnow
                 {
                     // In APMS, a save also starts the export worker. If the worker is busy, the
                     // request is dropped and only the flag is left set.
-                    m_nClkSaveBtn = true;
+                    m_bClkSaveBtn = true;
                     if (!ExportBackgroundWorker.IsBusy)
                     {
                         ExportBackgroundWorker.RunWorkerAsync();
@@ -613,15 +613,15 @@ namespace iKnow
                             {
                                 Directory.CreateDirectory(strTmpPath + strImagePath);
 
-                                DataTable m_newDataTable;
+                                DataTable dtExport;
                                 if (m_bSearchMode)
                                 {
                                     // Search mode repeats the on-screen search across the
                                     // right-panel fields. For CHK, the BankName, BranchName and
                                     // TWNCHName fields are left out. The empty slots they leave
                                     // are removed just below.
-                                    string[] temparr = new string[m_ListID[m_nType].UIControl.panelRight.listItemCtrl.Count];
-                                    for (int i = 0; i < temparr.Length; i++)
+                                    string[] arrSearchColumns = new string[m_ListID[m_nType].UIControl.panelRight.listItemCtrl.Count];
+                                    for (int i = 0; i < arrSearchColumns.Length; i++)
                                     {
                                         if (m_ListID[m_nType].szType == "CHK" &&
                                             (m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName == "BankName" ||
@@ -630,16 +630,16 @@ namespace iKnow
                                         {
                                             continue;
                                         }
-                                        temparr[i] = m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                                        arrSearchColumns[i] = m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
                                     }
-                                    temparr = temparr.Where(s => !string.IsNullOrEmpty(s)).ToArray();
+                                    arrSearchColumns = arrSearchColumns.Where(s => !string.IsNullOrEmpty(s)).ToArray();
                                     // Only the current page (m_nDGVPageSize rows, offset by the
                                     // page index) is exported in search and filter modes. The
                                     // plain mode below exports every record of the type.
-                                    m_newDataTable = m_DBConnecter.DBDataSearch(
+                                    dtExport = m_DBConnecter.DBDataSearch(
                                         m_ListID[m_nType].szType,
                                         TXT_SEARCH.Text,
-                                        temparr,
+                                        arrSearchColumns,
                                         m_nDGVPageSize,
                                         m_nDGVPageSize * m_nCurrentPageIdx);
                                 }
@@ -663,7 +663,7 @@ namespace iKnow
                                     {
                                         filterData = m_FormFilterReceipt.m_filterExpression.Split('=');
                                     }
-                                    m_newDataTable = m_DBConnecter.DBDataSearch(
+                                    dtExport = m_DBConnecter.DBDataSearch(
                                         m_ListID[m_nType].szType,
                                         filterData[0],
                                         filterData[1],
@@ -672,24 +672,24 @@ namespace iKnow
                                 }
                                 else
                                 {
-                                    m_newDataTable = m_DBConnecter.DBDataAll(m_ListID[m_nType].szType);
+                                    dtExport = m_DBConnecter.DBDataAll(m_ListID[m_nType].szType);
                                 }
 
                                 // 只取用户所需要的字段
-                                SelectTableColumn(m_newDataTable, m_ListID[m_nType].arrOrder, m_ListID[m_nType].arrCheck);
+                                SelectTableColumn(dtExport, m_ListID[m_nType].arrOrder, m_ListID[m_nType].arrCheck);
 
                                 // 导出SQL搜索结果为CSV文件
-                                ExportDataTableToCsv(m_newDataTable, strTmpPath + "\\" + m_ftpFilename + ".csv", true, true);
+                                ExportDataTableToCsv(dtExport, strTmpPath + "\\" + m_ftpFilename + ".csv", true, true);
 
                                 // 导出图像(根据Code)
                                 string imagePath = "";
-                                for (int i = 0; i < m_newDataTable.Rows.Count; i++)
+                                for (int i = 0; i < dtExport.Rows.Count; i++)
                                 {
                                     // ImagePath can hold several paths separated by ';'. Each is
                                     // copied under its own file name, so two sources with the same
                                     // file name end up as one file. A failed copy is logged and
                                     // the rest continue.
-                                    string[] arrImgPath = m_newDataTable.Rows[i]["ImagePath"].ToString().Split(';');
+                                    string[] arrImgPath = dtExport.Rows[i]["ImagePath"].ToString().Split(';');
                                     for (int j = 0; j < arrImgPath.Count(); j++)
                                     {
                                         try
@@ -708,7 +708,7 @@ namespace iKnow
                                     {
                                         if (paramToExport == "FaceImage")
                                         {
-                                            string faceImgPath = m_newDataTable.Rows[i]["FaceImage"].ToString();
+                                            string faceImgPath = dtExport.Rows[i]["FaceImage"].ToString();
                                             try
                                             {
                                                 imagePath = strTmpPath + strImagePath + "\\" + Path.GetFileName(faceImgPath);
@@ -771,10 +771,10 @@ namespace iKnow
                                                          "Belmeza\\iKnow\\" + ",zip," + strCurrentDate;
                             m_tmpPathZip = zipPath;
                             // 压缩ST_PROCESS_INFO结构体，并且向共享内存区写入，对子进程发送通知
-                            byte[] nData = SerializeMessage<ST_PROCESS_INFO>(m_stProcessInfo);
+                            byte[] arrData = SerializeMessage<ST_PROCESS_INFO>(m_stProcessInfo);
                             // The shared mapping has to be written before the notice is sent,
                             // because the helper reads it when it handles 0xBC9.
-                            m_fileMapping.Write(nData, 0, nData.Length);
+                            m_fileMapping.Write(arrData, 0, arrData.Length);
                             SendMessage((IntPtr)(m_stProcessInfo.pHandle), 0xBC9, IntPtr.Zero, IntPtr.Zero);
                         }
                         else if (m_stProcessInfo.nErrorMessage != -1)

@@ -373,15 +373,15 @@ namespace iKnow
                 m_stScanProperty.enScanMode = ENUM_AVISP_SCAN_MODE.AVISP_SCAN_MODE_AUTO;
 
                 int nStructSize = Marshal.SizeOf(typeof(ST_SCAN_PROPERTY));
-                m_pstScanProrityIn = Marshal.AllocHGlobal(nStructSize);
+                m_pstScanPropertyIn = Marshal.AllocHGlobal(nStructSize);
                 // The property struct is marshalled to unmanaged memory because the engine takes
                 // it by pointer.
-                Marshal.StructureToPtr(m_stScanProperty, m_pstScanProrityIn, true);
+                Marshal.StructureToPtr(m_stScanProperty, m_pstScanPropertyIn, true);
 
-                IntPtr pstScanProrityIn = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
-                Marshal.StructureToPtr(m_stScanProperty, pstScanProrityIn, false);
-                ENUM_AVISP_STATUS nResult = DeviceWrapper.AviSP_SetScanProperty(m_hAviScanHnd, pstScanProrityIn, m_CBNotify, this.Handle);
-                Marshal.FreeHGlobal(pstScanProrityIn);
+                IntPtr pstScanPropertyIn = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
+                Marshal.StructureToPtr(m_stScanProperty, pstScanPropertyIn, false);
+                ENUM_AVISP_STATUS nResult = DeviceWrapper.AviSP_SetScanProperty(m_hAviScanHnd, pstScanPropertyIn, m_CBNotify, this.Handle);
+                Marshal.FreeHGlobal(pstScanPropertyIn);
                 nResult = DeviceWrapper.AviSP_ReadImageAndIPProcess(m_hAviScanHnd, openFileImagePath);
 
                 if (nResult != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
@@ -484,18 +484,18 @@ namespace iKnow
                     }
                 }
 
-                string NewImgPath1 = "";
+                string szNewImgPaths = "";
                 for (int i = 0; i < simFileName.Length; i++)
                 {
                     // The next number is one above the highest found, padded to three digits: with
                     // copies 001 and 002 present, every side gets "-copy-003.jpg", so all images
                     // of the new record share one number.
                     strNewImgPath[i] = simFileName[i] + "-copy-" + (countNum + 1).ToString("000") + ".jpg";
-                    NewImgPath1 += strNewImgPath[i] + ";";
+                    szNewImgPaths += strNewImgPath[i] + ";";
                 }
                 // Drops the trailing ';' so the joined list has the same shape as the stored
                 // ImagePath.
-                NewImgPath1 = NewImgPath1.Substring(0, NewImgPath1.Length - 1);
+                szNewImgPaths = szNewImgPaths.Substring(0, szNewImgPaths.Length - 1);
 
                 ArrayList listColumns = new ArrayList();
                 ArrayList listValues = new ArrayList();
@@ -533,8 +533,8 @@ namespace iKnow
                     // The copy gets the new image names, a face image name derived from them
                     // ("X-copy-001.jpg" gives "X-copy-001_PHOTO.jpg"), and the current time as
                     // check-in date; all other values are taken over unchanged.
-                    if (listColumns[i].ToString() == "ImagePath") listValues[i] = NewImgPath1;
-                    if (listColumns[i].ToString() == "FaceImage") listValues[i] = NewImgPath1.Replace(".jpg", "_PHOTO.jpg");
+                    if (listColumns[i].ToString() == "ImagePath") listValues[i] = szNewImgPaths;
+                    if (listColumns[i].ToString() == "FaceImage") listValues[i] = szNewImgPaths.Replace(".jpg", "_PHOTO.jpg");
                     if (listColumns[i].ToString() == "ChkinDate") listValues[i] = DateTime.Now;
                 }
 

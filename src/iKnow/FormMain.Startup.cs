@@ -708,14 +708,14 @@ namespace iKnow
             if (m_hAviScanHnd != IntPtr.Zero)
             {
                 // Belmeza SDK set setting
-                m_pstScanProrityIn = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
-                Marshal.StructureToPtr(m_stScanProperty, m_pstScanProrityIn, false);
-                ENUM_AVISP_STATUS ff = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
+                m_pstScanPropertyIn = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
+                Marshal.StructureToPtr(m_stScanProperty, m_pstScanPropertyIn, false);
+                ENUM_AVISP_STATUS enStatus = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
 
-                IntPtr muPtrString = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
-                Marshal.StructureToPtr(m_stScanProperty, muPtrString, false);
-                ff = DeviceWrapper.AviSP_SetScanProperty(m_hAviScanHnd, muPtrString, m_CBNotify, Handle);
-                Marshal.FreeHGlobal(muPtrString);
+                IntPtr pScanProperty = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
+                Marshal.StructureToPtr(m_stScanProperty, pScanProperty, false);
+                enStatus = DeviceWrapper.AviSP_SetScanProperty(m_hAviScanHnd, pScanProperty, m_CBNotify, Handle);
+                Marshal.FreeHGlobal(pScanProperty);
                 Console.WriteLine("AviSP_SetScanProperty [Success]");
 
                 // Devices whose name contains "OpticSlim 550" have their properties set but are
@@ -723,12 +723,12 @@ namespace iKnow
                 if (!m_listActiveDeviceInfo[m_nCurrentDevice].szFriendlyName.Contains("OpticSlim 550"))
                 {
                     // Belmeza SDK Start Scan
-                    ff = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
+                    enStatus = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
                     
-                    ff = DeviceWrapper.AviSP_StartScan(m_hAviScanHnd, m_CBStatus, Handle);
-                    if (ff != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
+                    enStatus = DeviceWrapper.AviSP_StartScan(m_hAviScanHnd, m_CBStatus, Handle);
+                    if (enStatus != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
                     {
-                        Console.WriteLine("AviSP_StartScan [Fail] : " + ((int)ff).ToString());
+                        Console.WriteLine("AviSP_StartScan [Fail] : " + ((int)enStatus).ToString());
                         Cursor.Current = Cursors.Default;
                         m_bCanUpdateDB = false;
                         m_bUpdateDBEnd = true;

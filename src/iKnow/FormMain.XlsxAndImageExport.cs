@@ -125,51 +125,51 @@ namespace iKnow
         {
             try
             {
-                XSSFWorkbook hssfworkbook = new XSSFWorkbook();
-                ISheet sheet = hssfworkbook.CreateSheet("Bank");
+                XSSFWorkbook workbook = new XSSFWorkbook();
+                ISheet sheet = workbook.CreateSheet("Bank");
 
-                IFont fonth12 = hssfworkbook.CreateFont();
+                IFont fonth12 = workbook.CreateFont();
                 fonth12.Color = HSSFColor.Black.Index;
                 fonth12.Boldweight = (short)FontBoldWeight.Bold;
                 fonth12.FontHeightInPoints = 12;
                 fonth12.FontName = "細明體";
 
-                IFont fonth14E = hssfworkbook.CreateFont();
+                IFont fonth14E = workbook.CreateFont();
                 fonth14E.Color = HSSFColor.Black.Index;
                 fonth14E.Boldweight = (short)FontBoldWeight.Bold;
                 fonth14E.FontHeightInPoints = 14;
                 fonth14E.FontName = "Times New Roman";
 
-                IFont fonth14 = hssfworkbook.CreateFont();
+                IFont fonth14 = workbook.CreateFont();
                 fonth14.Color = HSSFColor.Black.Index;
                 fonth14.Boldweight = (short)FontBoldWeight.Bold;
                 fonth14.FontHeightInPoints = 14;
                 fonth14.FontName = "細明體";
 
-                IFont fonth14NormalE = hssfworkbook.CreateFont();
+                IFont fonth14NormalE = workbook.CreateFont();
                 fonth14NormalE.Color = HSSFColor.Black.Index;
                 fonth14NormalE.Boldweight = (short)FontBoldWeight.Normal;
                 fonth14NormalE.FontHeightInPoints = 14;
                 fonth14NormalE.FontName = "Times New Roman";
 
-                IFont fonth12Normal = hssfworkbook.CreateFont();
+                IFont fonth12Normal = workbook.CreateFont();
                 fonth12Normal.Color = HSSFColor.Black.Index;
                 fonth12Normal.Boldweight = (short)FontBoldWeight.Normal;
                 fonth12Normal.FontHeightInPoints = 12;
                 fonth12Normal.FontName = "細明體";
 
-                IFont ErrorFont = hssfworkbook.CreateFont();
+                IFont ErrorFont = workbook.CreateFont();
                 ErrorFont.Color = HSSFColor.Red.Index;
                 ErrorFont.Boldweight = (short)FontBoldWeight.Bold;
                 ErrorFont.FontHeightInPoints = 14;
                 ErrorFont.FontName = "Times New Roman";
 
-                ICellStyle BankTitle = hssfworkbook.CreateCellStyle();
+                ICellStyle BankTitle = workbook.CreateCellStyle();
                 BankTitle.VerticalAlignment = VerticalAlignment.Bottom;
                 BankTitle.Alignment = HorizontalAlignment.Left;
                 BankTitle.SetFont(fonth14E);
 
-                ICellStyle RowHeadBorder = hssfworkbook.CreateCellStyle();
+                ICellStyle RowHeadBorder = workbook.CreateCellStyle();
                 RowHeadBorder.BorderTop = BorderStyle.Thick;
                 RowHeadBorder.BorderBottom = BorderStyle.Thin;
                 RowHeadBorder.BorderLeft = BorderStyle.Thin;
@@ -178,7 +178,7 @@ namespace iKnow
                 RowHeadBorder.Alignment = HorizontalAlignment.Center;
                 RowHeadBorder.SetFont(fonth12);
 
-                ICellStyle RowHeadBorderJ = hssfworkbook.CreateCellStyle();
+                ICellStyle RowHeadBorderJ = workbook.CreateCellStyle();
                 RowHeadBorderJ.BorderTop = BorderStyle.Thin;
                 RowHeadBorderJ.BorderBottom = BorderStyle.Thin;
                 RowHeadBorderJ.BorderLeft = BorderStyle.Thin;
@@ -187,7 +187,7 @@ namespace iKnow
                 RowHeadBorderJ.Alignment = HorizontalAlignment.Center;
                 RowHeadBorderJ.SetFont(fonth12);
 
-                ICellStyle Row12Border = hssfworkbook.CreateCellStyle();
+                ICellStyle Row12Border = workbook.CreateCellStyle();
                 Row12Border.BorderTop = BorderStyle.Thin;
                 Row12Border.BorderBottom = BorderStyle.Thin;
                 Row12Border.BorderLeft = BorderStyle.Thin;
@@ -196,7 +196,7 @@ namespace iKnow
                 Row12Border.Alignment = HorizontalAlignment.Center;
                 Row12Border.SetFont(fonth12Normal);
 
-                ICellStyle Row12BorderR = hssfworkbook.CreateCellStyle();
+                ICellStyle Row12BorderR = workbook.CreateCellStyle();
                 Row12BorderR.BorderTop = BorderStyle.Thin;
                 Row12BorderR.BorderBottom = BorderStyle.Thin;
                 Row12BorderR.BorderLeft = BorderStyle.Thin;
@@ -205,7 +205,7 @@ namespace iKnow
                 Row12BorderR.Alignment = HorizontalAlignment.Right;
                 Row12BorderR.SetFont(fonth14NormalE);
 
-                ICellStyle Row14Border = hssfworkbook.CreateCellStyle();
+                ICellStyle Row14Border = workbook.CreateCellStyle();
                 Row14Border.BorderTop = BorderStyle.Thin;
                 Row14Border.BorderBottom = BorderStyle.Thin;
                 Row14Border.BorderLeft = BorderStyle.Thin;
@@ -214,7 +214,7 @@ namespace iKnow
                 Row14Border.Alignment = HorizontalAlignment.Left;
                 Row14Border.SetFont(fonth12Normal);
 
-                ICellStyle RowEndBorder = hssfworkbook.CreateCellStyle();
+                ICellStyle RowEndBorder = workbook.CreateCellStyle();
                 RowEndBorder.BorderTop = BorderStyle.Thin;
                 RowEndBorder.BorderBottom = BorderStyle.Thick;
                 RowEndBorder.BorderLeft = BorderStyle.Thin;
@@ -223,7 +223,7 @@ namespace iKnow
                 RowEndBorder.Alignment = HorizontalAlignment.Center;
                 RowEndBorder.SetFont(fonth14);
 
-                ICellStyle RowEndBorderJ = hssfworkbook.CreateCellStyle();
+                ICellStyle RowEndBorderJ = workbook.CreateCellStyle();
                 RowEndBorderJ.BorderTop = BorderStyle.Thin;
                 RowEndBorderJ.BorderBottom = BorderStyle.Thick;
                 RowEndBorderJ.BorderLeft = BorderStyle.Thin;
@@ -514,7 +514,7 @@ namespace iKnow
                 sheet.AddMergedRegion(TotalMerged);
 
                 FileStream fileStream = new FileStream(FileName, FileMode.Create);
-                hssfworkbook.Write(fileStream);
+                workbook.Write(fileStream);
                 fileStream.Close();
             }
             catch (Exception e)
@@ -624,11 +624,10 @@ namespace iKnow
                     m_ListID[r].UIControl.panelLeft.panelZoom.BtnZoomOut.Location = new Point(m_ListID[r].UIControl.panelLeft.panelZoom.BtnZoomIn.Location.X + m_ListID[r].UIControl.panelLeft.panelZoom.BtnZoomIn.Size.Width + 16, m_ListID[r].UIControl.panelLeft.panelZoom.BtnZoomOut.Location.Y);
                     
                     m_ListID[r].UIControl.panelLeft.DataGV.Location = new Point(m_ListID[r].UIControl.panelLeft.DataGV.Location.X, m_ListID[r].UIControl.panelLeft.panelZoom.panel.Location.Y + m_ListID[r].UIControl.panelLeft.panelZoom.panel.Size.Height);
-                    int nDGVWidth = m_ListID[r].UIControl.panelLeft.panelImage.panel.Size.Height;
+                    int nImagePanelHeight = m_ListID[r].UIControl.panelLeft.panelImage.panel.Size.Height;
                     // The grid height is snapped to an 18 px header plus whole 24 px rows. For
-                    // example, 200 becomes (182/24)*24+18 = 186, which holds 7 rows. The variable
-                    // is named width but holds the image panel height.
-                    m_ListID[r].UIControl.panelLeft.DataGV.Size = new Size(m_ListID[r].UIControl.panelLeft.panelImage.panel.Size.Width, ((nDGVWidth-18)/ 24)*24+18);
+                    // example, 200 becomes (182/24)*24+18 = 186, which holds 7 rows.
+                    m_ListID[r].UIControl.panelLeft.DataGV.Size = new Size(m_ListID[r].UIControl.panelLeft.panelImage.panel.Size.Width, ((nImagePanelHeight-18)/ 24)*24+18);
                     m_ListID[r].UIControl.panelLeft.panelPage.panel.Location = new Point(m_ListID[r].UIControl.panelLeft.DataGV.Location.X, m_ListID[r].UIControl.panelLeft.DataGV.Location.Y + m_ListID[r].UIControl.panelLeft.DataGV.Size.Height);
                     m_ListID[r].UIControl.panelLeft.panelPage.panel.Size = m_ListID[r].UIControl.panelLeft.panelZoom.panel.Size;
                     // The page counter is centred on the panel's midpoint, with the text box just
@@ -645,9 +644,9 @@ namespace iKnow
                         // button, which sits right after the combo.
                         if (m_ListID[r].UIControl.panelRight.listItemCtrl[i].nFieldType == 3)
                         {
-                            int temp = m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Size.Width - m_ListID[r].UIControl.panelRight.listItemCtrl[i].ComboBox1Btn.Size.Width;
-                            m_ListID[r].UIControl.panelRight.listItemCtrl[i].ComboBox1.Size = new Size(temp, m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Size.Height);
-                            m_ListID[r].UIControl.panelRight.listItemCtrl[i].ComboBox1Btn.Location = new Point(m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Location.X + temp, m_ListID[r].UIControl.panelRight.listItemCtrl[i].ComboBox1Btn.Location.Y);
+                            int nWidth = m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Size.Width - m_ListID[r].UIControl.panelRight.listItemCtrl[i].ComboBox1Btn.Size.Width;
+                            m_ListID[r].UIControl.panelRight.listItemCtrl[i].ComboBox1.Size = new Size(nWidth, m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Size.Height);
+                            m_ListID[r].UIControl.panelRight.listItemCtrl[i].ComboBox1Btn.Location = new Point(m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Location.X + nWidth, m_ListID[r].UIControl.panelRight.listItemCtrl[i].ComboBox1Btn.Location.Y);
 
                         }
                         else if (m_ListID[r].UIControl.panelRight.listItemCtrl[i].nFieldType == 1 || m_ListID[r].UIControl.panelRight.listItemCtrl[i].nFieldType == 2)
@@ -657,15 +656,15 @@ namespace iKnow
                             // dropped.
                             for (int j = 0; j < m_ListID[r].UIControl.panelRight.listItemCtrl[i].DTPicker.Count(); j++)
                             {
-                                int temp = m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Size.Width / m_ListID[r].UIControl.panelRight.listItemCtrl[i].DTPicker.Count();
-                                m_ListID[r].UIControl.panelRight.listItemCtrl[i].DTPicker[j].Size = new Size(temp, m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Size.Height);
-                                m_ListID[r].UIControl.panelRight.listItemCtrl[i].DTPicker[j].Location = new Point(m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Location.X + j * temp, m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Location.Y);
+                                int nWidth = m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Size.Width / m_ListID[r].UIControl.panelRight.listItemCtrl[i].DTPicker.Count();
+                                m_ListID[r].UIControl.panelRight.listItemCtrl[i].DTPicker[j].Size = new Size(nWidth, m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Size.Height);
+                                m_ListID[r].UIControl.panelRight.listItemCtrl[i].DTPicker[j].Location = new Point(m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Location.X + j * nWidth, m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Location.Y);
                             }
                         }
                         else if (m_ListID[r].UIControl.panelRight.listItemCtrl[i].nFieldType == 5)
                         {
-                            int temp = m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Size.Width;
-                            m_ListID[r].UIControl.panelRight.listItemCtrl[i].DTPicker[0].Size = new Size(temp, m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Size.Height);
+                            int nWidth = m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Size.Width;
+                            m_ListID[r].UIControl.panelRight.listItemCtrl[i].DTPicker[0].Size = new Size(nWidth, m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Size.Height);
                             m_ListID[r].UIControl.panelRight.listItemCtrl[i].DTPicker[0].Location = new Point(m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Location.X, m_ListID[r].UIControl.panelRight.listItemCtrl[i].Textbox.Location.Y);
                         }
                     }

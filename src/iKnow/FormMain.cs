@@ -38,7 +38,7 @@ namespace iKnow
         private static DeviceWrapper.AVISP_NOTIFY_CALLBACK m_CBNotify;
         private static DeviceWrapper.AVISP_EVENT_NOTIFY_CALLBACK m_CBEvent;
         private static DeviceWrapper.AVISP_SCAN_STATUS_CALLBACK m_CBStatus;
-        private IntPtr m_pstScanProrityIn;
+        private IntPtr m_pstScanPropertyIn;
         public int m_nCurrentDevice;
         public string m_szCurrentDevice;
         public int m_nType;
@@ -129,7 +129,7 @@ namespace iKnow
         #endregion
 
         public int m_nLastTab = 0;
-        public bool m_nClkSaveBtn = false;
+        public bool m_bClkSaveBtn = false;
 
         //攝影機相關
         private ST_IMAGE_ATTRIBUTE stImageAttr1;
@@ -589,55 +589,55 @@ namespace iKnow
         /// </summary>
         public static EVENT_RETID Camera_fnDeviceEventCallback(EVENT_ID_EX iEvent, int iParam, IntPtr cbParam)
         {
-            FormMain frmTest = System.Windows.Forms.Control.FromHandle(cbParam) as FormMain;
+            FormMain frmMain = System.Windows.Forms.Control.FromHandle(cbParam) as FormMain;
 
             if (iEvent == EVENT_ID_EX.EVENTID_EX_Button)
             {
                 // Button 3 starts a scan only on a device whose friendly name contains this
                 // literal.
-                if (iParam == 3 && frmTest.m_listActiveDeviceInfo[frmTest.m_nCurrentDevice].szFriendlyName.Contains("OpticSlim 550"))
+                if (iParam == 3 && frmMain.m_listActiveDeviceInfo[frmMain.m_nCurrentDevice].szFriendlyName.Contains("OpticSlim 550"))
                 {
-                    frmTest.myUI(false, frmTest.BTN_SEARCH);
-                    frmTest.myUI(false, frmTest.BTN_FILTER);
-                    if (frmTest.m_bSerialNum)
-                        frmTest.myUI(true, frmTest.PANEL_PROCESSING);
+                    frmMain.myUI(false, frmMain.BTN_SEARCH);
+                    frmMain.myUI(false, frmMain.BTN_FILTER);
+                    if (frmMain.m_bSerialNum)
+                        frmMain.myUI(true, frmMain.PANEL_PROCESSING);
                     // Period -1 makes the timer fire once, after timeout milliseconds. It then
                     // calls TimeOutCallBack.
-                    frmTest.timer = new System.Threading.Timer(frmTest.TimeOutCallBack, null, frmTest.timeout, -1);
-                    SCANAPI_SOURCE_CAPABILITY source = (SCANAPI_SOURCE_CAPABILITY)Marshal.PtrToStructure(frmTest.m_stDeviceCap.pSourceCaps[frmTest.m_ListDeviceOnline[frmTest.m_nCurrentDevice].sdkenScanSource], typeof(SCANAPI_SOURCE_CAPABILITY));
+                    frmMain.timer = new System.Threading.Timer(frmMain.TimeOutCallBack, null, frmMain.timeout, -1);
+                    SCANAPI_SOURCE_CAPABILITY source = (SCANAPI_SOURCE_CAPABILITY)Marshal.PtrToStructure(frmMain.m_stDeviceCap.pSourceCaps[frmMain.m_ListDeviceOnline[frmMain.m_nCurrentDevice].sdkenScanSource], typeof(SCANAPI_SOURCE_CAPABILITY));
                     {
-                        frmTest.m_stScanProperty.stScanArea.dInch_Left = 0.0f;
-                        frmTest.m_stScanProperty.stScanArea.dInch_Top = 0.0f;
+                        frmMain.m_stScanProperty.stScanArea.dInch_Left = 0.0f;
+                        frmMain.m_stScanProperty.stScanArea.dInch_Top = 0.0f;
                         // The scan width is the full width of lens 0. The height is half the
                         // maximum height plus 0.6 inch, so a maximum of 11.7 gives 6.45.
-                        frmTest.m_stScanProperty.stScanArea.dInch_Right = source.lensinfo[0].xyMaxScanSize.x;
-                        frmTest.m_stScanProperty.stScanArea.dInch_Bottom = (source.lensinfo[0].xyMaxScanSize.y / 2) + 0.6;
+                        frmMain.m_stScanProperty.stScanArea.dInch_Right = source.lensinfo[0].xyMaxScanSize.x;
+                        frmMain.m_stScanProperty.stScanArea.dInch_Bottom = (source.lensinfo[0].xyMaxScanSize.y / 2) + 0.6;
                         // The 180° rotation is set for passport recognition and explicitly cleared
                         // otherwise. m_stScanProperty is a field, so a rotation from an earlier
                         // scan would otherwise carry over.
-                        if(frmTest.m_stScanProperty.stIPProperty[2].stGeneralConfig.Save.Recognition.enType == ENUM_AVIIP_RECOGNIZE_TYPE.AVIIP_RECOGNIZE_PASSPORT)
+                        if(frmMain.m_stScanProperty.stIPProperty[2].stGeneralConfig.Save.Recognition.enType == ENUM_AVIIP_RECOGNIZE_TYPE.AVIIP_RECOGNIZE_PASSPORT)
                         {
-                            frmTest.m_stScanProperty.stIPProperty[2].stAdvancedConfig.Rotate.nEnable = 1;
-                            frmTest.m_stScanProperty.stIPProperty[2].stAdvancedConfig.Rotate.dValue = 180.0f;
+                            frmMain.m_stScanProperty.stIPProperty[2].stAdvancedConfig.Rotate.nEnable = 1;
+                            frmMain.m_stScanProperty.stIPProperty[2].stAdvancedConfig.Rotate.dValue = 180.0f;
                         }
                         else
                         {
-                            frmTest.m_stScanProperty.stIPProperty[2].stAdvancedConfig.Rotate.nEnable = 0;
+                            frmMain.m_stScanProperty.stIPProperty[2].stAdvancedConfig.Rotate.nEnable = 0;
                         }
-                        // With fDeleteOld true, m_pstScanProrityIn must already hold a marshalled
+                        // With fDeleteOld true, m_pstScanPropertyIn must already hold a marshalled
                         // ST_SCAN_PROPERTY, because the old contents are released first.
-                        Marshal.StructureToPtr(frmTest.m_stScanProperty, frmTest.m_pstScanProrityIn, true);
+                        Marshal.StructureToPtr(frmMain.m_stScanProperty, frmMain.m_pstScanPropertyIn, true);
 
                         //scan setting
                         ENUM_AVISP_STATUS enStatus = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
-                        IntPtr pselectDevice = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
+                        IntPtr pScanProperty = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
                         // fDeleteOld is false because AllocHGlobal memory is uninitialised.
                         // Releasing its contents would follow garbage pointers.
-                        Marshal.StructureToPtr(frmTest.m_stScanProperty, pselectDevice, false);
+                        Marshal.StructureToPtr(frmMain.m_stScanProperty, pScanProperty, false);
                         // StartScan runs only if the property was accepted. On either failure the
                         // handler returns without starting a scan.
-                        enStatus = DeviceWrapper.AviSP_SetScanProperty(frmTest.m_hAviScanHnd, pselectDevice, m_CBNotify, frmTest.Handle);
-                        Marshal.FreeHGlobal(pselectDevice);
+                        enStatus = DeviceWrapper.AviSP_SetScanProperty(frmMain.m_hAviScanHnd, pScanProperty, m_CBNotify, frmMain.Handle);
+                        Marshal.FreeHGlobal(pScanProperty);
                         if (enStatus != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
                         {
                             Console.WriteLine("AviSP_SetScanProperty [Fail] : " + (int)enStatus);
@@ -650,7 +650,7 @@ namespace iKnow
                             //set callback for status
                             enStatus = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
 
-                            enStatus = DeviceWrapper.AviSP_StartScan(frmTest.m_hAviScanHnd, m_CBStatus, frmTest.Handle);
+                            enStatus = DeviceWrapper.AviSP_StartScan(frmMain.m_hAviScanHnd, m_CBStatus, frmMain.Handle);
 
                             if (enStatus != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
                             {
@@ -667,29 +667,29 @@ namespace iKnow
             {
                 // A detected sheet is handled only with auto scan on and m_bSerialNum set.
                 // m_FormMsgBox3 is hidden on the UI thread.
-                if (frmTest.m_stScanProperty.bAutoScan == 1)
+                if (frmMain.m_stScanProperty.bAutoScan == 1)
                 {
-                    if (frmTest.m_bSerialNum)
+                    if (frmMain.m_bSerialNum)
                     {
-                        frmTest.myUI(false, frmTest.BTN_SEARCH);
-                        frmTest.myUI(false, frmTest.BTN_FILTER);
-                        frmTest.myUI(true, frmTest.PANEL_PROCESSING);
-                        frmTest.timer = new System.Threading.Timer(frmTest.TimeOutCallBack, null, frmTest.timeout, -1);
-                        if (frmTest.m_FormMsgBox3.isShow)
+                        frmMain.myUI(false, frmMain.BTN_SEARCH);
+                        frmMain.myUI(false, frmMain.BTN_FILTER);
+                        frmMain.myUI(true, frmMain.PANEL_PROCESSING);
+                        frmMain.timer = new System.Threading.Timer(frmMain.TimeOutCallBack, null, frmMain.timeout, -1);
+                        if (frmMain.m_FormMsgBox3.isShow)
                         {
-                            if (frmTest.InvokeRequired)
+                            if (frmMain.InvokeRequired)
                             {
-                                frmTest.Invoke(new MethodInvoker(delegate ()
+                                frmMain.Invoke(new MethodInvoker(delegate ()
                                 {
-                                    frmTest.m_FormMsgBox3.isShow = false;
-                                    frmTest.m_FormMsgBox3.Hide();
+                                    frmMain.m_FormMsgBox3.isShow = false;
+                                    frmMain.m_FormMsgBox3.Hide();
                                 }));
                             }
                             else
                             {
 
-                                frmTest.m_FormMsgBox3.isShow = false;
-                                frmTest.m_FormMsgBox3.Hide();
+                                frmMain.m_FormMsgBox3.isShow = false;
+                                frmMain.m_FormMsgBox3.Hide();
                             }
                         }
                     }
@@ -717,33 +717,33 @@ namespace iKnow
             IntPtr pResultConfig
         )
         {
-            FormMain frmTest = System.Windows.Forms.Control.FromHandle(pUserDefParamOut) as FormMain;
+            FormMain frmMain = System.Windows.Forms.Control.FromHandle(pUserDefParamOut) as FormMain;
             try
             {
                 switch (enNotifyCodeOut)
                 {
                     case ENUM_AVISP_NOTIFY_CODE.AVISP_NOTIFY_IP_IMAGE_DONE:
-                        if (frmTest.m_stScanProperty.stIPProperty[2].stGeneralConfig.Save.Recognition.nEnable != 0)
+                        if (frmMain.m_stScanProperty.stIPProperty[2].stGeneralConfig.Save.Recognition.nEnable != 0)
                         {
-                            frmTest.stImageAttr1 = (ST_IMAGE_ATTRIBUTE)Marshal.PtrToStructure(pNewImgAttr1Out, typeof(ST_IMAGE_ATTRIBUTE));
+                            frmMain.stImageAttr1 = (ST_IMAGE_ATTRIBUTE)Marshal.PtrToStructure(pNewImgAttr1Out, typeof(ST_IMAGE_ATTRIBUTE));
                             // A second image is read only when its parameter string is non-empty.
                             // Otherwise ThreadAddData gets the single-image form.
                             if (!string.IsNullOrEmpty(pImageDefParam2Out))
                             {
-                                frmTest.stImageAttr2 = (ST_IMAGE_ATTRIBUTE)Marshal.PtrToStructure(pNewImgAttr2Out, typeof(ST_IMAGE_ATTRIBUTE));
-                                frmTest.thrAddData = new ThreadAddData(frmTest, frmTest.stImageAttr1, pImageDefParam1Out, frmTest.stImageAttr2, pImageDefParam2Out);
+                                frmMain.stImageAttr2 = (ST_IMAGE_ATTRIBUTE)Marshal.PtrToStructure(pNewImgAttr2Out, typeof(ST_IMAGE_ATTRIBUTE));
+                                frmMain.thrAddData = new ThreadAddData(frmMain, frmMain.stImageAttr1, pImageDefParam1Out, frmMain.stImageAttr2, pImageDefParam2Out);
                             }
                             else
                             {
-                                frmTest.thrAddData = new ThreadAddData(frmTest, frmTest.stImageAttr1, pImageDefParam1Out, null, null);
+                                frmMain.thrAddData = new ThreadAddData(frmMain, frmMain.stImageAttr1, pImageDefParam1Out, null, null);
                             }
-                            frmTest.thrAddMethod = new Thread(new ThreadStart(frmTest.thrAddData.ThreadAdd));
-                            frmTest.thrAddMethod.Start();
+                            frmMain.thrAddMethod = new Thread(new ThreadStart(frmMain.thrAddData.ThreadAdd));
+                            frmMain.thrAddMethod.Start();
                         }
                         break;
                     case ENUM_AVISP_NOTIFY_CODE.AVISP_NOTIFY_IP_END:
                         // A collection is forced only once the add thread has finished.
-                        if (frmTest.thrAddMethod != null && !frmTest.thrAddMethod.IsAlive)
+                        if (frmMain.thrAddMethod != null && !frmMain.thrAddMethod.IsAlive)
                         {
                             GC.Collect();
                         }
@@ -763,19 +763,19 @@ namespace iKnow
         /// </summary>
         public static void Camera_fnScanStatusCallback(AVISCANAPI_STATUS_CODE cbCode, IntPtr cbData, IntPtr cbParam)
         {
-            FormMain frmTest = System.Windows.Forms.Control.FromHandle(cbParam) as FormMain;
+            FormMain frmMain = System.Windows.Forms.Control.FromHandle(cbParam) as FormMain;
             if (cbCode == AVISCANAPI_STATUS_CODE.AVISCANAPI_STATUS_NO_CALIBRATION_DATA)
             {
-                if (!frmTest.m_bCalibration)
+                if (!frmMain.m_bCalibration)
                 {
                     MessageBox.Show(FormMain.m_ResLang.GetString("MSG_NOTIFICATION_NO_CALIBRATION"));
-                    frmTest.myUI(false, frmTest.PANEL_PROCESSING);
+                    frmMain.myUI(false, frmMain.PANEL_PROCESSING);
                     // While an image is still being read, the timeout timer is left running. There
                     // is no timer yet when no sheet was detected since the start.
-                    if (!frmTest.m_bReadImg && frmTest.timer != null)
-                        frmTest.timer.Dispose();
-                    if (!frmTest.CalibrationBackgroundWorker.IsBusy)
-                        frmTest.CalibrationBackgroundWorker.RunWorkerAsync();
+                    if (!frmMain.m_bReadImg && frmMain.timer != null)
+                        frmMain.timer.Dispose();
+                    if (!frmMain.CalibrationBackgroundWorker.IsBusy)
+                        frmMain.CalibrationBackgroundWorker.RunWorkerAsync();
                 }
             }
         }
