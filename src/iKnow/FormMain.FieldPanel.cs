@@ -293,8 +293,8 @@ namespace iKnow
                     // Both save buttons are hidden for the UVCI type. The type is fixed for the
                     // whole pass, so setting them again for each field gives the same result every
                     // time.
-                    BTN_SAVE.Visible = m_ListID[m_nType].szType == "UVCI" ? false : true;
-                    m_ListID[m_nType].UIControl.panelRight.BtnSave.Visible = m_ListID[m_nType].szType == "UVCI" ? false : true;
+                    BTN_SAVE.Visible = m_ListID[m_nType].szType != "UVCI";
+                    m_ListID[m_nType].UIControl.panelRight.BtnSave.Visible = m_ListID[m_nType].szType != "UVCI";
 
                     try
                     {

@@ -53,7 +53,7 @@ namespace iKnow
             IntPtr bufferPtr = Marshal.AllocHGlobal(bufferSize);
             Marshal.Copy(buffer, 0, bufferPtr, bufferSize);
             // The Bitmap uses bufferPtr as its pixel memory without copying it, so the memory has
-            // to stay allocated while that Bitmap is used. Saving to a JPEG and reloading it at 59
+            // to stay allocated while that Bitmap is used. Saving to a JPEG and reloading it
             // gives a bitmap that no longer depends on bufferPtr, which is why the free comes only
             // after the reload.
             Bitmap bitmap = new Bitmap(newImage.Width, newImage.Height, stride, System.Drawing.Imaging.PixelFormat.Format24bppRgb, bufferPtr);
@@ -158,7 +158,7 @@ namespace iKnow
             byte[] mergedBuffer = new byte[mergedSize];
             IntPtr scan = bitmapData.Scan0;
             // The locked bits are copied out first so the stride padding bytes, which the loops
-            // never write, go back unchanged at 181.
+            // never write, go back unchanged when the buffer is copied back.
             Marshal.Copy(scan, mergedBuffer, 0, mergedSize);
             for (int i = 0; i < ImageFront.Height; i++)
             {
@@ -216,7 +216,7 @@ namespace iKnow
         {
             ENUM_AVISP_STATUS status = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
             // Recognition and saving for property slot 2 and auto scan are cleared before
-            // calibrating and set back at 237. They stay cleared if the property cannot be sent or
+            // calibrating and set back after it. They stay cleared if the property cannot be sent or
             // the user cancels the prompt.
             this.m_stScanProperty.stIPProperty[2].stGeneralConfig.Save.Recognition.nEnable = 0;
             this.m_stScanProperty.stIPProperty[2].stGeneralConfig.Save.nEnable = 0;

@@ -423,7 +423,7 @@ namespace iKnow
                     if (m_ListID[m_nType].szType == "TWNID" || m_ListID[m_nType].szType == "TWNID_EDU" || m_ListID[m_nType].szType == "MXID")
                     {
                         isTwoSide = true;
-                        isRegSuccess = (string.IsNullOrEmpty(szVIZ1) && string.IsNullOrEmpty(szVIZ2) && string.IsNullOrEmpty(szMRZ)) ? false : true;
+                        isRegSuccess = !(string.IsNullOrEmpty(szVIZ1) && string.IsNullOrEmpty(szVIZ2) && string.IsNullOrEmpty(szMRZ));
                         // Front and back become two separate records. The second call gets true,
                         // and nRet holds only the second call's result.
                         nRet = m_ListID[m_nType].fnAddMethod(fileName1, szVIZ1, false, szPhotoPath, this);
@@ -432,7 +432,7 @@ namespace iKnow
                     else if (m_ListID[m_nType].szType == "CHK")
                     {
                         isTwoSide = true;
-                        isRegSuccess = string.IsNullOrEmpty(szMRZ) ? false : true;
+                        isRegSuccess = !string.IsNullOrEmpty(szMRZ);
                         nRet = m_ListID[m_nType].fnAddMethod(fileName1, fileName2, szMRZ, szPhotoPath, this);
                     }
                     else if (m_ListID[m_nType].szType == "CNID")
