@@ -25,7 +25,7 @@ namespace iKnow
             // Pixels whose channel mean is above 80% of IL_AvgBrightness turn white and the rest
             // turn black. With an average of 200 the threshold is 160, so (170,150,160) has a mean
             // of exactly 160 and becomes black.
-            int threshold = (int)((double)FormMain.IL_AvgBrightness(newImage) * 0.8);
+            int threshold = (int)(FormMain.IL_AvgBrightness(newImage) * 0.8);
             for (int i = 0; i < newImage.Height; i++)
             {
                 // Rows are addressed by stride, not by 3*Width, because each row may end in
@@ -35,7 +35,7 @@ namespace iKnow
                 for (int j = 0; j < newImage.Width; j++)
                 {
                     int pixelOffset = 3 * j;
-                    if ((int)((double)((int)buffer[rowOffset + pixelOffset + 2] + (int)buffer[rowOffset + pixelOffset + 1] + (int)buffer[rowOffset + pixelOffset]) / 3.0) > threshold)
+                    if ((int)((buffer[rowOffset + pixelOffset + 2] + buffer[rowOffset + pixelOffset + 1] + buffer[rowOffset + pixelOffset]) / 3.0) > threshold)
                     {
                         buffer[rowOffset + pixelOffset + 2] = byte.MaxValue;
                         buffer[rowOffset + pixelOffset + 1] = byte.MaxValue;
@@ -53,7 +53,7 @@ namespace iKnow
             IntPtr bufferPtr = Marshal.AllocHGlobal(bufferSize);
             Marshal.Copy(buffer, 0, bufferPtr, bufferSize);
             // The Bitmap uses bufferPtr as its pixel memory without copying it, so the memory has
-            // to stay allocated while that Bitmap is used. Saving to a JPEG and reloading it at 59
+            // to stay allocated while that Bitmap is used. Saving to a JPEG and reloading it
             // gives a bitmap that no longer depends on bufferPtr, which is why the free comes only
             // after the reload.
             Bitmap bitmap = new Bitmap(newImage.Width, newImage.Height, stride, System.Drawing.Imaging.PixelFormat.Format24bppRgb, bufferPtr);
@@ -85,7 +85,7 @@ namespace iKnow
                     int pixelOffset = 3 * j;
                     // This is an unweighted channel mean with the fraction dropped: (30,90,150)
                     // gives 90, and (1,1,2) gives 1.
-                    int gray = (int)((double)((int)buffer[rowOffset + pixelOffset + 2] + (int)buffer[rowOffset + pixelOffset + 1] + (int)buffer[rowOffset + pixelOffset]) / 3.0);
+                    int gray = (int)((buffer[rowOffset + pixelOffset + 2] + buffer[rowOffset + pixelOffset + 1] + buffer[rowOffset + pixelOffset]) / 3.0);
                     buffer[rowOffset + pixelOffset + 2] = (byte)gray;
                     buffer[rowOffset + pixelOffset + 1] = (byte)gray;
                     buffer[rowOffset + pixelOffset] = (byte)gray;
@@ -158,7 +158,7 @@ namespace iKnow
             byte[] mergedBuffer = new byte[mergedSize];
             IntPtr scan = bitmapData.Scan0;
             // The locked bits are copied out first so the stride padding bytes, which the loops
-            // never write, go back unchanged at 181.
+            // never write, go back unchanged when the buffer is copied back.
             Marshal.Copy(scan, mergedBuffer, 0, mergedSize);
             for (int i = 0; i < ImageFront.Height; i++)
             {
@@ -216,7 +216,7 @@ namespace iKnow
         {
             ENUM_AVISP_STATUS status = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
             // Recognition and saving for property slot 2 and auto scan are cleared before
-            // calibrating and set back at 237. They stay cleared if the property cannot be sent or
+            // calibrating and set back after it. They stay cleared if the property cannot be sent or
             // the user cancels the prompt.
             this.m_stScanProperty.stIPProperty[2].stGeneralConfig.Save.Recognition.nEnable = 0;
             this.m_stScanProperty.stIPProperty[2].stGeneralConfig.Save.nEnable = 0;

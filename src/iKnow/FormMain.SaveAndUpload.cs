@@ -98,7 +98,7 @@ namespace iKnow
                     {
                         if (m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Visible)
                         {
-                            string expiryDate = m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text.ToString();
+                            string expiryDate = m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text;
 
                             if (string.IsNullOrEmpty(expiryDate))
                             {
@@ -252,7 +252,7 @@ namespace iKnow
                         {
                             // Dashes are removed from the CHK transit number, so 12345-678 is
                             // stored as 12345678.
-                            arrExportContents.Add(m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text.ToString().Replace("-", ""));
+                            arrExportContents.Add(m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text.Replace("-", ""));
                         }
                         else if (m_ListID[m_nType].szType == "PASSPORT" &&
                             m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName == "FullName")
@@ -263,7 +263,7 @@ namespace iKnow
                         }
                         else
                         {
-                            arrExportContents.Add(m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text.ToString());
+                            arrExportContents.Add(m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].Textbox.Text);
                         }
 
                         arrRemarks.Add(0);
@@ -278,7 +278,7 @@ namespace iKnow
                 {
                     // In APMS, a save also starts the export worker. If the worker is busy, the
                     // request is dropped and only the flag is left set.
-                    m_nClkSaveBtn = true;
+                    m_bClkSaveBtn = true;
                     if (!ExportBackgroundWorker.IsBusy)
                     {
                         ExportBackgroundWorker.RunWorkerAsync();
@@ -558,7 +558,7 @@ namespace iKnow
         {
             // 4025 (WM_IKNOW_CLOSE, sent by "iKnow.exe /q") from another process closes this
             // window, which leads to the process kill in FormMain_FormClosing.
-            if (msg == 0xFB9) // 4025:  关闭iKnow窗口
+            if (msg == Constants.WM_IKNOW_CLOSE) // 关闭iKnow窗口
             {
                 this.Close();
             }
@@ -582,8 +582,7 @@ namespace iKnow
                     byte[] buf = new byte[Marshal.SizeOf(typeof(ST_PROCESS_INFO))];
                     m_fileMapping.Read(ref buf, 0, buf.Length);
 
-                    object obj = DeserializeMsg<ST_PROCESS_INFO>(buf);
-                    m_stProcessInfo = (ST_PROCESS_INFO)obj;
+                    m_stProcessInfo = DeserializeMsg<ST_PROCESS_INFO>(buf);
 
                     // While not connected, the first notice is the connection result. After that,
                     // each notice is a progress report. An nErrorMessage of -1 is ignored in both
@@ -614,15 +613,15 @@ namespace iKnow
                             {
                                 Directory.CreateDirectory(strTmpPath + strImagePath);
 
-                                DataTable m_newDataTable;
+                                DataTable dtExport;
                                 if (m_bSearchMode)
                                 {
                                     // Search mode repeats the on-screen search across the
                                     // right-panel fields. For CHK, the BankName, BranchName and
                                     // TWNCHName fields are left out. The empty slots they leave
                                     // are removed just below.
-                                    string[] temparr = new string[m_ListID[m_nType].UIControl.panelRight.listItemCtrl.Count];
-                                    for (int i = 0; i < temparr.Length; i++)
+                                    string[] arrSearchColumns = new string[m_ListID[m_nType].UIControl.panelRight.listItemCtrl.Count];
+                                    for (int i = 0; i < arrSearchColumns.Length; i++)
                                     {
                                         if (m_ListID[m_nType].szType == "CHK" &&
                                             (m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName == "BankName" ||
@@ -631,16 +630,16 @@ namespace iKnow
                                         {
                                             continue;
                                         }
-                                        temparr[i] = m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                                        arrSearchColumns[i] = m_ListID[m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
                                     }
-                                    temparr = temparr.Where(s => !string.IsNullOrEmpty(s)).ToArray();
+                                    arrSearchColumns = arrSearchColumns.Where(s => !string.IsNullOrEmpty(s)).ToArray();
                                     // Only the current page (m_nDGVPageSize rows, offset by the
                                     // page index) is exported in search and filter modes. The
                                     // plain mode below exports every record of the type.
-                                    m_newDataTable = m_DBConnecter.DBDataSearch(
+                                    dtExport = m_DBConnecter.DBDataSearch(
                                         m_ListID[m_nType].szType,
-                                        TXT_SEARCH.Text.ToString(),
-                                        temparr,
+                                        TXT_SEARCH.Text,
+                                        arrSearchColumns,
                                         m_nDGVPageSize,
                                         m_nDGVPageSize * m_nCurrentPageIdx);
                                 }
@@ -664,7 +663,7 @@ namespace iKnow
                                     {
                                         filterData = m_FormFilterReceipt.m_filterExpression.Split('=');
                                     }
-                                    m_newDataTable = m_DBConnecter.DBDataSearch(
+                                    dtExport = m_DBConnecter.DBDataSearch(
                                         m_ListID[m_nType].szType,
                                         filterData[0],
                                         filterData[1],
@@ -673,24 +672,24 @@ namespace iKnow
                                 }
                                 else
                                 {
-                                    m_newDataTable = m_DBConnecter.DBDataAll(m_ListID[m_nType].szType);
+                                    dtExport = m_DBConnecter.DBDataAll(m_ListID[m_nType].szType);
                                 }
 
                                 // 只取用户所需要的字段
-                                SelectTableColumn(m_newDataTable, m_ListID[m_nType].arrOrder, m_ListID[m_nType].arrCheck);
+                                SelectTableColumn(dtExport, m_ListID[m_nType].arrOrder, m_ListID[m_nType].arrCheck);
 
                                 // 导出SQL搜索结果为CSV文件
-                                ExportDataTableToCsv(m_newDataTable, strTmpPath + "\\" + m_ftpFilename + ".csv", true, true);
+                                ExportDataTableToCsv(dtExport, strTmpPath + "\\" + m_ftpFilename + ".csv", true, true);
 
                                 // 导出图像(根据Code)
                                 string imagePath = "";
-                                for (int i = 0; i < m_newDataTable.Rows.Count; i++)
+                                for (int i = 0; i < dtExport.Rows.Count; i++)
                                 {
                                     // ImagePath can hold several paths separated by ';'. Each is
                                     // copied under its own file name, so two sources with the same
                                     // file name end up as one file. A failed copy is logged and
                                     // the rest continue.
-                                    string[] arrImgPath = m_newDataTable.Rows[i]["ImagePath"].ToString().Split(';');
+                                    string[] arrImgPath = dtExport.Rows[i]["ImagePath"].ToString().Split(';');
                                     for (int j = 0; j < arrImgPath.Count(); j++)
                                     {
                                         try
@@ -709,7 +708,7 @@ namespace iKnow
                                     {
                                         if (paramToExport == "FaceImage")
                                         {
-                                            string faceImgPath = m_newDataTable.Rows[i]["FaceImage"].ToString();
+                                            string faceImgPath = dtExport.Rows[i]["FaceImage"].ToString();
                                             try
                                             {
                                                 imagePath = strTmpPath + strImagePath + "\\" + Path.GetFileName(faceImgPath);
@@ -772,17 +771,17 @@ namespace iKnow
                                                          "Belmeza\\iKnow\\" + ",zip," + strCurrentDate;
                             m_tmpPathZip = zipPath;
                             // 压缩ST_PROCESS_INFO结构体，并且向共享内存区写入，对子进程发送通知
-                            byte[] nData = SerializeMessage<ST_PROCESS_INFO>(m_stProcessInfo);
+                            byte[] arrData = SerializeMessage<ST_PROCESS_INFO>(m_stProcessInfo);
                             // The shared mapping has to be written before the notice is sent,
                             // because the helper reads it when it handles 0xBC9.
-                            m_fileMapping.Write(nData, 0, nData.Length);
+                            m_fileMapping.Write(arrData, 0, arrData.Length);
                             SendMessage((IntPtr)(m_stProcessInfo.pHandle), 0xBC9, IntPtr.Zero, IntPtr.Zero);
                         }
                         else if (m_stProcessInfo.nErrorMessage != -1)
                         {
-                            // 0x10 is WM_CLOSE, which closes the helper window. m_bConnected is
+                            // WM_CLOSE closes the helper window. m_bConnected is
                             // reset so the next upload starts with a connection check again.
-                            SendMessage((IntPtr)(m_stProcessInfo.pHandle), 0x10, (IntPtr)0x00, (IntPtr)0x00);
+                            SendMessage((IntPtr)(m_stProcessInfo.pHandle), Constants.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
                             m_bConnected = false;
                             MessageBox.Show(m_ResLang.GetString("MSG_UP_FAIL"), "iKnow");
                         }
@@ -795,7 +794,7 @@ namespace iKnow
                             // other progress report is accepted without feedback.
                             if (m_stProcessInfo.nPage == 1 && m_stProcessInfo.nPercent == 100)
                             {
-                                SendMessage((IntPtr)(m_stProcessInfo.pHandle), 0x10, (IntPtr)0x00, (IntPtr)0x00);
+                                SendMessage((IntPtr)(m_stProcessInfo.pHandle), Constants.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
                                 m_bConnected = false;
 
                                 MessageBox.Show(m_ResLang.GetString("MSG_UP_OK"), "iKnow");
@@ -812,7 +811,7 @@ namespace iKnow
                         }
                         else if (m_stProcessInfo.nErrorMessage != -1)
                         {
-                            SendMessage((IntPtr)(m_stProcessInfo.pHandle), 0x10, (IntPtr)0x00, (IntPtr)0x00);
+                            SendMessage((IntPtr)(m_stProcessInfo.pHandle), Constants.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
                             m_bConnected = false;
 
                             MessageBox.Show(m_ResLang.GetString("MSG_UP_FAIL"), "iKnow");
@@ -825,7 +824,7 @@ namespace iKnow
 
                 // Plugging in or removing any device triggers a rescan. If a rescan is already
                 // running, the event is dropped rather than queued.
-                if (m.Msg == 537) { //537 WM_DEVICECHANGE
+                if (m.Msg == Constants.WM_DEVICECHANGE) {
                     switch ((int)m.WParam)
                     {
                         case 32768: //0x8000: //DBT_DEVICEARRIVAL:  有外部硬件接入
@@ -864,7 +863,7 @@ namespace iKnow
                 else
                 {
                     this.PROC_INDIC.Stop();
-                    this.TAB_CTRL.Enabled = true; ;
+                    this.TAB_CTRL.Enabled = true;
                 }
             }
             catch (Exception ex)
@@ -928,7 +927,7 @@ namespace iKnow
         public void DTP_ValueChanged(object sender, EventArgs e, DateTimePicker[] dtps)
         {
             DateTimePicker changed = (DateTimePicker)sender;                           
-            if (dtps.Length == 2 && (object)changed == (object)dtps[1]) {
+            if (dtps.Length == 2 && changed == dtps[1]) {
                 return;
             } 
 
@@ -943,7 +942,7 @@ namespace iKnow
             }
             else
             {
-                changed.CustomFormat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern.ToString();
+                changed.CustomFormat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
                 if (dtps.Length == 2) {
                     dtps[1].Enabled = true;
                 }
