@@ -9,7 +9,7 @@ using Xunit;
 namespace iKnow.Tests
 {
     /// <summary>
-    /// The document types of AddMethods.2.cs and AddMethods.3.cs, scanned through the virtual scanner.
+    /// The document types of AddMethods.TaiwanInvoiceEdu.cs and AddMethods.MexicoUsIndia.cs, scanned through the virtual scanner.
     /// </summary>
     [Collection("program")]
     public class Types2Tests

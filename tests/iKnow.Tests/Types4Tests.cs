@@ -9,7 +9,7 @@ using Xunit;
 namespace iKnow.Tests
 {
     /// <summary>
-    /// The document types of AddMethods.4.cs and AddMethods.5.cs, each scanned through the virtual
+    /// The document types of AddMethods.ChinaUsVietnamColombia.cs and AddMethods.PeruJapanHongKongUN.cs, each scanned through the virtual
     /// scanner as a user would: put the sheet in with the type's tab open, see one stored row.
     /// </summary>
     [Collection("program")]

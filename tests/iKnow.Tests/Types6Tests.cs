@@ -10,7 +10,7 @@ using Xunit;
 namespace iKnow.Tests
 {
     /// <summary>
-    /// The document types of AddMethods.6.cs and AddMethods.7.cs, scanned through the virtual
+    /// The document types of AddMethods.EastAfrica.cs and AddMethods.GermanyAustraliaUvci.cs, scanned through the virtual
     /// scanner: the recognition text goes in as the front's VIZ, as the scanner hands it on.
     /// </summary>
     [Collection("program")]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace iKnow
 {
-    // The recognition results of the types of AddMethods.6.cs and AddMethods.7.cs: each is the
+    // The recognition results of the types of AddMethods.EastAfrica.cs and AddMethods.GermanyAustraliaUvci.cs: each is the
     // "Data" (or, for DEID, the "MRZ") member of a JSONOBJ_SMARTZONE, parsed again on its own.
     // Only the members the code names are typed; the rest are read through the base indexer.
 
