@@ -190,30 +190,30 @@ namespace iKnow
                         break;
                     // dd/MM/YYYY  有效期限
                     case "dd/MM/YYYY":
-                        string[] substr = szJson.Split('/');
-                        year = int.Parse(substr[2]);
-                        month = int.Parse(substr[1]);
-                        date = int.Parse(substr[0]);
+                        string[] slashParts = szJson.Split('/');
+                        year = int.Parse(slashParts[2]);
+                        month = int.Parse(slashParts[1]);
+                        date = int.Parse(slashParts[0]);
 
                         break;
                     // dd-MM-YYYY  有效期限
                     case "dd-MM-YYYY":
-                        string[] substrs = szJson.Split('-');
-                        year = int.Parse(substrs[2].Trim());
-                        month = int.Parse(substrs[1].Trim());
-                        date = int.Parse(substrs[0].Trim());
+                        string[] dashParts = szJson.Split('-');
+                        year = int.Parse(dashParts[2].Trim());
+                        month = int.Parse(dashParts[1].Trim());
+                        date = int.Parse(dashParts[0].Trim());
 
                         break;
                     // dd JAN yyyy  有效期限
                     case "dd JAN yyyy":
-                        string[] subs = szJson.Split(' ');
-                        date = int.Parse(subs[0].Trim());
+                        string[] spaceParts = szJson.Split(' ');
+                        date = int.Parse(spaceParts[0].Trim());
                         // Only the first four characters of the year part are read, so trailing
                         // text after the year is ignored. A month token not listed below leaves
                         // month at 1.
-                        year = int.Parse(subs[2].Substring(0,4));
+                        year = int.Parse(spaceParts[2].Substring(0,4));
 
-                        switch (subs[1])
+                        switch (spaceParts[1])
                         {
                             case "JAN":
                             case "Jan":
@@ -268,10 +268,10 @@ namespace iKnow
                         break;
                     // dd.MM.YYYY
                     case "dd.MM.YYYY":
-                        string[] substrss = szJson.Split('.');
-                        year = int.Parse(substrss[2]);
-                        month = int.Parse(substrss[1]);
-                        date = int.Parse(substrss[0]);
+                        string[] dotParts = szJson.Split('.');
+                        year = int.Parse(dotParts[2]);
+                        month = int.Parse(dotParts[1]);
+                        date = int.Parse(dotParts[0]);
 
                         break;
                     // dd.MM.YY    
@@ -281,10 +281,10 @@ namespace iKnow
                         // chosen through obj.
                         if (szJson.Length == 8)
                         {
-                            string[] substrsss = szJson.Split('.');
-                            year = int.Parse(substrsss[2]);
-                            month = int.Parse(substrsss[1]);
-                            date = int.Parse(substrsss[0]);
+                            string[] shortDotParts = szJson.Split('.');
+                            year = int.Parse(shortDotParts[2]);
+                            month = int.Parse(shortDotParts[1]);
+                            date = int.Parse(shortDotParts[0]);
 
                             if (((int)obj == 0) ? (this.Decide20or19_BOD(year)) : this.Decide20or19_EX(year))
                             {
@@ -301,10 +301,10 @@ namespace iKnow
                         break;
                     // YYYY-MM-dd
                     case "YYYY-MM-dd":
-                        string[] substrssss = szJson.Split('-');
-                        year = int.Parse(substrssss[0].Trim());
-                        month = int.Parse(substrssss[1].Trim());
-                        date = int.Parse(substrssss[2].Trim());
+                        string[] isoParts = szJson.Split('-');
+                        year = int.Parse(isoParts[0].Trim());
+                        month = int.Parse(isoParts[1].Trim());
+                        date = int.Parse(isoParts[2].Trim());
 
                         break;
                 }
