@@ -56,24 +56,24 @@ namespace iKnow
                     // and counts as success.
                     if(form.m_FormSetting.m_bSaveRecgFail)
                     {
-                        ArrayList values = new ArrayList();
-                        ArrayList arraURL = new ArrayList();
+                        ArrayList arraColumn = new ArrayList();
+                        ArrayList arraValue = new ArrayList();
                         ArrayList arraType = new ArrayList();
-                        values.Add("ImagePath");
-                        arraURL.Add(Imgpath);
+                        arraColumn.Add("ImagePath");
+                        arraValue.Add(Imgpath);
                         arraType.Add(0);  //document
                         if(File.Exists(Imgpath1))
                         {
-                            values.Add("FaceImage");
-                            arraURL.Add(Imgpath1);
+                            arraColumn.Add("FaceImage");
+                            arraValue.Add(Imgpath1);
                             arraType.Add(0);  //document
                         }
-                        values.Add("ChkinDate");
-                        arraURL.Add(DateTime.Now);
+                        arraColumn.Add("ChkinDate");
+                        arraValue.Add(DateTime.Now);
                         arraType.Add(2);  //DateTime
                         // The three lists are parallel: entry k of each gives the column name,
                         // value and type of one field, so they must always be added to together.
-                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, values, arraURL, arraType);
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         // Every exit path disposes the timer unless m_bReadImg is set, so any new
                         // return must do the same.
@@ -211,22 +211,22 @@ namespace iKnow
                 {
                     if(form.m_FormSetting.m_bSaveRecgFail)
                     {
-                        ArrayList values = new ArrayList();
-                        ArrayList arraURL = new ArrayList();
+                        ArrayList arraColumn = new ArrayList();
+                        ArrayList arraValue = new ArrayList();
                         ArrayList arraType = new ArrayList();
-                        values.Add("ImagePath");
-                        arraURL.Add(Imgpath);
+                        arraColumn.Add("ImagePath");
+                        arraValue.Add(Imgpath);
                         arraType.Add(0);  //document
                         if(File.Exists(Imgpath1))
                         {
-                            values.Add("FaceImage");
-                            arraURL.Add(Imgpath1);
+                            arraColumn.Add("FaceImage");
+                            arraValue.Add(Imgpath1);
                             arraType.Add(0);  //document
                         }
-                        values.Add("ChkinDate");
-                        arraURL.Add(DateTime.Now);
+                        arraColumn.Add("ChkinDate");
+                        arraValue.Add(DateTime.Now);
                         arraType.Add(2);  //DateTime
-                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, values, arraURL, arraType);
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
                             form.timer.Dispose();
@@ -358,22 +358,22 @@ namespace iKnow
                 {
                     if(form.m_FormSetting.m_bSaveRecgFail)
                     {
-                        ArrayList values = new ArrayList();
-                        ArrayList arraURL = new ArrayList();
+                        ArrayList arraColumn = new ArrayList();
+                        ArrayList arraValue = new ArrayList();
                         ArrayList arraType = new ArrayList();
-                        values.Add("ImagePath");
-                        arraURL.Add(Imgpath);
+                        arraColumn.Add("ImagePath");
+                        arraValue.Add(Imgpath);
                         arraType.Add(0);  //document
                         if(File.Exists(Imgpath1))
                         {
-                            values.Add("FaceImage");
-                            arraURL.Add(Imgpath1);
+                            arraColumn.Add("FaceImage");
+                            arraValue.Add(Imgpath1);
                             arraType.Add(0);  //document
                         }
-                        values.Add("ChkinDate");
-                        arraURL.Add(DateTime.Now);
+                        arraColumn.Add("ChkinDate");
+                        arraValue.Add(DateTime.Now);
                         arraType.Add(2);  //DateTime
-                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, values, arraURL, arraType);
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
                             form.timer.Dispose();
@@ -479,16 +479,16 @@ namespace iKnow
                 {
                     if(form.m_FormSetting.m_bSaveRecgFail)
                     {
-                        ArrayList values = new ArrayList();
-                        ArrayList arraURL = new ArrayList();
+                        ArrayList arraColumn = new ArrayList();
+                        ArrayList arraValue = new ArrayList();
                         ArrayList arraType = new ArrayList();
-                        values.Add("ImagePath");
-                        arraURL.Add(Imgpath);
+                        arraColumn.Add("ImagePath");
+                        arraValue.Add(Imgpath);
                         arraType.Add(0);  //document
-                        values.Add("ChkinDate");
-                        arraURL.Add(DateTime.Now);
+                        arraColumn.Add("ChkinDate");
+                        arraValue.Add(DateTime.Now);
                         arraType.Add(2);  //DateTime
-                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, values, arraURL, arraType);
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
                             form.timer.Dispose();
@@ -613,16 +613,16 @@ namespace iKnow
                 {
                     if(form.m_FormSetting.m_bSaveRecgFail)
                     {
-                        ArrayList values = new ArrayList();
-                        ArrayList arraURL = new ArrayList();
+                        ArrayList arraColumn = new ArrayList();
+                        ArrayList arraValue = new ArrayList();
                         ArrayList arraType = new ArrayList();
-                        values.Add("ImagePath");
-                        arraURL.Add(Imgpath);
+                        arraColumn.Add("ImagePath");
+                        arraValue.Add(Imgpath);
                         arraType.Add(0);  //document
-                        values.Add("ChkinDate");
-                        arraURL.Add(DateTime.Now);
+                        arraColumn.Add("ChkinDate");
+                        arraValue.Add(DateTime.Now);
                         arraType.Add(2);  //DateTime
-                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, values, arraURL, arraType);
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
                             form.timer.Dispose();
@@ -780,16 +780,16 @@ namespace iKnow
                 {
                     if(form.m_FormSetting.m_bSaveRecgFail)
                     {
-                        ArrayList values = new ArrayList();
-                        ArrayList arraURL = new ArrayList();
+                        ArrayList arraColumn = new ArrayList();
+                        ArrayList arraValue = new ArrayList();
                         ArrayList arraType = new ArrayList();
-                        values.Add("ImagePath");
-                        arraURL.Add(Imgpath);
+                        arraColumn.Add("ImagePath");
+                        arraValue.Add(Imgpath);
                         arraType.Add(0);  //document
-                        values.Add("ChkinDate");
-                        arraURL.Add(DateTime.Now);
+                        arraColumn.Add("ChkinDate");
+                        arraValue.Add(DateTime.Now);
                         arraType.Add(2);  //DateTime
-                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, values, arraURL, arraType);
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
                             form.timer.Dispose();
