@@ -129,7 +129,7 @@ namespace iKnow
                 {
                     object data_info = data[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nValueType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string nColumn = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szColumn = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
                     // data_info is read before this check, so the indexer is called even when
                     // JsonName is empty.
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName) && data_info != null)
@@ -145,7 +145,7 @@ namespace iKnow
                             if (((DateTime)data_info).Year == 1912)
                                 continue;
                         }
-                        m_arrColoumn.Add(nColumn);
+                        m_arrColoumn.Add(szColumn);
                         m_arrData.Add(data_info);
                         m_arrValType.Add(nValueType);
                     }
@@ -231,10 +231,10 @@ namespace iKnow
             {
                 JSONOBJ_US_CA_DL_B data_B = null;
                 JSONOBJ_US_CA_DL_B_PDF417 data_Bpdf = null;
-                JSONOBJ_US_CA_DL_DATA data_Bgeo = null;
+                JSONOBJ_US_CA_DL_DATA data_Bdata = null;
 
                 JSONOBJ_US_CA_DL_F data_FA = null;
-                JSONOBJ_US_CA_DL_DATA data_FAgeo = null;
+                JSONOBJ_US_CA_DL_DATA data_Fdata = null;
 
 
                 JSONOBJ_US_CA_DL_DATA data = new JSONOBJ_US_CA_DL_DATA();
@@ -244,15 +244,15 @@ namespace iKnow
                 if (blnGetBack || (!blnGetBack && jsondata_F.Contains("US_NYDL0_F")))
                 {
                     data_FA = JsonConvert.DeserializeObject<JSONOBJ_US_CA_DL_F>(jsondata_F);
-                    data_FAgeo = new JSONOBJ_US_CA_DL_DATA();
+                    data_Fdata = new JSONOBJ_US_CA_DL_DATA();
                     if (data_FA != null)
                     {
-                        data_FAgeo.IDNumber = data_FA.id;
-                        data_FAgeo.ExpirationDate = StringTransfer(data_FA.expires);
-                        data_FAgeo.FamilyName = data_FA.last;
-                        data_FAgeo.FirstName = data_FA.first;
-                        data_FAgeo.AddressStreet1 = data_FA.Address;
-                        data_FAgeo.DateOfBirth = StringTransfer(data_FA.dob);
+                        data_Fdata.IDNumber = data_FA.id;
+                        data_Fdata.ExpirationDate = StringTransfer(data_FA.expires);
+                        data_Fdata.FamilyName = data_FA.last;
+                        data_Fdata.FirstName = data_FA.first;
+                        data_Fdata.AddressStreet1 = data_FA.Address;
+                        data_Fdata.DateOfBirth = StringTransfer(data_FA.dob);
 
                     }
                 }
@@ -269,12 +269,12 @@ namespace iKnow
                     }
                     if (data_Bpdf != null && !string.IsNullOrEmpty(Convert.ToString(data_Bpdf.Data)))
                     {
-                        data_Bgeo = JsonConvert.DeserializeObject<JSONOBJ_US_CA_DL_DATA>(data_Bpdf.Data.ToString());
+                        data_Bdata = JsonConvert.DeserializeObject<JSONOBJ_US_CA_DL_DATA>(data_Bpdf.Data.ToString());
                         // When the barcode data has no first name, the given names are copied in
                         // so the merge below can still fill FirstName.
-                        if (string.IsNullOrEmpty(data_Bgeo.FirstName))
+                        if (string.IsNullOrEmpty(data_Bdata.FirstName))
                         {
-                            data_Bgeo.FirstName = data_Bgeo.GivenNames;
+                            data_Bdata.FirstName = data_Bdata.GivenNames;
                         }
                     }
                 }
@@ -282,61 +282,61 @@ namespace iKnow
                 if (data_FA != null)
                 {
                     bDLInfo = true;
-                    data.IDNumber = data_FAgeo.IDNumber;
-                    data.ExpirationDate = data_FAgeo.ExpirationDate;
-                    data.FamilyName = data_FAgeo.FamilyName;
-                    data.FirstName = data_FAgeo.FirstName;
-                    data.AddressStreet1 = data_FAgeo.AddressStreet1;
-                    data.DateOfBirth = data_FAgeo.DateOfBirth;
+                    data.IDNumber = data_Fdata.IDNumber;
+                    data.ExpirationDate = data_Fdata.ExpirationDate;
+                    data.FamilyName = data_Fdata.FamilyName;
+                    data.FirstName = data_Fdata.FirstName;
+                    data.AddressStreet1 = data_Fdata.AddressStreet1;
+                    data.DateOfBirth = data_Fdata.DateOfBirth;
                 }
 
                 // Back-side barcode data is applied after the front fields. Any non-empty barcode
                 // value for the six shared fields replaces the front value, and the other fields
                 // come only from the barcode.
-                if (data_Bgeo != null)
+                if (data_Bdata != null)
                 {
                     bDLInfo = true;
-                    data.MiddleNames = data_Bgeo.MiddleNames;
-                    data.IssueDate = data_Bgeo.IssueDate;
-                    data.Sex = data_Bgeo.Sex;
-                    data.EyeColor = data_Bgeo.EyeColor;
-                    data.Height = data_Bgeo.Height;
-                    data.AddressCity = data_Bgeo.AddressCity;
-                    data.AddressJurisdictionCode = data_Bgeo.AddressJurisdictionCode;
-                    data.AddressPostalCode = data_Bgeo.AddressPostalCode;
-                    data.DocumentDiscriminator = data_Bgeo.DocumentDiscriminator;
-                    data.CountryIdentification = data_Bgeo.CountryIdentification;
-                    data.FamilyNameTruncation = data_Bgeo.FamilyNameTruncation;
-                    data.FirstNameTruncation = data_Bgeo.FirstNameTruncation;
-                    data.MiddleNameTruncation = data_Bgeo.MiddleNameTruncation;
-                    data.HairColor = data_Bgeo.HairColor;
-                    // data_Bpdf is never null here, because data_Bgeo is only set after data_Bpdf
+                    data.MiddleNames = data_Bdata.MiddleNames;
+                    data.IssueDate = data_Bdata.IssueDate;
+                    data.Sex = data_Bdata.Sex;
+                    data.EyeColor = data_Bdata.EyeColor;
+                    data.Height = data_Bdata.Height;
+                    data.AddressCity = data_Bdata.AddressCity;
+                    data.AddressJurisdictionCode = data_Bdata.AddressJurisdictionCode;
+                    data.AddressPostalCode = data_Bdata.AddressPostalCode;
+                    data.DocumentDiscriminator = data_Bdata.DocumentDiscriminator;
+                    data.CountryIdentification = data_Bdata.CountryIdentification;
+                    data.FamilyNameTruncation = data_Bdata.FamilyNameTruncation;
+                    data.FirstNameTruncation = data_Bdata.FirstNameTruncation;
+                    data.MiddleNameTruncation = data_Bdata.MiddleNameTruncation;
+                    data.HairColor = data_Bdata.HairColor;
+                    // data_Bpdf is never null here, because data_Bdata is only set after data_Bpdf
                     // is parsed.
                     data.Raw = data_Bpdf.Raw;
 
-                    if (!string.IsNullOrEmpty(data_Bgeo.IDNumber))
+                    if (!string.IsNullOrEmpty(data_Bdata.IDNumber))
                     {
-                        data.IDNumber = data_Bgeo.IDNumber;
+                        data.IDNumber = data_Bdata.IDNumber;
                     }
-                    if (!string.IsNullOrEmpty(data_Bgeo.ExpirationDate))
+                    if (!string.IsNullOrEmpty(data_Bdata.ExpirationDate))
                     {
-                        data.ExpirationDate = data_Bgeo.ExpirationDate;
+                        data.ExpirationDate = data_Bdata.ExpirationDate;
                     }
-                    if (!string.IsNullOrEmpty(data_Bgeo.FamilyName))
+                    if (!string.IsNullOrEmpty(data_Bdata.FamilyName))
                     {
-                        data.FamilyName = data_Bgeo.FamilyName;
+                        data.FamilyName = data_Bdata.FamilyName;
                     }
-                    if (!string.IsNullOrEmpty(data_Bgeo.FirstName))
+                    if (!string.IsNullOrEmpty(data_Bdata.FirstName))
                     {
-                        data.FirstName = data_Bgeo.FirstName;
+                        data.FirstName = data_Bdata.FirstName;
                     }
-                    if (!string.IsNullOrEmpty(data_Bgeo.AddressStreet1))
+                    if (!string.IsNullOrEmpty(data_Bdata.AddressStreet1))
                     {
-                        data.AddressStreet1 = data_Bgeo.AddressStreet1;
+                        data.AddressStreet1 = data_Bdata.AddressStreet1;
                     }
-                    if (!string.IsNullOrEmpty(data_Bgeo.DateOfBirth))
+                    if (!string.IsNullOrEmpty(data_Bdata.DateOfBirth))
                     {
-                        data.DateOfBirth = data_Bgeo.DateOfBirth;
+                        data.DateOfBirth = data_Bdata.DateOfBirth;
                     }
                 }
 
@@ -415,7 +415,7 @@ namespace iKnow
                 {
                     object data_info = data[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nValueType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string nColumn = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szColumn = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName) && data_info != null)
                     {
                         if (nValueType > 0)
@@ -423,7 +423,7 @@ namespace iKnow
                             // Only these three columns are parsed as month-day-year strings. Other
                             // date-typed fields are stored as they came, unless their text
                             // contains "1912".
-                            if (nColumn == "ExpirationDate" || nColumn == "IssueDate" || nColumn == "DateOfBirth")
+                            if (szColumn == "ExpirationDate" || szColumn == "IssueDate" || szColumn == "DateOfBirth")
                             {
                                 data_info = DateTimeConverter((string)data_info, "MMddyyyy", null);
                             }
@@ -432,7 +432,7 @@ namespace iKnow
                             if (data_info.ToString().Contains("1912"))
                                 continue;
                         }
-                        m_arrColoumn.Add(nColumn);
+                        m_arrColoumn.Add(szColumn);
                         m_arrData.Add(data_info);
                         m_arrValType.Add(nValueType);
                     }
@@ -559,12 +559,12 @@ namespace iKnow
                 {
                     object data_info = data[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nValueType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string nColumn = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szColumn = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName) && data_info != null)
                     {
                         if (nValueType > 0)
                         {
-                            if (nColumn == "Birthday" || nColumn == "ExpiredDate")
+                            if (szColumn == "Birthday" || szColumn == "ExpiredDate")
                             {
                                 data_info = DateTimeConverter((string)data_info, "dd/MM/YYYY", null);
                             }
@@ -572,7 +572,7 @@ namespace iKnow
                                 continue;
                         }
 
-                        m_arrColoumn.Add(nColumn);
+                        m_arrColoumn.Add(szColumn);
                         m_arrData.Add(data_info);
                         m_arrValType.Add(nValueType);
                     }
@@ -724,14 +724,14 @@ namespace iKnow
                     // above.
                     object data_info = dataCLI[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nValueType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string nColumn = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szColumn = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName) && data_info != null)
                     {
                         if (nValueType > 0)
                         {
                             // Only the birthday column is converted, using the Chinese
                             // year-month-day pattern.
-                            if (nColumn == "BOD")  //生日
+                            if (szColumn == "BOD")  //生日
                             {
                                 data_info = DateTimeConverter((string)data_info, "yyyy年MM月dd日", null);
                             }
@@ -739,7 +739,7 @@ namespace iKnow
                                 continue;
                         }
 
-                        m_arrColoumn.Add(nColumn);
+                        m_arrColoumn.Add(szColumn);
                         m_arrData.Add(data_info);
                         m_arrValType.Add(nValueType);
                     }
@@ -811,10 +811,10 @@ namespace iKnow
             // These start as empty objects rather than null, so the indexers in the loop below can
             // be called even when a side was not parsed.
             JSONOBJ_SMARTZONE data_F = new JSONOBJ_SMARTZONE();
-            JSONOBJ_COID_F data_Fnionly = new JSONOBJ_COID_F();
+            JSONOBJ_COID_F data_Fcoid = new JSONOBJ_COID_F();
 
             JSONOBJ_SMARTZONE data_B = new JSONOBJ_SMARTZONE();
-            JSONOBJ_COID_B data_Bnionly = new JSONOBJ_COID_B();
+            JSONOBJ_COID_B data_Bcoid = new JSONOBJ_COID_B();
 
             try
             {
@@ -825,7 +825,7 @@ namespace iKnow
                     data_F = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsonstr_F.ToString());
                     if (data_F != null && !string.IsNullOrEmpty(Convert.ToString(data_F.Data)))
                     {
-                        data_Fnionly = JsonConvert.DeserializeObject<JSONOBJ_COID_F>(data_F.Data.ToString());
+                        data_Fcoid = JsonConvert.DeserializeObject<JSONOBJ_COID_F>(data_F.Data.ToString());
                         bCOIDInfo = true;
                     }
 
@@ -836,7 +836,7 @@ namespace iKnow
                     data_B = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsondata_B);
                     if (data_B != null && !string.IsNullOrEmpty(Convert.ToString(data_B.Data)))
                     {
-                        data_Bnionly = JsonConvert.DeserializeObject<JSONOBJ_COID_B>(data_B.Data.ToString());
+                        data_Bcoid = JsonConvert.DeserializeObject<JSONOBJ_COID_B>(data_B.Data.ToString());
                         bCOIDInfo = true;
                     }
                 }
@@ -845,7 +845,7 @@ namespace iKnow
                     data_B = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsondata_F);
                     if (data_B != null && !string.IsNullOrEmpty(Convert.ToString(data_B.Data)))
                     {
-                        data_Bnionly = JsonConvert.DeserializeObject<JSONOBJ_COID_B>(data_B.Data.ToString());
+                        data_Bcoid = JsonConvert.DeserializeObject<JSONOBJ_COID_B>(data_B.Data.ToString());
                         bCOIDInfo = true;
                     }
                 }
@@ -919,10 +919,10 @@ namespace iKnow
                 {
                     // Each screen field is looked up on both sides. A non-null front value wins,
                     // and the back value is used only when the front has none.
-                    object dataWithF = data_Fnionly[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
-                    object dataWithB = data_Bnionly[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
+                    object dataWithF = data_Fcoid[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
+                    object dataWithB = data_Bcoid[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nValueType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string nColumn = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szColumn = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName))
                     {
                         if (dataWithF != null)
@@ -935,7 +935,7 @@ namespace iKnow
                                     continue;
                             }
 
-                            m_arrColoumn.Add(nColumn);
+                            m_arrColoumn.Add(szColumn);
                             m_arrData.Add(dataWithF);
                             m_arrValType.Add(nValueType);
                         }
@@ -947,7 +947,7 @@ namespace iKnow
                                     continue;
                             }
 
-                            m_arrColoumn.Add(nColumn);
+                            m_arrColoumn.Add(szColumn);
                             m_arrData.Add(dataWithB);
                             m_arrValType.Add(nValueType);
                         }
