@@ -21,11 +21,11 @@ namespace iKnow
             string Filepath = null;
             Filepath = form.m_szSavePath + "\\" + Filename + ".jpg";
 
-            bool bCombleData = false;
+            bool bCombineData = false;
             // The caller may pass any object here; only a real Boolean turns joining on.
             if (bCombineLast is Boolean)
             {
-                bCombleData = (bool)bCombineLast;
+                bCombineData = (bool)bCombineLast;
             }
 
             // The last stored ImagePath decides whether this page completes the previous card. It
@@ -40,7 +40,7 @@ namespace iKnow
             {
                 if (File.Exists(szLastData))
                 {
-                    bCombleData = true;
+                    bCombineData = true;
                 }
             }
 
@@ -68,7 +68,7 @@ namespace iKnow
                         // paths and clears m_szCombineData, so the following card starts fresh.
                         if (form.isRegSuccess || form.m_FormSetting.m_bSaveRecgFail)
                         {
-                            if (bCombleData)
+                            if (bCombineData)
                             {
                                 ArrayList alColumn = new ArrayList();
                                 ArrayList alValue = new ArrayList();
@@ -107,7 +107,7 @@ namespace iKnow
                     
                     if (!form.isTwoSide && form.m_FormSetting.m_bSaveRecgFail)                 
                     {
-                        if (!bCombleData)
+                        if (!bCombineData)
                         {
                             ArrayList alColumn = new ArrayList();
                             ArrayList alValue = new ArrayList();
@@ -268,7 +268,7 @@ namespace iKnow
                     temp.VIGENCIA_HASTA = temp.VIGENCIA;
 
                 //當未啟動雙面時  後面兩個跟前面兩個為兩組 因此重置判斷方式
-                if (bCombleData && !form.isTwoSide)
+                if (bCombineData && !form.isTwoSide)
                 {
                     string szLastPageOCR = form.m_DBConnecter.DBDataLastOne("MXID", "OCRCardID");
                     // A second page joins the previous row only when exactly one of the two pages
@@ -276,11 +276,11 @@ namespace iKnow
                     // separate cards and a new row is added.
                     if ((string.IsNullOrEmpty(szLastPageOCR) && string.IsNullOrEmpty(temp.OCRCardID)) || (!string.IsNullOrEmpty(szLastPageOCR) && !string.IsNullOrEmpty(temp.OCRCardID)))
                     {
-                        bCombleData = false;
+                        bCombineData = false;
                     }
                 }
 
-                if (bCombleData == false)
+                if (bCombineData == false)
                 {
                     ArrayList alColumn = new ArrayList();
                     ArrayList alValue = new ArrayList();
@@ -508,7 +508,7 @@ namespace iKnow
         {
             setCurrentUICulture();
             bool bIsFullFront = false;
-            int ayear = -1;
+            int nBirthYear = -1;
             string Filepath = null;
             string Jstr = Convert.ToString(jsonstr);
 
@@ -529,8 +529,8 @@ namespace iKnow
             {
                 JSONOBJ_US_CA_DL_B json = JsonConvert.DeserializeObject<JSONOBJ_US_CA_DL_B>(Jstr);
                 JSONOBJ_US_CA_DL_B_PDF417 PDF417 = null;
-                JSONOBJ_US_CA_DL_DATA DATA = null;
-                JSONOBJ_US_CA_DL_DATA DATA2 = new JSONOBJ_US_CA_DL_DATA();
+                JSONOBJ_US_CA_DL_DATA barcodeData = null;
+                JSONOBJ_US_CA_DL_DATA cardData = new JSONOBJ_US_CA_DL_DATA();
                 //AC代表規格沒有背面，JSON中會沒有包含PDF417的部分
 
                 if (json != null && !string.IsNullOrEmpty(Convert.ToString(json.PDF417)))
@@ -540,63 +540,63 @@ namespace iKnow
 
                 if (PDF417 != null && !string.IsNullOrEmpty(Convert.ToString(PDF417.Data)))
                 {
-                    DATA = JsonConvert.DeserializeObject<JSONOBJ_US_CA_DL_DATA>(PDF417.Data.ToString());
+                    barcodeData = JsonConvert.DeserializeObject<JSONOBJ_US_CA_DL_DATA>(PDF417.Data.ToString());
                     // When FirstName is empty in the barcode data, GivenNames is used instead.
-                    if (string.IsNullOrEmpty(DATA.FirstName))
+                    if (string.IsNullOrEmpty(barcodeData.FirstName))
                     {
-                        DATA.FirstName = DATA.GivenNames;
+                        barcodeData.FirstName = barcodeData.GivenNames;
                     }
                 }
 
-                if (DATA != null)
+                if (barcodeData != null)
                 {
                     bIsFullFront = true;
-                    DATA2.MiddleNames = DATA.MiddleNames;
-                    DATA2.IssueDate = DATA.IssueDate;
-                    DATA2.Sex = DATA.Sex;
-                    DATA2.EyeColor = DATA.EyeColor;
-                    DATA2.Height = DATA.Height;
-                    DATA2.AddressCity = DATA.AddressCity;
-                    DATA2.AddressJurisdictionCode = DATA.AddressJurisdictionCode;
-                    DATA2.AddressPostalCode = DATA.AddressPostalCode;
-                    DATA2.DocumentDiscriminator = DATA.DocumentDiscriminator;
-                    DATA2.CountryIdentification = DATA.CountryIdentification;
-                    DATA2.FamilyNameTruncation = DATA.FamilyNameTruncation;
-                    DATA2.FirstNameTruncation = DATA.FirstNameTruncation;
-                    DATA2.MiddleNameTruncation = DATA.MiddleNameTruncation;
-                    DATA2.HairColor = DATA.HairColor;
-                    DATA2.Raw = PDF417.Raw;
+                    cardData.MiddleNames = barcodeData.MiddleNames;
+                    cardData.IssueDate = barcodeData.IssueDate;
+                    cardData.Sex = barcodeData.Sex;
+                    cardData.EyeColor = barcodeData.EyeColor;
+                    cardData.Height = barcodeData.Height;
+                    cardData.AddressCity = barcodeData.AddressCity;
+                    cardData.AddressJurisdictionCode = barcodeData.AddressJurisdictionCode;
+                    cardData.AddressPostalCode = barcodeData.AddressPostalCode;
+                    cardData.DocumentDiscriminator = barcodeData.DocumentDiscriminator;
+                    cardData.CountryIdentification = barcodeData.CountryIdentification;
+                    cardData.FamilyNameTruncation = barcodeData.FamilyNameTruncation;
+                    cardData.FirstNameTruncation = barcodeData.FirstNameTruncation;
+                    cardData.MiddleNameTruncation = barcodeData.MiddleNameTruncation;
+                    cardData.HairColor = barcodeData.HairColor;
+                    cardData.Raw = PDF417.Raw;
 
                     // Only non-empty barcode values are copied for these fields, so the defaults
-                    // of DATA2 are kept when a field is blank.
-                    if (!string.IsNullOrEmpty(DATA.IDNumber))
+                    // of cardData are kept when a field is blank.
+                    if (!string.IsNullOrEmpty(barcodeData.IDNumber))
                     {
-                        DATA2.IDNumber = DATA.IDNumber;
+                        cardData.IDNumber = barcodeData.IDNumber;
                     }
 
-                    if (!string.IsNullOrEmpty(DATA.ExpirationDate))
+                    if (!string.IsNullOrEmpty(barcodeData.ExpirationDate))
                     {
-                        DATA2.ExpirationDate = DATA.ExpirationDate;
+                        cardData.ExpirationDate = barcodeData.ExpirationDate;
                     }
 
-                    if (!string.IsNullOrEmpty(DATA.FamilyName))
+                    if (!string.IsNullOrEmpty(barcodeData.FamilyName))
                     {
-                        DATA2.FamilyName = DATA.FamilyName;
+                        cardData.FamilyName = barcodeData.FamilyName;
                     }
 
-                    if (!string.IsNullOrEmpty(DATA.FirstName))
+                    if (!string.IsNullOrEmpty(barcodeData.FirstName))
                     {
-                        DATA2.FirstName = DATA.FirstName;
+                        cardData.FirstName = barcodeData.FirstName;
                     }
 
-                    if (!string.IsNullOrEmpty(DATA.AddressStreet1))
+                    if (!string.IsNullOrEmpty(barcodeData.AddressStreet1))
                     {
-                        DATA2.AddressStreet1 = DATA.AddressStreet1;
+                        cardData.AddressStreet1 = barcodeData.AddressStreet1;
                     }
 
-                    if (!string.IsNullOrEmpty(DATA.DateOfBirth))
+                    if (!string.IsNullOrEmpty(barcodeData.DateOfBirth))
                     {
-                        DATA2.DateOfBirth = DATA.DateOfBirth;
+                        cardData.DateOfBirth = barcodeData.DateOfBirth;
                     }
                 }
 
@@ -690,7 +690,7 @@ namespace iKnow
 
                 for (int j = 0; j < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; j++)
                 {
-                    object tempValue = DATA2[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[j].JsonName];
+                    object tempValue = cardData[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[j].JsonName];
                     int tempType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[j].nFieldType;
                     string tempName = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[j].DBName;
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[j].JsonName) && tempValue != null)
@@ -715,7 +715,7 @@ namespace iKnow
                                     }
                                 }
                                 if (tempName == "DateOfBirth")
-                                    ayear = ((DateTime)tempValue).Year;
+                                    nBirthYear = ((DateTime)tempValue).Year;
                             }
 
                             if (tempValue.ToString().Contains("1912") == true)
@@ -739,11 +739,11 @@ namespace iKnow
                 // The age check compares calendar years only. For example, someone born in
                 // December 2008 counts as 17 for the whole of 2025. A setting of 0 turns the check
                 // off.
-                if (form.m_FormSetting.m_nYearUnderAlert > 0 && ayear != -1)
+                if (form.m_FormSetting.m_nYearUnderAlert > 0 && nBirthYear != -1)
                 {
                     try
                     {
-                        if (DateTime.Today.Year - ayear < form.m_FormSetting.m_nYearUnderAlert)
+                        if (DateTime.Today.Year - nBirthYear < form.m_FormSetting.m_nYearUnderAlert)
                         {
                             MessageBox.Show(FormMain.m_ResLang.GetString("MESSAGE_LB_UNDER") + form.m_FormSetting.m_nYearUnderAlert.ToString() + FormMain.m_ResLang.GetString("MESSAGE_LB_YEARS"), "iKnow");
                         }
