@@ -222,15 +222,15 @@ namespace iKnow
             setCurrentUICulture();
 
             string jsonstring = Convert.ToString(jsonstr);
-            string filenTemp = Convert.ToString(filename);
+            string szFileName = Convert.ToString(filename);
 
             // The face photo is expected next to the scan as "<name>_PHOTO.jpg"; when missing,
             // photopath is "" so the File.Exists checks below fail.
-            string photoname = filenTemp + "_PHOTO";
+            string photoname = szFileName + "_PHOTO";
 
             // 이미지를 저자할 Full Path 설정
             string imgfullpath = null;
-            imgfullpath = form.m_szSavePath + "\\" + filenTemp + ".jpg";
+            imgfullpath = form.m_szSavePath + "\\" + szFileName + ".jpg";
 
             // 저장될 사진 Full Path 설정
             string photopath = null;
@@ -363,11 +363,11 @@ namespace iKnow
             setCurrentUICulture();
 
             string jsonstring = Convert.ToString(jsonstr);
-            string filenTemp = Convert.ToString(filename);
+            string szFileName = Convert.ToString(filename);
 
             // 이미지를 저자할 Full Path 설정
             string imgfullpath = null;
-            imgfullpath = form.m_szSavePath + "\\" + filenTemp + ".jpg";
+            imgfullpath = form.m_szSavePath + "\\" + szFileName + ".jpg";
 
             try
             {
@@ -478,10 +478,10 @@ namespace iKnow
             // Uses ToString rather than Convert.ToString, so a null argument throws before the try
             // block.
             string jsonstring = jsonstr.ToString();
-            string filenTemp = filename.ToString();
+            string szFileName = filename.ToString();
 
             // 이미지를 저자할 Full Path 설정
-            string imgfullpath = form.m_szSavePath + "\\" + filenTemp + ".jpg";
+            string imgfullpath = form.m_szSavePath + "\\" + szFileName + ".jpg";
 
             try
             {
@@ -529,41 +529,41 @@ namespace iKnow
                         ArrayList arrData = new ArrayList();
                         ArrayList arrType = new ArrayList();
 
-                        string bfil = form.m_szCombineData;
-                        string img1 = form.m_szSavePath + "\\" + filenTemp + ".jpg";
+                        string szFrontFile = form.m_szCombineData;
+                        string szBackFile = form.m_szSavePath + "\\" + szFileName + ".jpg";
                         // Same naming as the merge below: front file name plus "0" before its
                         // extension.
-                        string img0 = Path.GetDirectoryName(bfil) + "\\" + Path.GetFileNameWithoutExtension(bfil) + "0" +
-                                Path.GetExtension(bfil);
+                        string szMergedFile = Path.GetDirectoryName(szFrontFile) + "\\" + Path.GetFileNameWithoutExtension(szFrontFile) + "0" +
+                                Path.GetExtension(szFrontFile);
 
                         // GDI+ takes a path as it is; under Mono a backslash is no separator there, so
                         // the paths are made full ones of this system. The bitmaps lock their files
                         // until disposed, so they are released here, also on a throw.
                         Bitmap result = null;
-                        using (Bitmap src = new Bitmap(Path.GetFullPath(bfil)))
-                        using (Bitmap src1 = new Bitmap(Path.GetFullPath(img1)))
+                        using (Bitmap src = new Bitmap(Path.GetFullPath(szFrontFile)))
+                        using (Bitmap src1 = new Bitmap(Path.GetFullPath(szBackFile)))
                         {
                             IL.IL_MergeImage(src, src1, ref result, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
 
                             // result 저장
                             using (result)
-                                result.Save(Path.GetFullPath(img0), System.Drawing.Imaging.ImageFormat.Jpeg);
+                                result.Save(Path.GetFullPath(szMergedFile), System.Drawing.Imaging.ImageFormat.Jpeg);
                         }
                         // Cleared before the update so a later failure does not keep this front
                         // pending.
                         form.m_szCombineData = "";
 
                         arrColName.Add("ImagePath");
-                        arrData.Add(bfil + "," + img0);
+                        arrData.Add(szFrontFile + "," + szMergedFile);
                         arrType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, arrColName, arrData, arrType, "ImagePath");
 
-                        // imgfullpath and img1 are the same path here, so the second delete acts
+                        // imgfullpath and szBackFile are the same path here, so the second delete acts
                         // on a file that is already gone; File.Delete does not throw for a missing
                         // file.
                         File.Delete(imgfullpath);
-                        File.Delete(img1);
+                        File.Delete(szBackFile);
 
                         if(form.InvokeRequired)
                         {
@@ -676,26 +676,26 @@ namespace iKnow
                     // The waiting front image path is both the merge source and the key of the row
                     // to update, because the front's row was stored with ImagePath set to this
                     // same path.
-                    string bfil = form.m_szCombineData;
-                    string img1 = form.m_szSavePath + "\\" + filenTemp + ".jpg";
+                    string szFrontFile = form.m_szCombineData;
+                    string szBackFile = form.m_szSavePath + "\\" + szFileName + ".jpg";
                     // The merged file sits beside the front with "0" added before the extension,
                     // e.g. "C:\\s\\A12.jpg" becomes "C:\\s\\A120.jpg".
-                    string img0 = Path.GetDirectoryName(bfil) + "\\" + Path.GetFileNameWithoutExtension(bfil) + "0" +
-                            Path.GetExtension(bfil);
+                    string szMergedFile = Path.GetDirectoryName(szFrontFile) + "\\" + Path.GetFileNameWithoutExtension(szFrontFile) + "0" +
+                            Path.GetExtension(szFrontFile);
 
                     // GDI+ takes a path as it is; under Mono a backslash is no separator there, so
                     // the paths are made full ones of this system. The bitmaps must be disposed
                     // before the files are deleted, since Bitmap keeps its source file locked while
                     // alive; the usings release them, also on a throw.
                     Bitmap result = null;
-                    using (Bitmap src = new Bitmap(Path.GetFullPath(bfil)))
-                    using (Bitmap src1 = new Bitmap(Path.GetFullPath(img1)))
+                    using (Bitmap src = new Bitmap(Path.GetFullPath(szFrontFile)))
+                    using (Bitmap src1 = new Bitmap(Path.GetFullPath(szBackFile)))
                     {
                         IL.IL_MergeImage(src, src1, ref result, IL.IL_MERGE_TYPE.ENUM_IL_MERGE_HORRIZONTAL, Color.White);
 
                         // result 저장
                         using (result)
-                            result.Save(Path.GetFullPath(img0), System.Drawing.Imaging.ImageFormat.Jpeg);
+                            result.Save(Path.GetFullPath(szMergedFile), System.Drawing.Imaging.ImageFormat.Jpeg);
                     }
                     // Cleared before the database update so that a failure further on does not
                     // leave a stale front waiting to be joined to the next scan.
@@ -703,8 +703,8 @@ namespace iKnow
 
                     arrColName.Add("ImagePath");
                     // ImagePath becomes "front,merged", comma separated, matched against the old
-                    // value that equals bfil alone.
-                    arrData.Add(bfil + "," + img0);
+                    // value that equals szFrontFile alone.
+                    arrData.Add(szFrontFile + "," + szMergedFile);
                     arrType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                     // A back whose UNID was not read is still joined, without a document number.
@@ -724,9 +724,9 @@ namespace iKnow
                     form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, arrColName, arrData, arrType, "ImagePath");
 
                     // Only the back is deleted: the front stays, as ImagePath lists it first.
-                    // imgfullpath and img1 are the same path here.
+                    // imgfullpath and szBackFile are the same path here.
                     File.Delete(imgfullpath);
-                    File.Delete(img1);
+                    File.Delete(szBackFile);
 
                     // RunWorkerAsync throws if the worker is already busy, and the check plus
                     // start runs on the form's thread when called from another thread.
