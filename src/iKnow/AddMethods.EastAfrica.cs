@@ -198,7 +198,7 @@ namespace iKnow
                 {
                     object varObj = jsonObj[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string DBName1 = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szDBName = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName))
                     {
                         if (varObj != null)
@@ -209,7 +209,7 @@ namespace iKnow
                                 // are converted from text to a date. The cast to string throws if
                                 // the value is not a string, and that sends the whole scan to the
                                 // outer catch.
-                                if ((DBName1 == "BOD") || (DBName1 == "DOI") || (DBName1 == "DOE") || (DBName1 == "ExpiryDate"))
+                                if ((szDBName == "BOD") || (szDBName == "DOI") || (szDBName == "DOE") || (szDBName == "ExpiryDate"))
                                 {
                                     varObj = DateTimeConverter((string)varObj, "dd.MM.YYYY", null);
                                 }
@@ -218,7 +218,7 @@ namespace iKnow
                                 // default.
                                 if (varObj.ToString().Contains("1912")) continue;
                             }
-                            keys.Add(DBName1);
+                            keys.Add(szDBName);
                             vars.Add(varObj);
                             types.Add(nType);
                         }
@@ -462,7 +462,7 @@ namespace iKnow
                 {
                     object varObj = jsonObj[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string DBName2 = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szDBName = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
 
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName))
                     {
@@ -470,7 +470,7 @@ namespace iKnow
                         {
                             if (nType > 0)
                             {
-                                if ((DBName2 == "DOB") || (DBName2 == "DOE") || (DBName2 == "Expiry"))
+                                if ((szDBName == "DOB") || (szDBName == "DOE") || (szDBName == "Expiry"))
                                 {
                                     varObj = DateTimeConverter((string)varObj, "dd/MM/YYYY", null);
                                 }
@@ -478,7 +478,7 @@ namespace iKnow
                                 // stored.
                                 if (varObj.ToString().Contains("1912")) continue;
                             }
-                            keys.Add(DBName2);
+                            keys.Add(szDBName);
                             vars.Add(varObj);
                             types.Add(nType);
                         }
@@ -695,7 +695,7 @@ namespace iKnow
                 {
                     object varObj = jsonObj[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string DBName3 = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szDBName = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
 
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName))
                     {
@@ -705,13 +705,13 @@ namespace iKnow
                             {
                                 // Date-named fields with nType greater than 0 are parsed with a
                                 // dot-separated pattern before the "1912" check.
-                                if ((DBName3 == "DOB") || (DBName3 == "DOE") || (DBName3 == "DOI") || (DBName3 == "ExpiryDate"))
+                                if ((szDBName == "DOB") || (szDBName == "DOE") || (szDBName == "DOI") || (szDBName == "ExpiryDate"))
                                 {
                                     varObj = DateTimeConverter((string)varObj, "dd.MM.YYYY", null);
                                 }
                                 if (varObj.ToString().Contains("1912")) continue;
                             }
-                            keys.Add(DBName3);
+                            keys.Add(szDBName);
                             vars.Add(varObj);
                             types.Add(nType);
                         }
@@ -934,7 +934,7 @@ namespace iKnow
                 {
                     object varObj = jsonObj[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string DBName4 = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szDBName = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
 
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName))
                     {
@@ -945,13 +945,13 @@ namespace iKnow
                                 // Only the BOD field is converted to a date here. Other typed
                                 // fields are stored as they come unless their text contains
                                 // "1912".
-                                if (DBName4 == "BOD")
+                                if (szDBName == "BOD")
                                 {
                                     varObj = DateTimeConverter((string)varObj, "dd.MM.YYYY", null);
                                 }
                                 if (varObj.ToString().Contains("1912")) continue;
                             }
-                            keys.Add(DBName4);
+                            keys.Add(szDBName);
                             vars.Add(varObj);
                             types.Add(nType);
                         }
