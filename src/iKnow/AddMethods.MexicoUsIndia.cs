@@ -628,7 +628,7 @@ namespace iKnow
 
                         return 1;
                     }
-                    else if (form.m_FormSetting.m_bDuplexMerge && form.m_ListDeviceOnline[form.m_nCurrentDevice].sdkenDuplex != 6
+                    else if (form.m_FormSetting.m_bDuplexMerge && form.m_ListDeviceOnline[form.m_nCurrentDevice].sdkenDuplex != (int)sdk_app.sdkenDuplex.TWN_Single
                              && !string.IsNullOrEmpty(form.m_szCombineData))
                     {                        
                         ArrayList alColumn = new ArrayList();
@@ -676,7 +676,7 @@ namespace iKnow
 
                 // With duplex merge on, this path is kept so that a following page without barcode
                 // data can be joined to this row.
-                if (form.m_FormSetting.m_bDuplexMerge && form.m_ListDeviceOnline[form.m_nCurrentDevice].sdkenDuplex != 6)
+                if (form.m_FormSetting.m_bDuplexMerge && form.m_ListDeviceOnline[form.m_nCurrentDevice].sdkenDuplex != (int)sdk_app.sdkenDuplex.TWN_Single)
                 {
                     //存圖時使用
                     form.m_szCombineData = Filepath;
@@ -777,7 +777,7 @@ namespace iKnow
             // isShow is set alongside Show and Hide, so the prompt is not shown again while it is
             // already visible, and a show request then leaves it visible. The form may be updated
             // from a worker thread, so the call goes through Invoke when that is required.
-            if (form.m_FormSetting.m_bDuplexMerge && form.m_ListDeviceOnline[form.m_nCurrentDevice].sdkenDuplex != 6
+            if (form.m_FormSetting.m_bDuplexMerge && form.m_ListDeviceOnline[form.m_nCurrentDevice].sdkenDuplex != (int)sdk_app.sdkenDuplex.TWN_Single
                 && bShow && !form.m_FormMsgBox3.isShow)
             {
                 //請先投入正面
