@@ -56,11 +56,11 @@ namespace iKnow
 
                         cols.Add("ImagePath");
                         vals.Add(szPath);
-                        types.Add(0);
+                        types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         cols.Add("ChkinDate");
                         vals.Add(DateTime.Now);
-                        types.Add(2);
+                        types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         // The table name comes from the type currently selected on the form.
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, cols, vals, types);
@@ -120,7 +120,7 @@ namespace iKnow
                 // column.
                 m_arrColoumn.Add("ImagePath");
                 m_arrData.Add(szPath);
-                m_arrValType.Add(0);
+                m_arrValType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // Only fields shown in the current screen's right panel are stored. Each one maps
                 // a JSON name to a database column and a field type, and an empty JSON name or a
@@ -155,7 +155,7 @@ namespace iKnow
                 // date fields use.
                 m_arrColoumn.Add("ChkinDate");
                 m_arrData.Add(DateTime.Now);
-                m_arrValType.Add(2);
+                m_arrValType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 // A single insert stores the whole record. Any exception from it goes to the catch
                 // block, which deletes the image file.
@@ -353,11 +353,11 @@ namespace iKnow
 
                         cols.Add("ImagePath");
                         vals.Add(szPath);
-                        types.Add(0);
+                        types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         cols.Add("ChkinDate");
                         vals.Add(DateTime.Now);
-                        types.Add(2);
+                        types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, cols, vals, types);
 
@@ -400,7 +400,7 @@ namespace iKnow
 
                 m_arrColoumn.Add("ImagePath");
                 m_arrData.Add(szPath);
-                m_arrValType.Add(0);
+                m_arrValType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // The raw barcode text gets its own column, added before the screen fields,
                 // whenever it is present.
@@ -408,7 +408,7 @@ namespace iKnow
                 {
                     m_arrColoumn.Add("Raw");
                     m_arrData.Add(data_Bpdf.Raw);
-                    m_arrValType.Add(0);
+                    m_arrValType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                 }
 
                 for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
@@ -440,7 +440,7 @@ namespace iKnow
 
                 m_arrColoumn.Add("ChkinDate");
                 m_arrData.Add(DateTime.Now);
-                m_arrValType.Add(2);
+                m_arrValType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, m_arrColoumn, m_arrData, m_arrValType);
 
@@ -512,11 +512,11 @@ namespace iKnow
 
                         cols.Add("ImagePath");
                         vals.Add(szPath);
-                        types.Add(0);
+                        types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         cols.Add("ChkinDate");
                         vals.Add(DateTime.Now);
-                        types.Add(2);
+                        types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, cols, vals, types);
 
@@ -553,7 +553,7 @@ namespace iKnow
 
                 m_arrColoumn.Add("ImagePath");
                 m_arrData.Add(szPath);
-                m_arrValType.Add(0);
+                m_arrValType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                 {
@@ -580,7 +580,7 @@ namespace iKnow
 
                 m_arrColoumn.Add("ChkinDate");
                 m_arrData.Add(DateTime.Now);
-                m_arrValType.Add(2);
+                m_arrValType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, m_arrColoumn, m_arrData, m_arrValType);
 
@@ -659,17 +659,17 @@ namespace iKnow
 
                         cols.Add("ImagePath");
                         vals.Add(szPath);
-                        types.Add(0);
+                        types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                         if (File.Exists(faceimage))
                         {
                             cols.Add("FaceImage");
                             vals.Add(faceimage);
-                            types.Add(0);
+                            types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                         }
 
                         cols.Add("ChkinDate");
                         vals.Add(DateTime.Now);
-                        types.Add(2);
+                        types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, cols, vals, types);
 
@@ -709,13 +709,13 @@ namespace iKnow
 
                 m_arrColoumn.Add("ImagePath");
                 m_arrData.Add(szPath);
-                m_arrValType.Add(0);
+                m_arrValType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 if (File.Exists(faceimage))
                 {
                     m_arrColoumn.Add("FaceImage");
                     m_arrData.Add(faceimage);
-                    m_arrValType.Add(0);
+                    m_arrValType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                 }
 
                 for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
@@ -747,7 +747,7 @@ namespace iKnow
 
                 m_arrColoumn.Add("ChkinDate");
                 m_arrData.Add(DateTime.Now);
-                m_arrValType.Add(2);
+                m_arrValType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, m_arrColoumn, m_arrData, m_arrValType);
 
@@ -861,16 +861,16 @@ namespace iKnow
 
                         cols.Add("ImagePath");
                         vals.Add(szPath);
-                        types.Add(0);
+                        types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                         if (File.Exists(faceimage))
                         {
                             cols.Add("FaceImage");
                             vals.Add(faceimage);
-                            types.Add(0);
+                            types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                         }
                         cols.Add("ChkinDate");
                         vals.Add(DateTime.Now);
-                        types.Add(2);
+                        types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, cols, vals, types);
 
@@ -912,7 +912,7 @@ namespace iKnow
 
                 m_arrColoumn.Add("ImagePath");
                 m_arrData.Add(szPath);
-                m_arrValType.Add(0);
+                m_arrValType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 //確防辨識到的結果在兩個json為有效值
                 for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
@@ -956,7 +956,7 @@ namespace iKnow
 
                 m_arrColoumn.Add("ChkinDate");
                 m_arrData.Add(DateTime.Now);
-                m_arrValType.Add(2);
+                m_arrValType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, m_arrColoumn, m_arrData, m_arrValType);
 

@@ -61,13 +61,13 @@ namespace iKnow
 
                         keyList.Add("ImagePath");
                         varList.Add(szphotopath);
-                        typeList.Add(0);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         // A failed record carries only the image path and the check-in time. Every
                         // other column is left to the table's defaults.
                         keyList.Add("ChkinDate");
                         varList.Add(DateTime.Now);
-                        typeList.Add(2);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList);
 
@@ -112,7 +112,7 @@ namespace iKnow
                         // ImagePath is stored as "front,merged", a comma-joined pair. Anything
                         // that reads this column back has to split on the comma.
                         varList.Add(szPath1 + "," + szPath3);
-                        typeList.Add(0);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
@@ -169,19 +169,19 @@ namespace iKnow
 
                 keys.Add("ImagePath");
                 vars.Add(szphotopath);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("Type");
                 vars.Add("KEDL");
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("JSON");
                 vars.Add(szjsonstr);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("DocumentNo");
                 vars.Add(jsonObj.LicenseNo);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // Null name parts are replaced with "" so Names never holds the text of a null.
                 // Two missing parts give a single space.
@@ -189,7 +189,7 @@ namespace iKnow
                 if (jsonObj.OtherNames == null) jsonObj.OtherNames = "";
                 keys.Add("Names");
                 vars.Add(jsonObj.Surname + " " + jsonObj.OtherNames);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // Extra columns come from the right-panel field list. A field is skipped when its
                 // JsonName is empty or its value is null. The same column may already have been
@@ -230,15 +230,15 @@ namespace iKnow
                 // Time can differ by a tick.
                 keys.Add("ChkinDate");
                 vars.Add(DateTime.Now);
-                types.Add(2);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 keys.Add("Date");
                 vars.Add(DateTime.Now.Date);
-                types.Add(1);
+                types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
 
                 keys.Add("Time");
                 vars.Add(DateTime.Now);
-                types.Add(5);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIME);
 
                 // Only a record whose insert reports more than zero rows becomes the pending front
                 // side for a following failed scan.
@@ -324,11 +324,11 @@ namespace iKnow
 
                         keyList.Add("ImagePath");
                         varList.Add(szphotopath);
-                        typeList.Add(0);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         keyList.Add("ChkinDate");
                         varList.Add(DateTime.Now);
-                        typeList.Add(2);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList);
 
@@ -367,7 +367,7 @@ namespace iKnow
 
                         keyList.Add("ImagePath");
                         varList.Add(szPath1 + "," + szPath3);
-                        typeList.Add(0);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
@@ -419,15 +419,15 @@ namespace iKnow
 
                 keys.Add("ImagePath");
                 vars.Add(szphotopath);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("Type");
                 vars.Add("RWID");
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("JSON");
                 vars.Add(szjsonstr);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // The document number source depends on the type string: IDNO when the type
                 // contains "RWID", otherwise DLNO.
@@ -440,20 +440,20 @@ namespace iKnow
                 {
                     vars.Add(jsonObj.DLNO);
                 }
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                 // An exact type match adds ExpiryDate here, from DOE or from Expiry. The field
                 // loop below may add an ExpiryDate column again if the panel maps one.
                 if (jsonsmartzone.Type == "RWDL0_F")
                 {
                     keys.Add("ExpiryDate");
                     vars.Add(DateTimeConverter(jsonObj.DOE, "dd/MM/YYYY", null));
-                    types.Add(1);
+                    types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
                 }
                 else if (jsonsmartzone.Type == "RWID1_F")
                 {
                     keys.Add("ExpiryDate");
                     vars.Add(DateTimeConverter(jsonObj.Expiry, "dd/MM/YYYY", null));
-                    types.Add(1);
+                    types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
                 }
 
                 // Configured fields with an empty JsonName or a null value are skipped. Date-named
@@ -487,15 +487,15 @@ namespace iKnow
 
                 keys.Add("ChkinDate");
                 vars.Add(DateTime.Now);
-                types.Add(2);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 keys.Add("Date");
                 vars.Add(DateTime.Now.Date);
-                types.Add(1);
+                types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
 
                 keys.Add("Time");
                 vars.Add(DateTime.Now);
-                types.Add(5);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIME);
 
                 // Only a successful insert makes this image the pending front.
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keys, vars, types) > 0)
@@ -577,11 +577,11 @@ namespace iKnow
 
                         keyList.Add("ImagePath");
                         varList.Add(szphotopath);
-                        typeList.Add(0);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         keyList.Add("ChkinDate");
                         varList.Add(DateTime.Now);
-                        typeList.Add(2);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList);
 
@@ -620,7 +620,7 @@ namespace iKnow
 
                         keyList.Add("ImagePath");
                         varList.Add(szPath1 + "," + szPath3);
-                        typeList.Add(0);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
@@ -671,25 +671,25 @@ namespace iKnow
 
                 keys.Add("ImagePath");
                 vars.Add(szphotopath);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("Type");
                 vars.Add("SSDL");
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("JSON");
                 vars.Add(szjsonstr);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // Names puts the given name first, then the surname. Null parts add nothing, so
                 // only the separating space remains.
                 keys.Add("Names");
                 vars.Add(jsonObj.Name + " " + jsonObj.Surname);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("DocumentNo");
                 vars.Add(jsonObj.LicenceNO);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                 {
@@ -720,15 +720,15 @@ namespace iKnow
 
                 keys.Add("ChkinDate");
                 vars.Add(DateTime.Now);
-                types.Add(2);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 keys.Add("Date");
                 vars.Add(DateTime.Now.Date);
-                types.Add(1);
+                types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
 
                 keys.Add("Time");
                 vars.Add(DateTime.Now);
-                types.Add(5);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIME);
 
                 // The pending front is set only after an insert that reports rows.
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keys, vars, types) > 0)
@@ -810,11 +810,11 @@ namespace iKnow
 
                         keyList.Add("ImagePath");
                         varList.Add(szphotopath);
-                        typeList.Add(0);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         keyList.Add("ChkinDate");
                         varList.Add(DateTime.Now);
-                        typeList.Add(2);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList);
 
@@ -851,7 +851,7 @@ namespace iKnow
 
                         keyList.Add("ImagePath");
                         varList.Add(szPath1 + "," + szPath3);
-                        typeList.Add(0);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
@@ -899,19 +899,19 @@ namespace iKnow
 
                 keys.Add("ImagePath");
                 vars.Add(szphotopath);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("Type");
                 vars.Add("UGDL");
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("JSON");
                 vars.Add(szjsonstr);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("DocumentNo");
                 vars.Add(jsonObj.PermitNO);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // Validity holds a range. After spaces and dashes are removed, the text from index
                 // 10 onward is taken as the expiry. For example, "01/02/2020 - 01/02/2030" becomes
@@ -926,7 +926,7 @@ namespace iKnow
                     {
                         keys.Add("ExpiryDate");
                         vars.Add(dtTemp);
-                        types.Add(1);
+                        types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
                     }
                 }
 
@@ -960,15 +960,15 @@ namespace iKnow
 
                 keys.Add("ChkinDate");
                 vars.Add(DateTime.Now);
-                types.Add(2);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 keys.Add("Date");
                 vars.Add(DateTime.Now.Date);
-                types.Add(1);
+                types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
 
                 keys.Add("Time");
                 vars.Add(DateTime.Now);
-                types.Add(5);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIME);
 
                 // A successful insert makes this image the front for a following unreadable scan.
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keys, vars, types) > 0)

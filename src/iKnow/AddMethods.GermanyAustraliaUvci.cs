@@ -68,17 +68,17 @@ namespace iKnow
 
                         fields.Add("ImagePath");
                         values.Add(szImagePath1_save);
-                        flag.Add(0);
+                        flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         if (File.Exists(szImagePath2_save))
                         {
                             fields.Add("FaceImage");
                             values.Add(szImagePath2_save);
-                            flag.Add(0);
+                            flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                         }
                         fields.Add("ChkinDate");
                         values.Add(DateTime.Now);
-                        flag.Add(2);
+                        flag.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         // fields, values and flag are parallel lists, so each Add must be made to
                         // all three at the same index.
@@ -114,13 +114,13 @@ namespace iKnow
 
                 str_field.Add("ImagePath");
                 str_value.Add(szImagePath1_save);
-                field_flag.Add(0);
+                field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 if (File.Exists(szImagePath2_save))
                 {
                     str_field.Add("FaceImage");
                     str_value.Add(szImagePath2_save);
-                    field_flag.Add(0);
+                    field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                 }
 
                 for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
@@ -148,7 +148,7 @@ namespace iKnow
                             strSurname = strSurname.TrimEnd(' ');
                             str_field.Add(fieldName);
                             str_value.Add(strSurname);
-                            field_flag.Add(0);
+                            field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                         }
                         else
                         {
@@ -181,7 +181,7 @@ namespace iKnow
                 {
                     str_field.Add("IssueAuth");
                     str_value.Add(obj_dedl.IssueAuth1 + " " + obj_dedl.IssueAuth2);
-                    field_flag.Add(0);
+                    field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                 }
 
 
@@ -189,7 +189,7 @@ namespace iKnow
                 // the document.
                 str_field.Add("ChkinDate");
                 str_value.Add(DateTime.Now);
-                field_flag.Add(2);
+                field_flag.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 //寫入SQLite
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, str_field, str_value, field_flag) > 0)
@@ -283,17 +283,17 @@ namespace iKnow
 
                         fields.Add("ImagePath");
                         values.Add(szImagePath1_save);
-                        flag.Add(0);
+                        flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         if (File.Exists(szImagePath2_save))
                         {
                             fields.Add("FaceImage");
                             values.Add(szImagePath2_save);
-                            flag.Add(0);
+                            flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                         }
                         fields.Add("ChkinDate");
                         values.Add(DateTime.Now);
-                        flag.Add(2);
+                        flag.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, fields, values, flag);
                         form.myUI(false, form.PANEL_PROCESSING);
@@ -327,13 +327,13 @@ namespace iKnow
 
                 str_field.Add("ImagePath");
                 str_value.Add(szImagePath1_save);
-                field_flag.Add(0);
+                field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 if (File.Exists(szImagePath2_save))
                 {
                     str_field.Add("FaceImage");
                     str_value.Add(szImagePath2_save);
-                    field_flag.Add(0);
+                    field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                 }
 
                 for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
@@ -375,13 +375,13 @@ namespace iKnow
                     {
                         str_field.Add("Address");
                         str_value.Add(obj_deid_addr.Addr[0] + " " + obj_deid_addr.Addr[1]);
-                        field_flag.Add(0);
+                        field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     }
                 }
 
                 str_field.Add("ChkinDate");
                 str_value.Add(DateTime.Now);
-                field_flag.Add(2);
+                field_flag.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 //寫入SQLite
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, str_field, str_value, field_flag) > 0)
@@ -459,17 +459,17 @@ namespace iKnow
 
                         fields.Add("ImagePath");
                         values.Add(szImagePath1_save);
-                        flag.Add(0);
+                        flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         if (File.Exists(szImagePath2_save))
                         {
                             fields.Add("FaceImage");
                             values.Add(szImagePath2_save);
-                            flag.Add(0);
+                            flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                         }
                         fields.Add("ChkinDate");
                         values.Add(DateTime.Now);
-                        flag.Add(2);
+                        flag.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, fields, values, flag);
                         form.myUI(false, form.PANEL_PROCESSING);
@@ -503,13 +503,13 @@ namespace iKnow
 
                 str_field.Add("ImagePath");
                 str_value.Add(szImagePath1_save);
-                field_flag.Add(0);
+                field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 if (File.Exists(szImagePath2_save))
                 {
                     str_field.Add("FaceImage");
                     str_value.Add(szImagePath2_save);
-                    field_flag.Add(0);
+                    field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                 }
 
                 for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
@@ -534,7 +534,7 @@ namespace iKnow
                             address = address.TrimEnd(' ');
                             str_field.Add(fieldName);
                             str_value.Add(address);
-                            field_flag.Add(0);
+                            field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                         }
                         else
                         {
@@ -566,7 +566,7 @@ namespace iKnow
 
                 str_field.Add("ChkinDate");
                 str_value.Add(DateTime.Now);
-                field_flag.Add(2);
+                field_flag.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 //寫入SQLite
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, str_field, str_value, field_flag) > 0)
@@ -645,17 +645,17 @@ namespace iKnow
 
                         fields.Add("ImagePath");
                         values.Add(szImagePath1_save);
-                        flag.Add(0);
+                        flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         if (File.Exists(szImagePath2_save))
                         {
                             fields.Add("FaceImage");
                             values.Add(szImagePath2_save);
-                            flag.Add(0);
+                            flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                         }
                         fields.Add("ChkinDate");
                         values.Add(DateTime.Now);
-                        flag.Add(2);
+                        flag.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, fields, values, flag);
                         form.myUI(false, form.PANEL_PROCESSING);
@@ -690,13 +690,13 @@ namespace iKnow
 
                 str_field.Add("ImagePath");
                 str_value.Add(szImagePath1_save);
-                field_flag.Add(0);
+                field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 if (File.Exists(szImagePath2_save))
                 {
                     str_field.Add("FaceImage");
                     str_value.Add(szImagePath2_save);
-                    field_flag.Add(0);
+                    field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                 }
 
                 try
@@ -708,7 +708,7 @@ namespace iKnow
                     string strName = strNameGn +' '+ strNameFn;
                     str_field.Add("Name");
                     str_value.Add(strName);
-                    field_flag.Add(0);
+                    field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                 }
                 catch { }
 
@@ -719,7 +719,7 @@ namespace iKnow
                     object objDOBDateTime = DateTimeConverter(strDOBDateString, "YYYY-MM-dd",null);
                     str_field.Add("DOB");
                     str_value.Add(objDOBDateTime);
-                    field_flag.Add(1);
+                    field_flag.Add((int)AddColumnType.COLUMN_TYPE_DATE);
                 }
                 catch { }
 
@@ -731,7 +731,7 @@ namespace iKnow
                     // check-in time.
                     str_field.Add("CertificateIssued");
                     str_value.Add(objIssuedDateTime);
-                    field_flag.Add(2);
+                    field_flag.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
                 }
                 catch { }
 
@@ -751,19 +751,19 @@ namespace iKnow
 
                             str_value.Add(jObject["vp"].ToString());
                             str_field.Add("Type" + (i + 1).ToString());
-                            field_flag.Add(0);
+                            field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                             str_value.Add(jObject["dt"].ToString());
                             str_field.Add("Date" + (i + 1).ToString());
-                            field_flag.Add(1);
+                            field_flag.Add((int)AddColumnType.COLUMN_TYPE_DATE);
 
                             str_value.Add(jObject["mp"].ToString());
                             str_field.Add("Brand" + (i + 1).ToString());
-                            field_flag.Add(0);
+                            field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                             str_value.Add(jObject["dn"].ToString());
                             str_field.Add("Dose" + (i + 1).ToString());
-                            field_flag.Add(0);
+                            field_flag.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                             // A dose value that is not an integer throws here after its four
                             // columns were added, so that entry's columns are kept but it adds
@@ -779,7 +779,7 @@ namespace iKnow
 
                 str_field.Add("ChkinDate");
                 str_value.Add(DateTime.Now);
-                field_flag.Add(2);
+                field_flag.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 //寫入SQLite
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, str_field, str_value, field_flag) > 0)

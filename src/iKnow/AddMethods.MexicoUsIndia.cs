@@ -75,7 +75,7 @@ namespace iKnow
                                 ArrayList alType = new ArrayList();
                                 alColumn.Add("ImagePath");
                                 alValue.Add(form.m_szCombineData + ";" + Filepath);
-                                alType.Add(0);
+                                alType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                                 form.m_szCombineData = "";
 
                                 form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, alColumn, alValue, alType, "ImagePath");
@@ -87,11 +87,11 @@ namespace iKnow
                                 ArrayList alType = new ArrayList();
                                 alColumn.Add("ImagePath");
                                 alValue.Add(Filepath);
-                                alType.Add(0);
+                                alType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                                 form.m_szCombineData = Filepath;
                                 alColumn.Add("ChkinDate");
                                 alValue.Add(DateTime.Now);
-                                alType.Add(2);
+                                alType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
                                 form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, alColumn, alValue, alType);
                             }
 
@@ -115,10 +115,10 @@ namespace iKnow
                             //reset ID, 讓OnChange事件中SearchDBData()不被觸發
                             alColumn.Add("ImagePath");
                             alValue.Add(Filepath);
-                            alType.Add(0);
+                            alType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                             alColumn.Add("ChkinDate");
                             alValue.Add(DateTime.Now);
-                            alType.Add(2);
+                            alType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
                             form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, alColumn, alValue, alType);
                             // Clearing the ID and code here keeps the later change handler from
                             // searching the database for the previous card.
@@ -135,7 +135,7 @@ namespace iKnow
                             // row already has an OCRCardID, the new path goes after it; otherwise
                             // the new path goes first.
                             alValue.Add((! string.IsNullOrEmpty(form.m_DBConnecter.DBDataLastOne("MXID", "OCRCardID"))) ? Filepath + ";" + szLastData : szLastData + ";" + Filepath);
-                            alType.Add(0);
+                            alType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                             form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, alColumn, alValue, alType, "ImagePath");
                         }
@@ -287,7 +287,7 @@ namespace iKnow
                     ArrayList alType = new ArrayList();
                     alColumn.Add("ImagePath");
                     alValue.Add(Filepath);
-                    alType.Add(0);
+                    alType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                     // This path is remembered so that a second side in two-sided mode can be
                     // joined to the new row.
@@ -317,7 +317,7 @@ namespace iKnow
                     // Every added row carries a check-in time, stored with type 2.
                     alColumn.Add("ChkinDate");
                     alValue.Add(DateTime.Now);
-                    alType.Add(2);
+                    alType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, alColumn, alValue, alType);
 
                 }
@@ -336,7 +336,7 @@ namespace iKnow
                     else
                         alValue.Add((string.IsNullOrEmpty(temp.OCRCardID)) ? Filepath + ";" + szLastData : 
                                                                              szLastData + ";" + Filepath);
-                    alType.Add(0);
+                    alType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     // The joined ImagePath is written before the field loop, and then written
                     // again with the same column and value plus the read fields. The row the
                     // update targets must therefore still be found by its "ImagePath" key after
@@ -419,11 +419,11 @@ namespace iKnow
 
                         alColumn.Add("ImagePath");
                         alValue.Add(Filepath);
-                        alType.Add(0);
+                        alType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         alColumn.Add("ChkinDate");
                         alValue.Add(DateTime.Now);
-                        alType.Add(2);
+                        alType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, alColumn, alValue, alType);
 
                         //Reset Recognition State
@@ -451,7 +451,7 @@ namespace iKnow
                 ArrayList alType2 = new ArrayList();
                 alColumn2.Add("ImagePath");
                 alValue2.Add(Filepath);
-                alType2.Add(0);
+                alType2.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 for (int j = 0; j < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; j++)
                 {
@@ -479,7 +479,7 @@ namespace iKnow
                 }
                 alColumn2.Add("ChkinDate");
                 alValue2.Add(DateTime.Now);
-                alType2.Add(2);
+                alType2.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
                 form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, alColumn2, alValue2, alType2);
 
                 //Reset Recognition State
@@ -614,11 +614,11 @@ namespace iKnow
 
                         alColumn.Add("ImagePath");
                         alValue.Add(Filepath);
-                        alType.Add(0);
+                        alType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         alColumn.Add("ChkinDate");
                         alValue.Add(DateTime.Now);
-                        alType.Add(2);
+                        alType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, alColumn, alValue, alType);
 
                         //Reset Recognition State
@@ -636,7 +636,7 @@ namespace iKnow
                         ArrayList alType = new ArrayList();
                         alColumn.Add("ImagePath");
                         alValue.Add(Filepath + ";" + form.m_szCombineData);
-                        alType.Add(0);
+                        alType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, alColumn, alValue, alType, "ImagePath");
 
                         form.m_szCombineData = "";
@@ -672,7 +672,7 @@ namespace iKnow
                 ArrayList alType2 = new ArrayList();
                 alColumn2.Add("ImagePath");
                 alValue2.Add(Filepath);
-                alType2.Add(0);
+                alType2.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // With duplex merge on, this path is kept so that a following page without barcode
                 // data can be joined to this row.
@@ -685,7 +685,7 @@ namespace iKnow
                 {
                     alColumn2.Add("Raw");
                     alValue2.Add(PDF417.Raw);
-                    alType2.Add(0);
+                    alType2.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                 }
 
                 for (int j = 0; j < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; j++)
@@ -728,7 +728,7 @@ namespace iKnow
                 }
                 alColumn2.Add("ChkinDate");
                 alValue2.Add(DateTime.Now);
-                alType2.Add(2);
+                alType2.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
                 form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, alColumn2, alValue2, alType2);
 
                 //Reset Recognition State
@@ -842,11 +842,11 @@ namespace iKnow
 
                         alColumn.Add("ImagePath");
                         alValue.Add(Filepath);
-                        alType.Add(0);
+                        alType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         alColumn.Add("ChkinDate");
                         alValue.Add(DateTime.Now);
-                        alType.Add(2);
+                        alType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, alColumn, alValue, alType);
 
                         //Reset Recognition State
@@ -874,7 +874,7 @@ namespace iKnow
                 ArrayList alType2 = new ArrayList();
                 alColumn2.Add("ImagePath");
                 alValue2.Add(Filepath);
-                alType2.Add(0);
+                alType2.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 for (int j = 0; j < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; j++)
                 {
@@ -897,7 +897,7 @@ namespace iKnow
                 }
                 alColumn2.Add("ChkinDate");
                 alValue2.Add(DateTime.Now);
-                alType2.Add(2);
+                alType2.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
                 form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, alColumn2, alValue2, alType2);
 
                 //Reset Recognition State

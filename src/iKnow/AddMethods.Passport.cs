@@ -49,12 +49,12 @@ namespace iKnow
                 ArrayList arrDBtype = new ArrayList();
                 DBname.Add("ImagePath");
                 DBvalue.Add(Imgpath);
-                arrDBtype.Add(0);
+                arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                 if (File.Exists(Imgpath1))
                 {
                     DBname.Add("FaceImage");
                     DBvalue.Add(Imgpath1);
-                    arrDBtype.Add(0);  //document
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                 }
                 if (jsonMrz == null || string.IsNullOrEmpty(JsonStr))
                 {
@@ -89,7 +89,7 @@ namespace iKnow
                 }
                 DBname.Add("ChkinDate");
                 DBvalue.Add(DateTime.Now);
-                arrDBtype.Add(2);  //DateTime
+                arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                 // A failed recognition kept by m_bSaveRecgFail gets the image-only row.
                 form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);

@@ -61,16 +61,16 @@ namespace iKnow
                         ArrayList arraType = new ArrayList();
                         arraColumn.Add("ImagePath");
                         arraValue.Add(Imgpath);
-                        arraType.Add(0);  //document
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         if(File.Exists(Imgpath1))
                         {
                             arraColumn.Add("FaceImage");
                             arraValue.Add(Imgpath1);
-                            arraType.Add(0);  //document
+                            arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         }
                         arraColumn.Add("ChkinDate");
                         arraValue.Add(DateTime.Now);
-                        arraType.Add(2);  //DateTime
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
                         // The three lists are parallel: entry k of each gives the column name,
                         // value and type of one field, so they must always be added to together.
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
@@ -100,12 +100,12 @@ namespace iKnow
                     ArrayList arrDBtype = new ArrayList();
                     DBname.Add("ImagePath");
                     DBvalue.Add(Imgpath);
-                    arrDBtype.Add(0);
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     if(File.Exists(Imgpath1))
                     {
                         DBname.Add("FaceImage");
                         DBvalue.Add(Imgpath1);
-                        arrDBtype.Add(0);  //document
+                        arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                     }
                     // The right-hand panel decides which JSON fields are stored. Each item maps a
                     // JSON name to a DB column and type, and items with an empty JSON name or a
@@ -139,7 +139,7 @@ namespace iKnow
                     }
                     DBname.Add("ChkinDate");
                     DBvalue.Add(DateTime.Now);
-                    arrDBtype.Add(2);  //DateTime
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                     //*101 明細檔，呼叫DB object編輯
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);
@@ -216,16 +216,16 @@ namespace iKnow
                         ArrayList arraType = new ArrayList();
                         arraColumn.Add("ImagePath");
                         arraValue.Add(Imgpath);
-                        arraType.Add(0);  //document
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         if(File.Exists(Imgpath1))
                         {
                             arraColumn.Add("FaceImage");
                             arraValue.Add(Imgpath1);
-                            arraType.Add(0);  //document
+                            arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         }
                         arraColumn.Add("ChkinDate");
                         arraValue.Add(DateTime.Now);
-                        arraType.Add(2);  //DateTime
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
@@ -249,12 +249,12 @@ namespace iKnow
                     ArrayList arrDBtype = new ArrayList();
                     DBname.Add("ImagePath");
                     DBvalue.Add(Imgpath);
-                    arrDBtype.Add(0);
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     if(File.Exists(Imgpath1))
                     {
                         DBname.Add("FaceImage");
                         DBvalue.Add(Imgpath1);
-                        arrDBtype.Add(0);  //document
+                        arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                     }
                     for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
@@ -269,7 +269,7 @@ namespace iKnow
                             {
                                 strValue = DateTimeConverter((string)strValue, "ddMMyyyy", null);
                                 if (strdbName == "ExpiryDate")
-                                    intDatatype = 1;
+                                    intDatatype = (int)AddColumnType.COLUMN_TYPE_DATE;
                             }
                             // As in the other handlers, only a typed value whose text contains
                             // "1912" is left out.
@@ -283,7 +283,7 @@ namespace iKnow
                     }
                     DBname.Add("ChkinDate");
                     DBvalue.Add(DateTime.Now);
-                    arrDBtype.Add(2);  //DateTime
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                     //*101 明細檔，呼叫DB object編輯
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);
@@ -363,16 +363,16 @@ namespace iKnow
                         ArrayList arraType = new ArrayList();
                         arraColumn.Add("ImagePath");
                         arraValue.Add(Imgpath);
-                        arraType.Add(0);  //document
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         if(File.Exists(Imgpath1))
                         {
                             arraColumn.Add("FaceImage");
                             arraValue.Add(Imgpath1);
-                            arraType.Add(0);  //document
+                            arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         }
                         arraColumn.Add("ChkinDate");
                         arraValue.Add(DateTime.Now);
-                        arraType.Add(2);  //DateTime
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
@@ -396,12 +396,12 @@ namespace iKnow
                     ArrayList arrDBtype = new ArrayList();
                     DBname.Add("ImagePath");
                     DBvalue.Add(Imgpath);
-                    arrDBtype.Add(0);
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     if(File.Exists(Imgpath1))
                     {
                         DBname.Add("FaceImage");
                         DBvalue.Add(Imgpath1);
-                        arrDBtype.Add(0);  //document
+                        arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                     }
                     for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
@@ -424,7 +424,7 @@ namespace iKnow
                     }
                     DBname.Add("ChkinDate");
                     DBvalue.Add(DateTime.Now);
-                    arrDBtype.Add(2);  //DateTime
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                     //*101 明細檔，呼叫DB object編輯
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);
@@ -484,10 +484,10 @@ namespace iKnow
                         ArrayList arraType = new ArrayList();
                         arraColumn.Add("ImagePath");
                         arraValue.Add(Imgpath);
-                        arraType.Add(0);  //document
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         arraColumn.Add("ChkinDate");
                         arraValue.Add(DateTime.Now);
-                        arraType.Add(2);  //DateTime
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
@@ -510,7 +510,7 @@ namespace iKnow
                     ArrayList arrDBtype = new ArrayList();
                     DBname.Add("ImagePath");
                     DBvalue.Add(Imgpath);
-                    arrDBtype.Add(0);
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
                         object strValue = jsonCnids[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];//jsonString 對映右側classname
@@ -534,7 +534,7 @@ namespace iKnow
                     }
                     DBname.Add("ChkinDate");
                     DBvalue.Add(DateTime.Now);
-                    arrDBtype.Add(2);  //DateTime
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                     //*101 明細檔，呼叫DB object編輯
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);
@@ -618,10 +618,10 @@ namespace iKnow
                         ArrayList arraType = new ArrayList();
                         arraColumn.Add("ImagePath");
                         arraValue.Add(Imgpath);
-                        arraType.Add(0);  //document
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         arraColumn.Add("ChkinDate");
                         arraValue.Add(DateTime.Now);
-                        arraType.Add(2);  //DateTime
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
@@ -644,7 +644,7 @@ namespace iKnow
                     ArrayList arrDBtype = new ArrayList();
                     DBname.Add("ImagePath");
                     DBvalue.Add(Imgpath);
-                    arrDBtype.Add(0);
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
                         object strValue = jsonChecks[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];//jsonString 對映右側classname
@@ -669,7 +669,7 @@ namespace iKnow
                                 strValue = ((int)Convert.ToDecimal(strValue.ToString(), System.Globalization.CultureInfo.InvariantCulture)).ToString();  //強制不留小數點
                                 DBname.Add("OriginalCurrency");
                                 DBvalue.Add(strValue);
-                                arrDBtype.Add(0);
+                                arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                             }
                             if (intDatatype > 0)    //document
                             {
@@ -688,10 +688,10 @@ namespace iKnow
                     // would appear twice in the lists.
                     DBname.Add("DueDate");
                     DBvalue.Add(DateTime.Today);
-                    arrDBtype.Add(1);  //Date
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_DATE);  //Date
                     DBname.Add("ChkinDate");
                     DBvalue.Add(DateTime.Now);
-                    arrDBtype.Add(2);  //DateTime
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                     //*101 明細檔，呼叫DB object編輯
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);
@@ -785,10 +785,10 @@ namespace iKnow
                         ArrayList arraType = new ArrayList();
                         arraColumn.Add("ImagePath");
                         arraValue.Add(Imgpath);
-                        arraType.Add(0);  //document
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         arraColumn.Add("ChkinDate");
                         arraValue.Add(DateTime.Now);
-                        arraType.Add(2);  //DateTime
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
@@ -810,7 +810,7 @@ namespace iKnow
                     ArrayList arrDBtype = new ArrayList();
                     DBname.Add("ImagePath");
                     DBvalue.Add(Imgpath);
-                    arrDBtype.Add(0);
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
                         object strValue = jsonReceipts[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];//jsonString 對映右側classname
@@ -873,7 +873,7 @@ namespace iKnow
                     }
                     DBname.Add("ChkinDate");
                     DBvalue.Add(DateTime.Now);
-                    arrDBtype.Add(2);  //DateTime
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                     //*101 明細檔，呼叫DB object編輯
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);
