@@ -124,7 +124,7 @@ namespace iKnow
                         }
                         lstCol1.Add(szDB);
                         lstVal1.Add(szTxt);
-                        lstType1.Add((int)nType);
+                        lstType1.Add(nType);
                     }
                 }
 
@@ -274,7 +274,7 @@ namespace iKnow
 
                         lstCol1.Add(szDB);
                         lstVal1.Add(szTxt);
-                        lstType1.Add((int)nType);
+                        lstType1.Add(nType);
                     }
                 }
 
@@ -569,7 +569,7 @@ namespace iKnow
 
                             lstCol2.Add(szDB);
                             lstVal2.Add(szTxt);
-                            lstType2.Add((int)nType);
+                            lstType2.Add(nType);
                         }
                     }
 
@@ -624,7 +624,7 @@ namespace iKnow
 
                                 lstCol2.Add(szDB);
                                 lstVal2.Add(szTxt);
-                                lstType2.Add((int)nType);
+                                lstType2.Add(nType);
                                 // These saved values are what the next call compares against when
                                 // it decides whether to join the other side.
                                 if (szDB == "ID")
