@@ -658,8 +658,7 @@ namespace iKnow
                             // in step because the XMP tag reads it.
                             if (strdbName == "CheckNo" & string.IsNullOrEmpty((string)strValue))
                             {
-                                string numb = jsonChecks["Number"].ToString();
-                                strValue = string.IsNullOrEmpty(numb) ? "" : numb;
+                                strValue = jsonChecks["Number"].ToString();
                                 jsonChecks.Number = strValue.ToString();
                             }
                             // Amount is also copied into OriginalCurrency as a whole number, with
