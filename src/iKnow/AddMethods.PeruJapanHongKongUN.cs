@@ -26,7 +26,7 @@ namespace iKnow
             string pathPicFile = Convert.ToString(photopath);
             if (!File.Exists(pathPicFile)) pathPicFile = "";
             string jsonstr = Convert.ToString(jsonstr_F);
-            string photo = "";
+            string jsondata_B = "";
 
             // A comma in filename marks a two-sided card: "A,B" gives front A and back B, and the
             // second JSON argument is the back result.
@@ -42,7 +42,7 @@ namespace iKnow
                 // Both image paths are joined with ';' into one ImagePath value, e.g.
                 // "S\\A.jpg;S\\B.jpg".
                 imgfullpath = form.m_szSavePath + "\\" + fsplit[0] + ".jpg;" + form.m_szSavePath + "\\" + fsplit[1] + ".jpg";
-                photo = Convert.ToString(jsonstr_B);
+                jsondata_B = Convert.ToString(jsonstr_B);
             }
 
             JSONOBJ_SMARTZONE jsonobjSmartZoneF = new JSONOBJ_SMARTZONE();
@@ -68,7 +68,7 @@ namespace iKnow
                 // either side yields data and neither fails to parse.
                 if (IsBIdCard)
                 {
-                    jsonobjSmartZoneB = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(photo);
+                    jsonobjSmartZoneB = JsonConvert.DeserializeObject<JSONOBJ_SMARTZONE>(jsondata_B);
                     if (jsonobjSmartZoneB != null && !string.IsNullOrEmpty(jsonobjSmartZoneB.Data.ToString()))
                     {
                         jsonobjb = JsonConvert.DeserializeObject<JSONOBJ_PEID_B>(jsonobjSmartZoneB.Data.ToString());
