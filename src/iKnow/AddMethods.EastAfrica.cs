@@ -32,7 +32,7 @@ namespace iKnow
             string szfilename = filename.ToString();
             // The path is built from the save folder and the file name, so the photopath argument
             // never affects where the image is read or deleted.
-            string szphotopath = form.m_szSavePath + "\\" + szfilename + ".jpg";
+            string szImagePath = form.m_szSavePath + "\\" + szfilename + ".jpg";
             try
             {
 
@@ -60,7 +60,7 @@ namespace iKnow
                         ArrayList typeList = new ArrayList();
 
                         keyList.Add("ImagePath");
-                        varList.Add(szphotopath);
+                        varList.Add(szImagePath);
                         typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         // A failed record carries only the image path and the check-in time. Every
@@ -116,7 +116,7 @@ namespace iKnow
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                         File.Delete(szPath2);
 
                         // RunWorkerAsync is always started on the form's thread. The IsBusy check
@@ -153,9 +153,9 @@ namespace iKnow
                     form.myUI(false, form.PANEL_PROCESSING);
                     if (!form.m_bReadImg) form.timer.Dispose();
                     MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
-                    if (szphotopath != null)
+                    if (szImagePath != null)
                     {
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                     }
                     return -1;
                 }
@@ -168,7 +168,7 @@ namespace iKnow
                 ArrayList types = new ArrayList();
 
                 keys.Add("ImagePath");
-                vars.Add(szphotopath);
+                vars.Add(szImagePath);
                 types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("Type");
@@ -244,7 +244,7 @@ namespace iKnow
                 // side for a following failed scan.
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keys, vars, types) > 0)
                 {
-                    form.m_szCombineData = szphotopath;
+                    form.m_szCombineData = szImagePath;
                 }
 
                 if (form.InvokeRequired)
@@ -276,9 +276,9 @@ namespace iKnow
                 if (!form.m_bReadImg) form.timer.Dispose();
                 form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);
-                if (szphotopath != null)
+                if (szImagePath != null)
                 {
-                    File.Delete(szphotopath);
+                    File.Delete(szImagePath);
                 }
                 return -1;
             }
@@ -295,7 +295,7 @@ namespace iKnow
             setCurrentUICulture();
             string szjsonstr = jsonstr.ToString();
             string szfilename = filename.ToString();
-            string szphotopath = form.m_szSavePath + "\\" + szfilename + ".jpg";
+            string szImagePath = form.m_szSavePath + "\\" + szfilename + ".jpg";
             try
             {
 
@@ -323,7 +323,7 @@ namespace iKnow
                         ArrayList typeList = new ArrayList();
 
                         keyList.Add("ImagePath");
-                        varList.Add(szphotopath);
+                        varList.Add(szImagePath);
                         typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         keyList.Add("ChkinDate");
@@ -373,7 +373,7 @@ namespace iKnow
 
                         // Only the back is deleted: the front stays, as the "front,merged" pair
                         // lists it first.
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                         File.Delete(szPath2);
 
                         // The worker is started on the UI thread. The IsBusy check stops
@@ -406,9 +406,9 @@ namespace iKnow
                     form.myUI(false, form.PANEL_PROCESSING);
                     if (!form.m_bReadImg) form.timer.Dispose();
                     MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
-                    if (szphotopath != null)
+                    if (szImagePath != null)
                     {
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                     }
                     return -1;
                 }
@@ -418,7 +418,7 @@ namespace iKnow
                 ArrayList types = new ArrayList();
 
                 keys.Add("ImagePath");
-                vars.Add(szphotopath);
+                vars.Add(szImagePath);
                 types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("Type");
@@ -500,7 +500,7 @@ namespace iKnow
                 // Only a successful insert makes this image the pending front.
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keys, vars, types) > 0)
                 {
-                    form.m_szCombineData = szphotopath;
+                    form.m_szCombineData = szImagePath;
                 }
 
                 if (form.InvokeRequired)
@@ -532,9 +532,9 @@ namespace iKnow
                 if (!form.m_bReadImg) form.timer.Dispose();
                 form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);
-                if (szphotopath != null)
+                if (szImagePath != null)
                 {
-                    File.Delete(szphotopath);
+                    File.Delete(szImagePath);
                 }
                 return -1;
             }
@@ -550,7 +550,7 @@ namespace iKnow
             setCurrentUICulture();
             string szjsonstr = jsonstr.ToString();
             string szfilename = filename.ToString();
-            string szphotopath = form.m_szSavePath + "\\" + szfilename + ".jpg";
+            string szImagePath = form.m_szSavePath + "\\" + szfilename + ".jpg";
             try
             {
 
@@ -576,7 +576,7 @@ namespace iKnow
                         ArrayList typeList = new ArrayList();
 
                         keyList.Add("ImagePath");
-                        varList.Add(szphotopath);
+                        varList.Add(szImagePath);
                         typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         keyList.Add("ChkinDate");
@@ -625,7 +625,7 @@ namespace iKnow
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
                         // Only the back is deleted; the front stays, as ImagePath lists it first.
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                         File.Delete(szPath2);
 
                         // Starting the export from the UI thread, with IsBusy guarding against
@@ -656,9 +656,9 @@ namespace iKnow
                     form.myUI(false, form.PANEL_PROCESSING);
                     if (!form.m_bReadImg) form.timer.Dispose();
                     MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
-                    if (szphotopath != null)
+                    if (szImagePath != null)
                     {
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                     }
                     return -1;
                 }
@@ -670,7 +670,7 @@ namespace iKnow
                 ArrayList types = new ArrayList();
 
                 keys.Add("ImagePath");
-                vars.Add(szphotopath);
+                vars.Add(szImagePath);
                 types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("Type");
@@ -733,7 +733,7 @@ namespace iKnow
                 // The pending front is set only after an insert that reports rows.
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keys, vars, types) > 0)
                 {
-                    form.m_szCombineData = szphotopath;
+                    form.m_szCombineData = szImagePath;
                 }
 
                 if (form.InvokeRequired)
@@ -765,9 +765,9 @@ namespace iKnow
                 if (!form.m_bReadImg) form.timer.Dispose();
                 form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);
-                if (szphotopath != null)
+                if (szImagePath != null)
                 {
-                    File.Delete(szphotopath);
+                    File.Delete(szImagePath);
                 }
                 return -1;
             }
@@ -783,7 +783,7 @@ namespace iKnow
             setCurrentUICulture();
             string szjsonstr = jsonstr.ToString();
             string szfilename = filename.ToString();
-            string szphotopath = form.m_szSavePath + "\\" + szfilename + ".jpg";
+            string szImagePath = form.m_szSavePath + "\\" + szfilename + ".jpg";
             try
             {
 
@@ -809,7 +809,7 @@ namespace iKnow
                         ArrayList typeList = new ArrayList();
 
                         keyList.Add("ImagePath");
-                        varList.Add(szphotopath);
+                        varList.Add(szImagePath);
                         typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         keyList.Add("ChkinDate");
@@ -856,7 +856,7 @@ namespace iKnow
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
                         // Only the back is deleted; the front stays, as ImagePath lists it first.
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                         File.Delete(szPath2);
 
                         // Export is started on the UI thread, and only when the worker is idle.
@@ -886,9 +886,9 @@ namespace iKnow
                     form.myUI(false, form.PANEL_PROCESSING);
                     if (!form.m_bReadImg) form.timer.Dispose();
                     MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
-                    if (szphotopath != null)
+                    if (szImagePath != null)
                     {
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                     }
                     return -1;
                 }
@@ -898,7 +898,7 @@ namespace iKnow
                 ArrayList types = new ArrayList();
 
                 keys.Add("ImagePath");
-                vars.Add(szphotopath);
+                vars.Add(szImagePath);
                 types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("Type");
@@ -973,7 +973,7 @@ namespace iKnow
                 // A successful insert makes this image the front for a following unreadable scan.
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keys, vars, types) > 0)
                 {
-                    form.m_szCombineData = szphotopath;
+                    form.m_szCombineData = szImagePath;
                 }
 
                 if (form.InvokeRequired)
@@ -1005,9 +1005,9 @@ namespace iKnow
                 if (!form.m_bReadImg) form.timer.Dispose();
                 form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);
-                if (szphotopath != null)
+                if (szImagePath != null)
                 {
-                    File.Delete(szphotopath);
+                    File.Delete(szImagePath);
                 }
                 return -1;
             }
