@@ -56,24 +56,24 @@ namespace iKnow
                     // and counts as success.
                     if(form.m_FormSetting.m_bSaveRecgFail)
                     {
-                        ArrayList values = new ArrayList();
-                        ArrayList arraURL = new ArrayList();
+                        ArrayList arraColumn = new ArrayList();
+                        ArrayList arraValue = new ArrayList();
                         ArrayList arraType = new ArrayList();
-                        values.Add("ImagePath");
-                        arraURL.Add(Imgpath);
-                        arraType.Add(0);  //document
+                        arraColumn.Add("ImagePath");
+                        arraValue.Add(Imgpath);
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         if(File.Exists(Imgpath1))
                         {
-                            values.Add("FaceImage");
-                            arraURL.Add(Imgpath1);
-                            arraType.Add(0);  //document
+                            arraColumn.Add("FaceImage");
+                            arraValue.Add(Imgpath1);
+                            arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         }
-                        values.Add("ChkinDate");
-                        arraURL.Add(DateTime.Now);
-                        arraType.Add(2);  //DateTime
+                        arraColumn.Add("ChkinDate");
+                        arraValue.Add(DateTime.Now);
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
                         // The three lists are parallel: entry k of each gives the column name,
                         // value and type of one field, so they must always be added to together.
-                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, values, arraURL, arraType);
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         // Every exit path disposes the timer unless m_bReadImg is set, so any new
                         // return must do the same.
@@ -100,12 +100,12 @@ namespace iKnow
                     ArrayList arrDBtype = new ArrayList();
                     DBname.Add("ImagePath");
                     DBvalue.Add(Imgpath);
-                    arrDBtype.Add(0);
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     if(File.Exists(Imgpath1))
                     {
                         DBname.Add("FaceImage");
                         DBvalue.Add(Imgpath1);
-                        arrDBtype.Add(0);  //document
+                        arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                     }
                     // The right-hand panel decides which JSON fields are stored. Each item maps a
                     // JSON name to a DB column and type, and items with an empty JSON name or a
@@ -139,7 +139,7 @@ namespace iKnow
                     }
                     DBname.Add("ChkinDate");
                     DBvalue.Add(DateTime.Now);
-                    arrDBtype.Add(2);  //DateTime
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                     //*101 明細檔，呼叫DB object編輯
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);
@@ -211,22 +211,22 @@ namespace iKnow
                 {
                     if(form.m_FormSetting.m_bSaveRecgFail)
                     {
-                        ArrayList values = new ArrayList();
-                        ArrayList arraURL = new ArrayList();
+                        ArrayList arraColumn = new ArrayList();
+                        ArrayList arraValue = new ArrayList();
                         ArrayList arraType = new ArrayList();
-                        values.Add("ImagePath");
-                        arraURL.Add(Imgpath);
-                        arraType.Add(0);  //document
+                        arraColumn.Add("ImagePath");
+                        arraValue.Add(Imgpath);
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         if(File.Exists(Imgpath1))
                         {
-                            values.Add("FaceImage");
-                            arraURL.Add(Imgpath1);
-                            arraType.Add(0);  //document
+                            arraColumn.Add("FaceImage");
+                            arraValue.Add(Imgpath1);
+                            arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         }
-                        values.Add("ChkinDate");
-                        arraURL.Add(DateTime.Now);
-                        arraType.Add(2);  //DateTime
-                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, values, arraURL, arraType);
+                        arraColumn.Add("ChkinDate");
+                        arraValue.Add(DateTime.Now);
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
                             form.timer.Dispose();
@@ -249,12 +249,12 @@ namespace iKnow
                     ArrayList arrDBtype = new ArrayList();
                     DBname.Add("ImagePath");
                     DBvalue.Add(Imgpath);
-                    arrDBtype.Add(0);
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     if(File.Exists(Imgpath1))
                     {
                         DBname.Add("FaceImage");
                         DBvalue.Add(Imgpath1);
-                        arrDBtype.Add(0);  //document
+                        arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                     }
                     for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
@@ -269,7 +269,7 @@ namespace iKnow
                             {
                                 strValue = DateTimeConverter((string)strValue, "ddMMyyyy", null);
                                 if (strdbName == "ExpiryDate")
-                                    intDatatype = 1;
+                                    intDatatype = (int)AddColumnType.COLUMN_TYPE_DATE;
                             }
                             // As in the other handlers, only a typed value whose text contains
                             // "1912" is left out.
@@ -283,7 +283,7 @@ namespace iKnow
                     }
                     DBname.Add("ChkinDate");
                     DBvalue.Add(DateTime.Now);
-                    arrDBtype.Add(2);  //DateTime
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                     //*101 明細檔，呼叫DB object編輯
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);
@@ -358,22 +358,22 @@ namespace iKnow
                 {
                     if(form.m_FormSetting.m_bSaveRecgFail)
                     {
-                        ArrayList values = new ArrayList();
-                        ArrayList arraURL = new ArrayList();
+                        ArrayList arraColumn = new ArrayList();
+                        ArrayList arraValue = new ArrayList();
                         ArrayList arraType = new ArrayList();
-                        values.Add("ImagePath");
-                        arraURL.Add(Imgpath);
-                        arraType.Add(0);  //document
+                        arraColumn.Add("ImagePath");
+                        arraValue.Add(Imgpath);
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         if(File.Exists(Imgpath1))
                         {
-                            values.Add("FaceImage");
-                            arraURL.Add(Imgpath1);
-                            arraType.Add(0);  //document
+                            arraColumn.Add("FaceImage");
+                            arraValue.Add(Imgpath1);
+                            arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                         }
-                        values.Add("ChkinDate");
-                        arraURL.Add(DateTime.Now);
-                        arraType.Add(2);  //DateTime
-                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, values, arraURL, arraType);
+                        arraColumn.Add("ChkinDate");
+                        arraValue.Add(DateTime.Now);
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
                             form.timer.Dispose();
@@ -396,12 +396,12 @@ namespace iKnow
                     ArrayList arrDBtype = new ArrayList();
                     DBname.Add("ImagePath");
                     DBvalue.Add(Imgpath);
-                    arrDBtype.Add(0);
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     if(File.Exists(Imgpath1))
                     {
                         DBname.Add("FaceImage");
                         DBvalue.Add(Imgpath1);
-                        arrDBtype.Add(0);  //document
+                        arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
                     }
                     for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
@@ -424,7 +424,7 @@ namespace iKnow
                     }
                     DBname.Add("ChkinDate");
                     DBvalue.Add(DateTime.Now);
-                    arrDBtype.Add(2);  //DateTime
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                     //*101 明細檔，呼叫DB object編輯
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);
@@ -479,16 +479,16 @@ namespace iKnow
                 {
                     if(form.m_FormSetting.m_bSaveRecgFail)
                     {
-                        ArrayList values = new ArrayList();
-                        ArrayList arraURL = new ArrayList();
+                        ArrayList arraColumn = new ArrayList();
+                        ArrayList arraValue = new ArrayList();
                         ArrayList arraType = new ArrayList();
-                        values.Add("ImagePath");
-                        arraURL.Add(Imgpath);
-                        arraType.Add(0);  //document
-                        values.Add("ChkinDate");
-                        arraURL.Add(DateTime.Now);
-                        arraType.Add(2);  //DateTime
-                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, values, arraURL, arraType);
+                        arraColumn.Add("ImagePath");
+                        arraValue.Add(Imgpath);
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
+                        arraColumn.Add("ChkinDate");
+                        arraValue.Add(DateTime.Now);
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
                             form.timer.Dispose();
@@ -510,7 +510,7 @@ namespace iKnow
                     ArrayList arrDBtype = new ArrayList();
                     DBname.Add("ImagePath");
                     DBvalue.Add(Imgpath);
-                    arrDBtype.Add(0);
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
                         object strValue = jsonCnids[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];//jsonString 對映右側classname
@@ -534,7 +534,7 @@ namespace iKnow
                     }
                     DBname.Add("ChkinDate");
                     DBvalue.Add(DateTime.Now);
-                    arrDBtype.Add(2);  //DateTime
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                     //*101 明細檔，呼叫DB object編輯
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);
@@ -613,16 +613,16 @@ namespace iKnow
                 {
                     if(form.m_FormSetting.m_bSaveRecgFail)
                     {
-                        ArrayList values = new ArrayList();
-                        ArrayList arraURL = new ArrayList();
+                        ArrayList arraColumn = new ArrayList();
+                        ArrayList arraValue = new ArrayList();
                         ArrayList arraType = new ArrayList();
-                        values.Add("ImagePath");
-                        arraURL.Add(Imgpath);
-                        arraType.Add(0);  //document
-                        values.Add("ChkinDate");
-                        arraURL.Add(DateTime.Now);
-                        arraType.Add(2);  //DateTime
-                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, values, arraURL, arraType);
+                        arraColumn.Add("ImagePath");
+                        arraValue.Add(Imgpath);
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
+                        arraColumn.Add("ChkinDate");
+                        arraValue.Add(DateTime.Now);
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
                             form.timer.Dispose();
@@ -644,7 +644,7 @@ namespace iKnow
                     ArrayList arrDBtype = new ArrayList();
                     DBname.Add("ImagePath");
                     DBvalue.Add(Imgpath);
-                    arrDBtype.Add(0);
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
                         object strValue = jsonChecks[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];//jsonString 對映右側classname
@@ -658,8 +658,7 @@ namespace iKnow
                             // in step because the XMP tag reads it.
                             if (strdbName == "CheckNo" & string.IsNullOrEmpty((string)strValue))
                             {
-                                string numb = jsonChecks["Number"].ToString();
-                                strValue = string.IsNullOrEmpty(numb) ? "" : numb;
+                                strValue = jsonChecks["Number"].ToString();
                                 jsonChecks.Number = strValue.ToString();
                             }
                             // Amount is also copied into OriginalCurrency as a whole number, with
@@ -669,7 +668,7 @@ namespace iKnow
                                 strValue = ((int)Convert.ToDecimal(strValue.ToString(), System.Globalization.CultureInfo.InvariantCulture)).ToString();  //強制不留小數點
                                 DBname.Add("OriginalCurrency");
                                 DBvalue.Add(strValue);
-                                arrDBtype.Add(0);
+                                arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                             }
                             if (intDatatype > 0)    //document
                             {
@@ -688,10 +687,10 @@ namespace iKnow
                     // would appear twice in the lists.
                     DBname.Add("DueDate");
                     DBvalue.Add(DateTime.Today);
-                    arrDBtype.Add(1);  //Date
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_DATE);  //Date
                     DBname.Add("ChkinDate");
                     DBvalue.Add(DateTime.Now);
-                    arrDBtype.Add(2);  //DateTime
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                     //*101 明細檔，呼叫DB object編輯
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);
@@ -780,16 +779,16 @@ namespace iKnow
                 {
                     if(form.m_FormSetting.m_bSaveRecgFail)
                     {
-                        ArrayList values = new ArrayList();
-                        ArrayList arraURL = new ArrayList();
+                        ArrayList arraColumn = new ArrayList();
+                        ArrayList arraValue = new ArrayList();
                         ArrayList arraType = new ArrayList();
-                        values.Add("ImagePath");
-                        arraURL.Add(Imgpath);
-                        arraType.Add(0);  //document
-                        values.Add("ChkinDate");
-                        arraURL.Add(DateTime.Now);
-                        arraType.Add(2);  //DateTime
-                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, values, arraURL, arraType);
+                        arraColumn.Add("ImagePath");
+                        arraValue.Add(Imgpath);
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);  //document
+                        arraColumn.Add("ChkinDate");
+                        arraValue.Add(DateTime.Now);
+                        arraType.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
+                        form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, arraColumn, arraValue, arraType);
                         form.myUI(false, form.PANEL_PROCESSING);
                         if (!form.m_bReadImg)
                             form.timer.Dispose();
@@ -810,7 +809,7 @@ namespace iKnow
                     ArrayList arrDBtype = new ArrayList();
                     DBname.Add("ImagePath");
                     DBvalue.Add(Imgpath);
-                    arrDBtype.Add(0);
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                     for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                     {
                         object strValue = jsonReceipts[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];//jsonString 對映右側classname
@@ -873,7 +872,7 @@ namespace iKnow
                     }
                     DBname.Add("ChkinDate");
                     DBvalue.Add(DateTime.Now);
-                    arrDBtype.Add(2);  //DateTime
+                    arrDBtype.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);  //DateTime
 
                     //*101 明細檔，呼叫DB object編輯
                     form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, DBname, DBvalue, arrDBtype);

@@ -32,7 +32,7 @@ namespace iKnow
             string szfilename = filename.ToString();
             // The path is built from the save folder and the file name, so the photopath argument
             // never affects where the image is read or deleted.
-            string szphotopath = form.m_szSavePath + "\\" + szfilename + ".jpg";
+            string szImagePath = form.m_szSavePath + "\\" + szfilename + ".jpg";
             try
             {
 
@@ -60,14 +60,14 @@ namespace iKnow
                         ArrayList typeList = new ArrayList();
 
                         keyList.Add("ImagePath");
-                        varList.Add(szphotopath);
-                        typeList.Add(0);
+                        varList.Add(szImagePath);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         // A failed record carries only the image path and the check-in time. Every
                         // other column is left to the table's defaults.
                         keyList.Add("ChkinDate");
                         varList.Add(DateTime.Now);
-                        typeList.Add(2);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList);
 
@@ -112,11 +112,11 @@ namespace iKnow
                         // ImagePath is stored as "front,merged", a comma-joined pair. Anything
                         // that reads this column back has to split on the comma.
                         varList.Add(szPath1 + "," + szPath3);
-                        typeList.Add(0);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                         File.Delete(szPath2);
 
                         // RunWorkerAsync is always started on the form's thread. The IsBusy check
@@ -153,9 +153,9 @@ namespace iKnow
                     form.myUI(false, form.PANEL_PROCESSING);
                     if (!form.m_bReadImg) form.timer.Dispose();
                     MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
-                    if (szphotopath != null)
+                    if (szImagePath != null)
                     {
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                     }
                     return -1;
                 }
@@ -168,20 +168,20 @@ namespace iKnow
                 ArrayList types = new ArrayList();
 
                 keys.Add("ImagePath");
-                vars.Add(szphotopath);
-                types.Add(0);
+                vars.Add(szImagePath);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("Type");
                 vars.Add("KEDL");
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("JSON");
                 vars.Add(szjsonstr);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("DocumentNo");
                 vars.Add(jsonObj.LicenseNo);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // Null name parts are replaced with "" so Names never holds the text of a null.
                 // Two missing parts give a single space.
@@ -189,7 +189,7 @@ namespace iKnow
                 if (jsonObj.OtherNames == null) jsonObj.OtherNames = "";
                 keys.Add("Names");
                 vars.Add(jsonObj.Surname + " " + jsonObj.OtherNames);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // Extra columns come from the right-panel field list. A field is skipped when its
                 // JsonName is empty or its value is null. The same column may already have been
@@ -198,7 +198,7 @@ namespace iKnow
                 {
                     object varObj = jsonObj[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string DBName1 = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szDBName = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName))
                     {
                         if (varObj != null)
@@ -209,7 +209,7 @@ namespace iKnow
                                 // are converted from text to a date. The cast to string throws if
                                 // the value is not a string, and that sends the whole scan to the
                                 // outer catch.
-                                if ((DBName1 == "BOD") || (DBName1 == "DOI") || (DBName1 == "DOE") || (DBName1 == "ExpiryDate"))
+                                if ((szDBName == "BOD") || (szDBName == "DOI") || (szDBName == "DOE") || (szDBName == "ExpiryDate"))
                                 {
                                     varObj = DateTimeConverter((string)varObj, "dd.MM.YYYY", null);
                                 }
@@ -218,7 +218,7 @@ namespace iKnow
                                 // default.
                                 if (varObj.ToString().Contains("1912")) continue;
                             }
-                            keys.Add(DBName1);
+                            keys.Add(szDBName);
                             vars.Add(varObj);
                             types.Add(nType);
                         }
@@ -230,21 +230,21 @@ namespace iKnow
                 // Time can differ by a tick.
                 keys.Add("ChkinDate");
                 vars.Add(DateTime.Now);
-                types.Add(2);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 keys.Add("Date");
                 vars.Add(DateTime.Now.Date);
-                types.Add(1);
+                types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
 
                 keys.Add("Time");
                 vars.Add(DateTime.Now);
-                types.Add(5);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIME);
 
                 // Only a record whose insert reports more than zero rows becomes the pending front
                 // side for a following failed scan.
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keys, vars, types) > 0)
                 {
-                    form.m_szCombineData = szphotopath;
+                    form.m_szCombineData = szImagePath;
                 }
 
                 if (form.InvokeRequired)
@@ -276,9 +276,9 @@ namespace iKnow
                 if (!form.m_bReadImg) form.timer.Dispose();
                 form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);
-                if (szphotopath != null)
+                if (szImagePath != null)
                 {
-                    File.Delete(szphotopath);
+                    File.Delete(szImagePath);
                 }
                 return -1;
             }
@@ -295,7 +295,7 @@ namespace iKnow
             setCurrentUICulture();
             string szjsonstr = jsonstr.ToString();
             string szfilename = filename.ToString();
-            string szphotopath = form.m_szSavePath + "\\" + szfilename + ".jpg";
+            string szImagePath = form.m_szSavePath + "\\" + szfilename + ".jpg";
             try
             {
 
@@ -323,12 +323,12 @@ namespace iKnow
                         ArrayList typeList = new ArrayList();
 
                         keyList.Add("ImagePath");
-                        varList.Add(szphotopath);
-                        typeList.Add(0);
+                        varList.Add(szImagePath);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         keyList.Add("ChkinDate");
                         varList.Add(DateTime.Now);
-                        typeList.Add(2);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList);
 
@@ -367,13 +367,13 @@ namespace iKnow
 
                         keyList.Add("ImagePath");
                         varList.Add(szPath1 + "," + szPath3);
-                        typeList.Add(0);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
                         // Only the back is deleted: the front stays, as the "front,merged" pair
                         // lists it first.
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                         File.Delete(szPath2);
 
                         // The worker is started on the UI thread. The IsBusy check stops
@@ -406,9 +406,9 @@ namespace iKnow
                     form.myUI(false, form.PANEL_PROCESSING);
                     if (!form.m_bReadImg) form.timer.Dispose();
                     MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
-                    if (szphotopath != null)
+                    if (szImagePath != null)
                     {
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                     }
                     return -1;
                 }
@@ -418,16 +418,16 @@ namespace iKnow
                 ArrayList types = new ArrayList();
 
                 keys.Add("ImagePath");
-                vars.Add(szphotopath);
-                types.Add(0);
+                vars.Add(szImagePath);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("Type");
                 vars.Add("RWID");
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("JSON");
                 vars.Add(szjsonstr);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // The document number source depends on the type string: IDNO when the type
                 // contains "RWID", otherwise DLNO.
@@ -440,20 +440,20 @@ namespace iKnow
                 {
                     vars.Add(jsonObj.DLNO);
                 }
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
                 // An exact type match adds ExpiryDate here, from DOE or from Expiry. The field
                 // loop below may add an ExpiryDate column again if the panel maps one.
                 if (jsonsmartzone.Type == "RWDL0_F")
                 {
                     keys.Add("ExpiryDate");
                     vars.Add(DateTimeConverter(jsonObj.DOE, "dd/MM/YYYY", null));
-                    types.Add(1);
+                    types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
                 }
                 else if (jsonsmartzone.Type == "RWID1_F")
                 {
                     keys.Add("ExpiryDate");
                     vars.Add(DateTimeConverter(jsonObj.Expiry, "dd/MM/YYYY", null));
-                    types.Add(1);
+                    types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
                 }
 
                 // Configured fields with an empty JsonName or a null value are skipped. Date-named
@@ -462,7 +462,7 @@ namespace iKnow
                 {
                     object varObj = jsonObj[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string DBName2 = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szDBName = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
 
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName))
                     {
@@ -470,7 +470,7 @@ namespace iKnow
                         {
                             if (nType > 0)
                             {
-                                if ((DBName2 == "DOB") || (DBName2 == "DOE") || (DBName2 == "Expiry"))
+                                if ((szDBName == "DOB") || (szDBName == "DOE") || (szDBName == "Expiry"))
                                 {
                                     varObj = DateTimeConverter((string)varObj, "dd/MM/YYYY", null);
                                 }
@@ -478,7 +478,7 @@ namespace iKnow
                                 // stored.
                                 if (varObj.ToString().Contains("1912")) continue;
                             }
-                            keys.Add(DBName2);
+                            keys.Add(szDBName);
                             vars.Add(varObj);
                             types.Add(nType);
                         }
@@ -487,20 +487,20 @@ namespace iKnow
 
                 keys.Add("ChkinDate");
                 vars.Add(DateTime.Now);
-                types.Add(2);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 keys.Add("Date");
                 vars.Add(DateTime.Now.Date);
-                types.Add(1);
+                types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
 
                 keys.Add("Time");
                 vars.Add(DateTime.Now);
-                types.Add(5);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIME);
 
                 // Only a successful insert makes this image the pending front.
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keys, vars, types) > 0)
                 {
-                    form.m_szCombineData = szphotopath;
+                    form.m_szCombineData = szImagePath;
                 }
 
                 if (form.InvokeRequired)
@@ -532,9 +532,9 @@ namespace iKnow
                 if (!form.m_bReadImg) form.timer.Dispose();
                 form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);
-                if (szphotopath != null)
+                if (szImagePath != null)
                 {
-                    File.Delete(szphotopath);
+                    File.Delete(szImagePath);
                 }
                 return -1;
             }
@@ -550,7 +550,7 @@ namespace iKnow
             setCurrentUICulture();
             string szjsonstr = jsonstr.ToString();
             string szfilename = filename.ToString();
-            string szphotopath = form.m_szSavePath + "\\" + szfilename + ".jpg";
+            string szImagePath = form.m_szSavePath + "\\" + szfilename + ".jpg";
             try
             {
 
@@ -576,12 +576,12 @@ namespace iKnow
                         ArrayList typeList = new ArrayList();
 
                         keyList.Add("ImagePath");
-                        varList.Add(szphotopath);
-                        typeList.Add(0);
+                        varList.Add(szImagePath);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         keyList.Add("ChkinDate");
                         varList.Add(DateTime.Now);
-                        typeList.Add(2);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList);
 
@@ -620,12 +620,12 @@ namespace iKnow
 
                         keyList.Add("ImagePath");
                         varList.Add(szPath1 + "," + szPath3);
-                        typeList.Add(0);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
                         // Only the back is deleted; the front stays, as ImagePath lists it first.
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                         File.Delete(szPath2);
 
                         // Starting the export from the UI thread, with IsBusy guarding against
@@ -656,9 +656,9 @@ namespace iKnow
                     form.myUI(false, form.PANEL_PROCESSING);
                     if (!form.m_bReadImg) form.timer.Dispose();
                     MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
-                    if (szphotopath != null)
+                    if (szImagePath != null)
                     {
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                     }
                     return -1;
                 }
@@ -670,32 +670,32 @@ namespace iKnow
                 ArrayList types = new ArrayList();
 
                 keys.Add("ImagePath");
-                vars.Add(szphotopath);
-                types.Add(0);
+                vars.Add(szImagePath);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("Type");
                 vars.Add("SSDL");
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("JSON");
                 vars.Add(szjsonstr);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // Names puts the given name first, then the surname. Null parts add nothing, so
                 // only the separating space remains.
                 keys.Add("Names");
                 vars.Add(jsonObj.Name + " " + jsonObj.Surname);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("DocumentNo");
                 vars.Add(jsonObj.LicenceNO);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 for (int i = 0; i < form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl.Count; i++)
                 {
                     object varObj = jsonObj[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string DBName3 = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szDBName = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
 
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName))
                     {
@@ -705,13 +705,13 @@ namespace iKnow
                             {
                                 // Date-named fields with nType greater than 0 are parsed with a
                                 // dot-separated pattern before the "1912" check.
-                                if ((DBName3 == "DOB") || (DBName3 == "DOE") || (DBName3 == "DOI") || (DBName3 == "ExpiryDate"))
+                                if ((szDBName == "DOB") || (szDBName == "DOE") || (szDBName == "DOI") || (szDBName == "ExpiryDate"))
                                 {
                                     varObj = DateTimeConverter((string)varObj, "dd.MM.YYYY", null);
                                 }
                                 if (varObj.ToString().Contains("1912")) continue;
                             }
-                            keys.Add(DBName3);
+                            keys.Add(szDBName);
                             vars.Add(varObj);
                             types.Add(nType);
                         }
@@ -720,20 +720,20 @@ namespace iKnow
 
                 keys.Add("ChkinDate");
                 vars.Add(DateTime.Now);
-                types.Add(2);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 keys.Add("Date");
                 vars.Add(DateTime.Now.Date);
-                types.Add(1);
+                types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
 
                 keys.Add("Time");
                 vars.Add(DateTime.Now);
-                types.Add(5);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIME);
 
                 // The pending front is set only after an insert that reports rows.
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keys, vars, types) > 0)
                 {
-                    form.m_szCombineData = szphotopath;
+                    form.m_szCombineData = szImagePath;
                 }
 
                 if (form.InvokeRequired)
@@ -765,9 +765,9 @@ namespace iKnow
                 if (!form.m_bReadImg) form.timer.Dispose();
                 form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);
-                if (szphotopath != null)
+                if (szImagePath != null)
                 {
-                    File.Delete(szphotopath);
+                    File.Delete(szImagePath);
                 }
                 return -1;
             }
@@ -783,7 +783,7 @@ namespace iKnow
             setCurrentUICulture();
             string szjsonstr = jsonstr.ToString();
             string szfilename = filename.ToString();
-            string szphotopath = form.m_szSavePath + "\\" + szfilename + ".jpg";
+            string szImagePath = form.m_szSavePath + "\\" + szfilename + ".jpg";
             try
             {
 
@@ -809,12 +809,12 @@ namespace iKnow
                         ArrayList typeList = new ArrayList();
 
                         keyList.Add("ImagePath");
-                        varList.Add(szphotopath);
-                        typeList.Add(0);
+                        varList.Add(szImagePath);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         keyList.Add("ChkinDate");
                         varList.Add(DateTime.Now);
-                        typeList.Add(2);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                         form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList);
 
@@ -851,12 +851,12 @@ namespace iKnow
 
                         keyList.Add("ImagePath");
                         varList.Add(szPath1 + "," + szPath3);
-                        typeList.Add(0);
+                        typeList.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                         form.m_DBConnecter.UpdateDBData(form.m_ListID[form.m_nType].szType, keyList, varList, typeList, "ImagePath");
 
                         // Only the back is deleted; the front stays, as ImagePath lists it first.
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                         File.Delete(szPath2);
 
                         // Export is started on the UI thread, and only when the worker is idle.
@@ -886,9 +886,9 @@ namespace iKnow
                     form.myUI(false, form.PANEL_PROCESSING);
                     if (!form.m_bReadImg) form.timer.Dispose();
                     MessageBoxEx.Show(FormMain.m_ResLang.GetString("MSG_ERR_RECOGNIZE"), "iKnow", 2000);
-                    if (szphotopath != null)
+                    if (szImagePath != null)
                     {
-                        File.Delete(szphotopath);
+                        File.Delete(szImagePath);
                     }
                     return -1;
                 }
@@ -898,20 +898,20 @@ namespace iKnow
                 ArrayList types = new ArrayList();
 
                 keys.Add("ImagePath");
-                vars.Add(szphotopath);
-                types.Add(0);
+                vars.Add(szImagePath);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("Type");
                 vars.Add("UGDL");
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("JSON");
                 vars.Add(szjsonstr);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 keys.Add("DocumentNo");
                 vars.Add(jsonObj.PermitNO);
-                types.Add(0);
+                types.Add((int)AddColumnType.COLUMN_TYPE_NORMAL);
 
                 // Validity holds a range. After spaces and dashes are removed, the text from index
                 // 10 onward is taken as the expiry. For example, "01/02/2020 - 01/02/2030" becomes
@@ -926,7 +926,7 @@ namespace iKnow
                     {
                         keys.Add("ExpiryDate");
                         vars.Add(dtTemp);
-                        types.Add(1);
+                        types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
                     }
                 }
 
@@ -934,7 +934,7 @@ namespace iKnow
                 {
                     object varObj = jsonObj[form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName];
                     int nType = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].nFieldType;
-                    string DBName4 = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
+                    string szDBName = form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].DBName;
 
                     if (!string.IsNullOrEmpty(form.m_ListID[form.m_nType].UIControl.panelRight.listItemCtrl[i].JsonName))
                     {
@@ -945,13 +945,13 @@ namespace iKnow
                                 // Only the BOD field is converted to a date here. Other typed
                                 // fields are stored as they come unless their text contains
                                 // "1912".
-                                if (DBName4 == "BOD")
+                                if (szDBName == "BOD")
                                 {
                                     varObj = DateTimeConverter((string)varObj, "dd.MM.YYYY", null);
                                 }
                                 if (varObj.ToString().Contains("1912")) continue;
                             }
-                            keys.Add(DBName4);
+                            keys.Add(szDBName);
                             vars.Add(varObj);
                             types.Add(nType);
                         }
@@ -960,20 +960,20 @@ namespace iKnow
 
                 keys.Add("ChkinDate");
                 vars.Add(DateTime.Now);
-                types.Add(2);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIMESTAMP);
 
                 keys.Add("Date");
                 vars.Add(DateTime.Now.Date);
-                types.Add(1);
+                types.Add((int)AddColumnType.COLUMN_TYPE_DATE);
 
                 keys.Add("Time");
                 vars.Add(DateTime.Now);
-                types.Add(5);
+                types.Add((int)AddColumnType.COLUMN_TYPE_TIME);
 
                 // A successful insert makes this image the front for a following unreadable scan.
                 if (form.m_DBConnecter.AddDBData(form.m_ListID[form.m_nType].szType, keys, vars, types) > 0)
                 {
-                    form.m_szCombineData = szphotopath;
+                    form.m_szCombineData = szImagePath;
                 }
 
                 if (form.InvokeRequired)
@@ -1005,9 +1005,9 @@ namespace iKnow
                 if (!form.m_bReadImg) form.timer.Dispose();
                 form.m_ListID[form.m_nType].UIControl.panelLeft.panelImage.Picbxs[0].Image = null;
                 MessageBoxEx.Show("Exception!", "iKnow", 2000);
-                if (szphotopath != null)
+                if (szImagePath != null)
                 {
-                    File.Delete(szphotopath);
+                    File.Delete(szImagePath);
                 }
                 return -1;
             }
